@@ -1,0 +1,25 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Content;
+using Grafix;
+using Fisicas;
+using AlneDor;
+using Matematicas;
+using Sintonizador;
+using Temporizador;
+
+namespace Modos.ZalreLix
+{
+    /// <summary>
+    /// Roles a chaser can take; ninguno marks a chaser with no assigned role rather than a null
+    /// value.
+    /// </summary>
+    public enum tipoPerseguidor{
+         atacante
+        , flanqueador
+        , apoyoalto
+        , apoyobajo
+        , ninguno
+    }
+}

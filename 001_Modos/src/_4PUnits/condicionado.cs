@@ -1,0 +1,19 @@
+using Grafix;
+using Sintonizador;
+using AlneDor;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Matematicas;
+using Modos._2Dverdades;
+
+namespace Modos._4PUnits
+{
+    /// <summary>
+    /// Comparison kind used by a condition: greater, less or equal.
+    /// </summary>
+    public enum condicionado{
+          mayor
+        , menor
+        , igual
+    }
+}

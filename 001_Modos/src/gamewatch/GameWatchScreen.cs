@@ -1,0 +1,581 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using AlneDor;
+using System;
+using System.Collections.Generic;
+
+namespace Modos.gamewatch
+{
+  public class GameWatchScreen : IModo
+  {
+    private float weakMessageTime = 3000f;
+    private List<Follarin> follarines = new List<Follarin>();
+    private Dictionary<string, string> listadoTextos = new Dictionary<string, string>();
+    private string weakMessage;
+    private int dinero;
+    private int deportivos;
+    private int xp;
+    private int hp;
+    private int nivel;
+    private int maxp;
+    public string mensajeaMostrar = "none";
+    public string mensajeEnProceso = "none";
+    private SpriteFont font;
+    private SpriteFont fontb;
+    private Texture2D fondo;
+    private Texture2D pistola;
+    private Texture2D magdalena;
+    private Texture2D llave;
+    private Texture2D exitscreen;
+    private GamePadState _previo;
+    private KeyboardState _kprevio;
+    public Dictionary<string, Tienda> tiendas = new Dictionary<string, Tienda>();
+    private bool permitirTeclado;
+    private List<string[]> objetivos = new List<string[]>();
+    private List<string> consecuencias = new List<string>();
+    private bool madalena;
+    private bool candao;
+    private float controlTeclado;
+    private string Idioma;
+    public Dictionary<string, SoundEffectInstance> Sonidos;
+    private string[] listaMensajes;
+    private int acumular;
+    private int cuenta;
+    private int[] niveles;
+    private bool mastuerzocreado;
+    private bool paraexit;
+    private string mastuerzo;
+    private GamePadState previo;
+    private KeyboardState kprevio;
+
+    public bool terminado
+    {
+      get
+      {
+        return true;
+      }
+    }
+
+    /// <summary>
+    /// Scene row 0 holds the background name and optionally a ';'-separated shop list or "none".
+    /// Row 1 lists characters as "file#…", where the part before '#' picks the data file. Optional
+    /// row 2 holds goals as "nameA#nameB|consequence".
+    /// </summary>
+    public GameWatchScreen(ContentManager content, string nombre, string idioma, DataBase data, PlayerIndex mando, ref Dictionary<string, SoundEffectInstance> sonidos, KeyboardState toState)
+    {
+      this.kprevio = toState;
+      this.exitscreen = content.Load<Texture2D>("graficos/fx/exitscreen");
+      this.paraexit = false;
+      this.Sonidos = sonidos;
+      data.datos.puedepausarse = true;
+      data.datos.asignarVariable("bonus", 0);
+      this.pistola = content.Load<Texture2D>("graficos/items/pistola");
+      this.magdalena = content.Load<Texture2D>("graficos/items/magdalena");
+      this.llave = content.Load<Texture2D>("graficos/items/llave");
+      string[][] strArray1 = content.Load<string[][]>("datos/gamescreens/niveles");
+      List<int> intList = new List<int>();
+      int index1 = 0;
+      for (; index1 < strArray1[0].Length; ++index1)
+        intList.Add(int.Parse(strArray1[0][index1]));
+      this.niveles = intList.ToArray();
+      this.nivel = 1;
+      this.maxp = 30;
+      // xp has not been read yet, so it is still 0 here. The level stays 1 and maxp stays 30
+      // unless a threshold is negative. This pass only seeds the "nivel" entry, and the real level
+      // is worked out after experiencia is loaded.
+      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      {
+        if (this.xp > this.niveles[index2])
+        {
+          this.nivel = 10 - index2;
+          if (index2 + 1 < this.niveles.Length)
+            this.maxp = this.niveles[index2 + 1];
+          else
+            this.maxp = this.niveles[this.niveles.Length - 1];
+          break;
+        }
+      }
+      if (data.datos.numerosRapidos.ContainsKey("nivel"))
+        data.datos.numerosRapidos["nivel"] = this.nivel;
+      else
+        data.datos.numerosRapidos.Add("nivel", this.nivel);
+      this.xp = data.datos.obtenerVariable("experiencia");
+      this.nivel = 1;
+      // Thresholds are scanned in order and the first one that xp strictly exceeds wins. Entry i
+      // gives level 10 - i, so the list runs from the highest threshold down. maxp takes the entry
+      // just before the hit. For example, a hit at i = 3 gives level 7 and maxp = niveles[2], the
+      // threshold for level 8. With no hit, the level stays 1.
+      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      {
+        if (this.xp > this.niveles[index2])
+        {
+          this.nivel = 10 - index2;
+          data.datos.numerosRapidos["nivel"] = this.nivel;
+          this.maxp = this.niveles[10 - this.nivel - 1];
+          break;
+        }
+      }
+      // A stored hp of 0 is taken as unset and becomes 5 + level. A level 7 start therefore gets
+      // 12 hp.
+      if (data.datos.obtenerVariable("hp") == 0)
+        data.datos.asignarVariable("hp", 5 + this.nivel);
+      this.hp = data.datos.obtenerVariable("hp");
+      this.deportivos = data.datos.obtenerVariable("deportivos");
+      this.dinero = data.datos.obtenerVariable("dinero");
+      this.font = content.Load<SpriteFont>("fuentes/digitalwatch");
+      this.fontb = content.Load<SpriteFont>("fuentes/digitalwatchb");
+      string[][] strArray2 = content.Load<string[][]>("datos/gamescreens/mensajeswatch");
+      int index3 = 0;
+      // Column 1 holds the Spanish text and column 2 is used for every other language. A repeated
+      // key makes Dictionary.Add throw.
+      for (; index3 < strArray2.Length; ++index3)
+      {
+        if (idioma.Equals("esp"))
+          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][1]);
+        else
+          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][2]);
+      }
+      string[][] strArray3 = content.Load<string[][]>("datos/gamescreens/" + nombre);
+      this.fondo = content.Load<Texture2D>("graficos/fondos/" + strArray3[0][0]);
+      if (strArray3[0].Length > 1 && strArray3[0][1] != "none")
+      {
+        string[] strArray4 = strArray3[0][1].Split(';');
+        int index4 = 0;
+        for (; index4 < strArray4.Length; ++index4)
+        {
+          string key = strArray4[index4];
+          // A shop name listed twice in the scene makes Dictionary.Add throw.
+          this.tiendas.Add(key, new Tienda(content.Load<string[][]>("datos/watchshops/" + key)));
+        }
+      }
+      int nivel = this.nivel;
+      int index5 = 0;
+      for (; index5 < strArray3[1].Length; ++index5)
+        this.follarines.Add(new Follarin(content.Load<string[][]>("datos/kekos/" + strArray3[1][index5].Split('#')[0]), content, nivel, strArray3[1][index5], ref sonidos));
+      if (strArray3.Length > 2 && strArray3[2][0] != "none")
+      {
+        int index4 = 0;
+        for (; index4 < strArray3[2].Length; ++index4)
+        {
+          string[] strArray4 = strArray3[2][index4].Split('|');
+          this.objetivos.Add(strArray4[0].Split('#'));
+          this.consecuencias.Add(strArray4[1]);
+        }
+      }
+      this.madalena = data.datos.obtenerInterruptor("magdalena");
+      this.candao = data.datos.obtenerInterruptor("llave");
+      // This must run after both goals and characters are loaded. It decides whether goal checks
+      // wait for a character that has not spawned yet.
+      this.comprobarAccion();
+      this._previo = GamePad.GetState(mando);
+      this.Idioma = idioma;
+    }
+
+    /// <summary>
+    /// This is the same setup as the constructor above, except kprevio is not seeded from a given
+    /// keyboard state.
+    /// </summary>
+    public GameWatchScreen(ContentManager content, string nombre, string idioma, DataBase data, PlayerIndex mando, ref Dictionary<string, SoundEffectInstance> sonidos)
+    {
+      this.exitscreen = content.Load<Texture2D>("graficos/fx/exitscreen");
+      this.paraexit = false;
+      this.Sonidos = sonidos;
+      data.datos.puedepausarse = true;
+      data.datos.asignarVariable("bonus", 0);
+      this.pistola = content.Load<Texture2D>("graficos/items/pistola");
+      this.magdalena = content.Load<Texture2D>("graficos/items/magdalena");
+      this.llave = content.Load<Texture2D>("graficos/items/llave");
+      string[][] strArray1 = content.Load<string[][]>("datos/gamescreens/niveles");
+      List<int> intList = new List<int>();
+      int index1 = 0;
+      for (; index1 < strArray1[0].Length; ++index1)
+        intList.Add(int.Parse(strArray1[0][index1]));
+      this.niveles = intList.ToArray();
+      this.nivel = 1;
+      this.maxp = 30;
+
+      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      {
+        if (this.xp > this.niveles[index2])
+        {
+          this.nivel = 10 - index2;
+          if (index2 + 1 < this.niveles.Length)
+            this.maxp = this.niveles[index2 + 1];
+          else
+            this.maxp = this.niveles[this.niveles.Length - 1];
+          break;
+        }
+      }
+
+      if (data.datos.numerosRapidos.ContainsKey("nivel"))
+        data.datos.numerosRapidos["nivel"] = this.nivel;
+      else
+        data.datos.numerosRapidos.Add("nivel", this.nivel);
+      this.xp = data.datos.obtenerVariable("experiencia");
+      this.nivel = 1;
+
+      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      {
+        if (this.xp > this.niveles[index2])
+        {
+          this.nivel = 10 - index2;
+          data.datos.numerosRapidos["nivel"] = this.nivel;
+          this.maxp = this.niveles[10 - this.nivel - 1];
+          break;
+        }
+      }
+
+      if (data.datos.obtenerVariable("hp") == 0)
+        data.datos.asignarVariable("hp", 5 + this.nivel);
+      this.hp = data.datos.obtenerVariable("hp");
+      this.deportivos = data.datos.obtenerVariable("deportivos");
+      this.dinero = data.datos.obtenerVariable("dinero");
+
+      this.font = content.Load<SpriteFont>("fuentes/digitalwatch");
+      this.fontb = content.Load<SpriteFont>("fuentes/digitalwatchb");
+      string[][] strArray2 = content.Load<string[][]>("datos/gamescreens/mensajeswatch");
+      int index3 = 0;
+
+      for (; index3 < strArray2.Length; ++index3)
+      {
+        if (idioma.Equals("esp"))
+          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][1]);
+        else
+          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][2]);
+      }
+      string[][] strArray3 = content.Load<string[][]>("datos/gamescreens/" + nombre);
+      this.fondo = content.Load<Texture2D>("graficos/fondos/" + strArray3[0][0]);
+
+      if (strArray3[0].Length > 1 && strArray3[0][1] != "none")
+      {
+        string[] strArray4 = strArray3[0][1].Split(';');
+        int index4 = 0;
+        for (; index4 < strArray4.Length; ++index4)
+        {
+          string key = strArray4[index4];
+          this.tiendas.Add(key, new Tienda(content.Load<string[][]>("datos/watchshops/" + key)));
+        }
+      }
+
+      int nivel = this.nivel;
+      int index5 = 0;
+      for (; index5 < strArray3[1].Length; ++index5)
+        this.follarines.Add(new Follarin(content.Load<string[][]>("datos/kekos/" + strArray3[1][index5].Split('#')[0]), content, nivel, strArray3[1][index5], ref sonidos));
+      if (strArray3.Length > 2 && strArray3[2][0] != "none")
+      {
+        int index4 = 0;
+        for (; index4 < strArray3[2].Length; ++index4)
+        {
+          string[] strArray4 = strArray3[2][index4].Split('|');
+          this.objetivos.Add(strArray4[0].Split('#'));
+          this.consecuencias.Add(strArray4[1]);
+        }
+      }
+
+      this.madalena = data.datos.obtenerInterruptor("magdalena");
+      this.candao = data.datos.obtenerInterruptor("llave");
+      this.comprobarAccion();
+      this._previo = GamePad.GetState(mando);
+      this.Idioma = idioma;
+    }
+
+    /// <summary>
+    /// Returns "none" to stay on this screen, or otherwise the name of the next screen or command.
+    /// </summary>
+    public string update(GameTime time, DataBase data, PlayerIndex mando)
+    {
+      // While the quit prompt is open, only confirm and cancel are read. The game itself is
+      // frozen. previo and kprevio track edges here, kept apart from _previo and _kprevio used in
+      // play, so a press counts only on the frame it goes down.
+      if (this.paraexit)
+      {
+        if (GamePad.GetState(mando).IsButtonDown(Buttons.B) && !this.previo.IsButtonDown(Buttons.B))
+          this.paraexit = false;
+
+        if (GamePad.GetState(mando).IsButtonDown(Buttons.A) && !this.previo.IsButtonDown(Buttons.A))
+          return "amp/menuprincipal";
+
+        if (Keyboard.GetState().IsKeyDown(Keys.Escape) && !this.kprevio.IsKeyDown(Keys.Escape))
+          this.paraexit = false;
+
+        if (Keyboard.GetState().IsKeyDown(Keys.Enter) && !this.kprevio.IsKeyDown(Keys.Enter))
+          return "amp/menuprincipal";
+
+        this.previo = GamePad.GetState(mando);
+        this.kprevio = Keyboard.GetState();
+        return "none";
+      }
+      else
+      {
+        if (GamePad.GetState(mando).IsButtonDown(Buttons.Back) && !this._previo.IsButtonDown(Buttons.Back))
+          this.paraexit = true;
+
+        if (Keyboard.GetState().IsKeyDown(Keys.Escape) && !this._kprevio.IsKeyDown(Keys.Escape))
+          this.paraexit = true;
+
+        this.deportivos = data.datos.obtenerVariable("deportivos");
+
+        // Going past 99 deportivos ends the game through the final sequence.
+        if (this.deportivos > 99)
+          return MetodosEstaticos.ejecutaTodo("dlc/final", data);
+
+        // A non-"none" weakmessage is taken once and reset, so each message restarts the 3000 ms
+        // display window once.
+        if (data.datos.datosRapidos.ContainsKey("weakmessage") && data.datos.datosRapidos["weakmessage"] != "none")
+        {
+          this.weakMessage = data.datos.datosRapidos["weakmessage"];
+          data.datos.datosRapidos["weakmessage"] = "none";
+          this.weakMessageTime = 0.0f;
+        }
+
+        if ((double)this.weakMessageTime < 3000.0)
+          this.weakMessageTime += (float)time.ElapsedGameTime.TotalMilliseconds;
+
+        this.xp = data.datos.obtenerVariable("experiencia");
+        this.nivel = 1;
+
+        int index1;
+        for (index1 = 0; index1 < this.niveles.Length; ++index1)
+        {
+          if (this.xp > this.niveles[index1])
+          {
+            this.nivel = 10 - index1;
+            data.datos.numerosRapidos["nivel"] = this.nivel;
+            this.maxp = this.niveles[10 - this.nivel - 1];
+            break;
+          }
+        }
+        if (this.nivel > data.datos.numerosRapidos["nivel"])
+        {
+          string val = "up to level " + (object)this.nivel + "!";
+          if (!data.datos.datosRapidos.ContainsKey("weakmessage"))
+            data.datos.datosRapidos.Add("weakmessage", val);
+          else
+            data.datos.datosRapidos["weakmessage"] = val;
+          data.datos.numerosRapidos["nivel"] = this.nivel;
+        }
+        this.madalena = data.datos.obtenerInterruptor("magdalena");
+        this.candao = data.datos.obtenerInterruptor("llave");
+        this.hp = data.datos.obtenerVariable("hp");
+
+        // At hp 0 or below, a held muffin is used up and sets hp back to 4. Without one, the
+        // game-over sequence runs.
+        if (data.datos.obtenerVariable("hp") <= 0)
+        {
+          if (data.datos.obtenerInterruptor("magdalena"))
+          {
+            if (!data.datos.datosRapidos.ContainsKey("weakmessage"))
+              data.datos.datosRapidos.Add("weakmessage", "delicious muffin!");
+            else
+              data.datos.datosRapidos["weakmessage"] = "delicious muffin!";
+            data.datos.asignarVariable("hp", 4);
+            data.datos.asignarInterruptor("magdalena", false);
+          }
+          else
+            return MetodosEstaticos.ejecutaTodo("dlc/gameover", data);
+        }
+
+        this.dinero = data.datos.obtenerVariable("dinero");
+        // Each goal is a list of character names. It fires once none of those characters is
+        // currently created. A consequence starting with '@' spawns the named character, and any
+        // other consequence is run as a command that leaves this screen.
+        if (this.objetivos.Count > 0)
+        {
+          // If a goal names a character not yet created when the screen opened, checks wait until
+          // that character exists. Otherwise the goal would fire at once.
+          if (this.mastuerzocreado)
+          {
+            this.actualizarAccion();
+          }
+          else
+          {
+            int index2 = 0;
+            foreach (string[] strArray in this.objetivos)
+            {
+              bool flag = true;
+              foreach (string str in strArray)
+              {
+                foreach (Follarin follarin in this.follarines)
+                {
+                  Follarin x = follarin;
+                  if (str.Equals(x.Nombre) && x.creado)
+                    flag = false;
+                }
+              }
+              if (flag)
+              {
+                if (this.consecuencias[index2].StartsWith("@"))
+                {
+                  string str = this.consecuencias[index2].TrimStart('@');
+                  foreach (Follarin follarin in this.follarines)
+                  {
+                    Follarin x = follarin;
+                    if (str.Equals(x.Nombre))
+                      x.crear();
+                  }
+                }
+                else
+                  return MetodosEstaticos.ejecutaTodo(this.consecuencias[index2], data);
+              }
+              ++index2;
+            }
+          }
+        }
+        // After a direction input, keyboard directions are held off until more than 250 ms have
+        // passed. This gives a key-repeat delay.
+        if (!this.permitirTeclado)
+        {
+          this.controlTeclado += (float)time.ElapsedGameTime.TotalMilliseconds;
+          if ((double)this.controlTeclado > 250.0)
+          {
+            this.permitirTeclado = true;
+            this.controlTeclado = 0.0f;
+          }
+        }
+        // The input arrays are read against the previous frame's state before that state is
+        // replaced. The replacement must follow, or every held button would look new.
+        bool[] flagArray1 = MetodosEstaticos.dir(mando, this._previo, this._kprevio, data, this.permitirTeclado);
+        bool[] flagArray2 = MetodosEstaticos.botons(mando, this._previo, this._kprevio, data);
+        this._previo = GamePad.GetState(mando);
+        this._kprevio = Keyboard.GetState();
+        if (flagArray1[0] || flagArray1[1] || (flagArray1[2] || flagArray1[3]))
+          this.permitirTeclado = false;
+        foreach (Follarin follarin in this.follarines)
+        {
+          Follarin x = follarin;
+          // A character returning true hands over the next screen through dataRapida. The value is
+          // reset so the next reader does not repeat it.
+          if (x.update(time, this.follarines, flagArray2, flagArray1, data, ref this.mensajeaMostrar, this.tiendas, ref this.Sonidos))
+          {
+            string dataRapida = data.datos.dataRapida;
+            data.datos.dataRapida = "none";
+            return dataRapida;
+          }
+          // Characters report a message key through mensajeaMostrar. A new key starts page 0. The
+          // same key reported again advances one page, and past the last page the message closes.
+          // A different key restarts with that message.
+          if (this.mensajeaMostrar != "none" && this.mensajeEnProceso == "none")
+          {
+            this.cuenta = 0;
+            this.acumular = this.prepararMensaje();
+            this.mensajeEnProceso = this.mensajeaMostrar;
+            this.mensajeaMostrar = "none";
+          }
+          else if (this.mensajeEnProceso != "none")
+          {
+            if (this.mensajeaMostrar.Equals(this.mensajeEnProceso))
+            {
+              ++this.cuenta;
+              if (this.cuenta > this.acumular)
+              {
+                this.mensajeEnProceso = "none";
+                this.listaMensajes = (string[])null;
+              }
+              this.mensajeaMostrar = "none";
+            }
+            else if (this.mensajeaMostrar != "none")
+            {
+              this.cuenta = 0;
+              this.acumular = this.prepararMensaje();
+              this.mensajeEnProceso = this.mensajeaMostrar;
+              this.mensajeaMostrar = "none";
+            }
+          }
+        }
+        return "none";
+      }
+    }
+
+    /// <summary>
+    /// Layer depth 1 puts the prompt, text and items above the background at depth 0 when the batch
+    /// sorts by depth.
+    /// </summary>
+    public void dibujar(SpriteBatch pantalla)
+    {
+      if (this.paraexit)
+        pantalla.Draw(this.exitscreen, new Vector2(445f, 310f), new Rectangle?(), Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.Draw(this.fondo, Vector2.Zero, new Rectangle?(), Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 0.0f);
+      foreach (Follarin follarin in this.follarines)
+        follarin.dibujar(pantalla);
+      if (this.listaMensajes != null)
+      {
+        // The same text is drawn twice, one pixel apart, to thicken it.
+        pantalla.DrawString(this.font, this.listaMensajes[this.cuenta], new Vector2(256f, 113f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+        pantalla.DrawString(this.font, this.listaMensajes[this.cuenta], new Vector2(255f, 112f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      }
+      else if ((double)this.weakMessageTime < 3000.0)
+        pantalla.DrawString(this.font, this.weakMessage, new Vector2(256f, 113f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      // Money above 999999 and experience above 12000 are not drawn.
+      if (this.dinero <= 999999)
+        pantalla.DrawString(this.fontb, "$ " + (object)this.dinero, new Vector2(841f, 184f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "HP " + (object)this.hp, new Vector2(841f, 137f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      if (this.xp <= 12000)
+        pantalla.DrawString(this.fontb, "EXP " + (object)this.xp + "/" + (object)this.maxp, new Vector2(841f, 161f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "LV " + (object)this.nivel, new Vector2(841f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, this.deportivos.ToString(), new Vector2(942f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "obj a", new Vector2(607f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "obj b", new Vector2(685f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "obj c", new Vector2(762f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.Draw(this.pistola, new Vector2(616f, 152f), new Rectangle?(), Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      if (this.candao)
+        pantalla.Draw(this.llave, new Vector2(690f, 157f), new Rectangle?(), Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      if (!this.madalena)
+        return;
+      pantalla.Draw(this.magdalena, new Vector2(770f, 153f), new Rectangle?(), Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+    }
+
+    /// <summary>
+    /// Splits the current message on '|' into pages and wraps each page to 329 pixels. It returns
+    /// the last page index, so "a|b|c" gives 2. The key must exist in listadoTextos or the lookup
+    /// throws.
+    /// </summary>
+    public int prepararMensaje()
+    {
+      GameWatchScreen watchScreen = this;
+      string text = this.listadoTextos[this.mensajeaMostrar];
+      char[] chArray = new char[1]{ '|' };
+      watchScreen.listaMensajes = text.Split(chArray);
+      for (int index = 0; index < this.listaMensajes.Length; ++index)
+        this.listaMensajes[index] = MetodosEstaticos.WrapText(this.font, this.listaMensajes[index], 329f);
+      return this.listaMensajes.Length - 1;
+    }
+
+    /// <summary>
+    /// Sets mastuerzocreado and remembers the name when any goal names a character that is not
+    /// created. If several match, the last one found wins.
+    /// </summary>
+    public void comprobarAccion()
+    {
+      foreach (string[] strArray in this.objetivos)
+      {
+        foreach (string str in strArray)
+        {
+          foreach (Follarin follarin in this.follarines)
+          {
+            if (str.Equals(follarin.Nombre) && !follarin.creado)
+            {
+              this.mastuerzocreado = true;
+              this.mastuerzo = str;
+            }
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// Clears the wait once the remembered character has been created, so goal checks resume on the
+    /// next update.
+    /// </summary>
+    public void actualizarAccion()
+    {
+      foreach (Follarin follarin in this.follarines)
+      {
+        if (this.mastuerzo.Equals(follarin.Nombre) && follarin.creado)
+          this.mastuerzocreado = false;
+      }
+    }
+  }
+}
