@@ -35,12 +35,12 @@ namespace Modos {
                 PilaNombres = new string[files.Length];
                 for (int i = 0; i < files.Length; i++) {
                     vacio = false;
-                    // Turns "Content/audios/dir\name.ext" into the asset path "audios/dir/name".
-                    // This depends on '/' before the folder and '\' before the file.
-                    String[] gut = files[i].Split('/');
+                    // Turns "Content/audios/dir\name.ext" (or ".../dir/name.ext") into the asset
+                    // path "audios/dir/name".
+                    String[] gut = files[i].Split(new char[] { '/' }, 3);
                     StringBuilder path =new StringBuilder();
                     path.Append(gut[1]); path.Append("/");
-                    String[] sustitum = gut[2].Split('\\');
+                    String[] sustitum = gut[2].Split(new char[] { '\\', '/' });
                     path.Append(sustitum[0]); path.Append("/");
                     String nombre = sustitum[1].Split('.')[0];
                     path.Append(nombre);

@@ -33,14 +33,13 @@ namespace Modos
                     for (int i = 0; i < fuentes.Length; i++)
                     {
 
-                        // The file path must have the form "Content/fuentes/dir\file.ext". That
-                        // becomes the asset name "fuentes/dir/file". Any other separators break
-                        // the split.
-                        string[] spliter = fuentes[i].Split('/');
+                        // The file path "Content/fuentes/dir\file.ext" (or with '/' before the
+                        // file) becomes the asset name "fuentes/dir/file".
+                        string[] spliter = fuentes[i].Split(new char[] { '/' }, 3);
                         StringBuilder path = new StringBuilder();
                         path.Append(spliter[1]);
                         path.Append("/");
-                        string[] spliter2 = spliter[2].Split('\\');
+                        string[] spliter2 = spliter[2].Split(new char[] { '\\', '/' });
                         path.Append(spliter2[0]);
                         path.Append("/");
 

@@ -28,13 +28,13 @@ namespace Modos
                     {
                         string archivo = files[i];
 
-                        string[] datos = archivo.Split('/');
+                        string[] datos = archivo.Split(new char[] { '/' }, 3);
 
                         StringBuilder quetravida = new StringBuilder();
                         quetravida.Append(datos[1]);
                         quetravida.Append("/");
 
-                        string[] sub = datos[2].Split('\\');
+                        string[] sub = datos[2].Split(new char[] { '\\', '/' });
                         quetravida.Append(sub[0]);
                         quetravida.Append("/");
 

@@ -39,7 +39,7 @@ namespace Perlora_noFrost
             screenAncho = 1280;
           
             // carga los dibujos de las particulas
-            String[] archivos = System.IO.Directory.GetFiles("content\\graficos\\particulas");
+            String[] archivos = System.IO.Directory.GetFiles("Content/graficos/particulas");
 
          
             // Both arrays share an index: nombresDibujoParticula[i] names dibujosParticula[i].
@@ -52,7 +52,7 @@ namespace Perlora_noFrost
                 // For a path such as "content\graficos\particulas\gota.png", the fourth segment is
                 // "gota.png" and the text before the first dot, "gota", becomes both the lookup
                 // name and the content asset name.
-                String[] linea = (archivos[i].Split('\\'))[3].Split('.');
+                String[] linea = (archivos[i].Split(new char[] { '\\', '/' }))[3].Split('.');
                 nombresDibujoParticula[i]=linea[0];
                 dibujosParticula[i] = Content.Load<Texture2D>("graficos\\particulas\\" + linea[0]);
                 i++;

@@ -19,7 +19,7 @@ using Modos.Menus;
 using Modos.portopiaModesinPagar;
 using Modos.secundariosBizarros;
 using AlneDor;
-using Welrovo_noFrost;
+using Perlora_noFrost;
 
 namespace JalsaVia
 {
@@ -273,7 +273,7 @@ namespace JalsaVia
 						if (Gamer.SignedInGamers[mandoActivo] != jugador)
 						{
 							segundoModo.Unload();
-							secundario = new MenuPrincipl("menuprincipal", data, segundoModo, mandoActivo, idioma, activabasico: true);
+							secundario = new MenuPrincipl("menuprincipal", data, segundoModo, mandoActivo, idioma, reinicio: true);
 							asignadoJugador = false;
 							return false;
 						}
@@ -287,7 +287,7 @@ namespace JalsaVia
 						{
 							if (!Guide.IsVisible)
 							{
-								Guide.ShowSignIn(1, showOnlineOnly: false);
+								Guide.ShowSignIn(1, false);
 							}
 						}
 						else
@@ -775,11 +775,11 @@ namespace JalsaVia
 				segundoModo.Unload();
 				// The new main mode loads into segundoModo, not primerModo, so any later overlay
 				// command unloads its content.
-				principal = new MenuPrincipl(g[1], data, segundoModo, mandoActivo, idioma, activabasico: true);
+				principal = new MenuPrincipl(g[1], data, segundoModo, mandoActivo, idioma, reinicio: true);
 				break;
 			case "ama":
 				segundoModo.Unload();
-				secundario = new MenuPrincipl(g[1], data, segundoModo, mandoActivo, idioma, activabasico: false);
+				secundario = new MenuPrincipl(g[1], data, segundoModo, mandoActivo, idioma, reinicio: false);
 				break;
 			case "gyw":
 				data.datos.cancionActiva = "stop";

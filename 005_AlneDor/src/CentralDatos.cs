@@ -129,16 +129,16 @@ namespace AlneDor
         /// </summary>
         private string[] cargaNombres(ContentManager Content, string carpeta)
         {
-            if (Directory.Exists(Content.RootDirectory + "\\datos\\" + carpeta))
+            if (Directory.Exists(Content.RootDirectory + "/datos/" + carpeta))
             {
-                string[] DD = Directory.GetFiles(Content.RootDirectory + "\\datos\\" + carpeta);
+                string[] DD = Directory.GetFiles(Content.RootDirectory + "/datos/" + carpeta);
                 string[][] NMN = new string[DD.Length][];
                 for (int x = 0; x < NMN.Length; x++)
                 {
                     // Drops the first path segment, the content root, so the remainder loads
                     // relative to the content manager. Splitting at '.' then removes the
                     // extension.
-                    string[] SP = DD[x].Split('\\');
+                    string[] SP = DD[x].Split(new char[] { '\\', '/' });
                     StringBuilder SNP = new StringBuilder();
                     for(int s=1;s<SP.Length;s++){
                         SNP.Append(SP[s]+"\\");

@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework;
 using IxraBex;
-using IxraBex.Pantallas;
 
 namespace AlneDor
 {

@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using AlneDor;
+using Modos.bridanex;
 
 namespace Modos.AventuraGrafica
 {

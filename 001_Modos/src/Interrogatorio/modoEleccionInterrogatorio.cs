@@ -2,10 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
-using Temporizador;
-using Sintonizador;
-using Grafix;
-using General_Perlora;
 using AlneDor;
 
 namespace Modos.Interrogatorio

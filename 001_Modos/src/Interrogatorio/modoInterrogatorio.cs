@@ -944,9 +944,9 @@ namespace Modos.Interrogatorio
             pantalla.DrawString(this.Font, write.ToString(), new Vector2(260+plus, 615-60*numero), complex, 
                 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.05f);
             pantalla.DrawString(this.Font, write.ToString(), new Vector2(260 + plus-2, 615 - 60 * numero-2), 
-                new Color(0,0,0,complex.A), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.04f);
+                new Color(0,0,0,(int)complex.A), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.04f);
             pantalla.DrawString(this.Font, write.ToString(), new Vector2(260 + plus+2, 615 - 60 * numero+2), 
-                new Color(0,0,0,complex.A), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.04f);
+                new Color(0,0,0,(int)complex.A), 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.04f);
         }
         private void dibujarValores(SpriteBatch pantalla)
         {

@@ -1,7 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Grafix;
-using Matematicas;
 using AlneDor;
 
 namespace Modos.Menus

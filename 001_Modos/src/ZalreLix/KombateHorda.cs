@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using System;
 using System.Collections.Generic;
-using Modos.Renderizados;
 using System.Linq;
 using System.Text;
 using System.Threading;

@@ -2,12 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Content;
-using Grafix;
-using Fisicas;
 using AlneDor;
-using Matematicas;
-using Sintonizador;
-using Temporizador;
 
 namespace Modos.ZalreLix
 {

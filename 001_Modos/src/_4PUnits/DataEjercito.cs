@@ -49,7 +49,7 @@ namespace Modos._4PUnits
        /// </summary>
        private string unidadesACadena()
        {
-           DataUnidad[] unidades = unidades();
+           DataUnidad[] unidades = this.unidades();
            StringBuilder buildUnidad = new StringBuilder();
 
            for (int j = 0; j < unidades.Length; j++)

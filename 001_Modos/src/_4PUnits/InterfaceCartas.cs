@@ -1,5 +1,4 @@
 using System;
-using PerlinoramaScojonvm;
 
 using System.Linq;
 using Microsoft.Xna.Framework;

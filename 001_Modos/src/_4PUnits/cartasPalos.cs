@@ -1,9 +1,6 @@
-using Grafix;
-using Sintonizador;
 using AlneDor;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Matematicas;
 
 namespace Modos._4PUnits
 {

@@ -1,10 +1,6 @@
-using Grafix;
-using Sintonizador;
 using AlneDor;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Matematicas;
-using Modos._2Dverdades;
 
 namespace Modos._4PUnits
 {

@@ -1,12 +1,7 @@
 using System;
-using Grafix;
-using Matematicas;
-using Sintonizador;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using AlneDor;
-using General_Perlora;
-using Temporizador;
 using Modos.cnpturnos;
 
 namespace Modos.bridanex

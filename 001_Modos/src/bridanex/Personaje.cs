@@ -6,10 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Audio;
-using Perlora.Accion;
-using Perlora.Accion.Objetivo;
-using Perlora.Interface;
-using Perlora.Controles;
 
 namespace Modos.bridanex
 {
@@ -48,6 +44,15 @@ namespace Modos.bridanex
         public Estado[] listaestados;
         public Perk[] listaperks;
         public List<RegistroReceso> recesos = new List<RegistroReceso>();
+        /// <summary>
+        /// Sprite of the character in the graphic adventure, loaded from graficos/personajes/ +
+        /// dibujo. Only the ContentManager constructor sets it.
+        /// </summary>
+        private Texture2D imagen;
+        /// <summary>
+        /// Top-left corner of the sprite on the 1280x720 screen in the graphic adventure.
+        /// </summary>
+        public Vector2 posicion;
 
         /// <summary>
         /// constructor de personaje en reloads
@@ -101,6 +106,34 @@ namespace Modos.bridanex
             string[] brack = datos[6].Split('|');
             foreach(String s in brack)
                 tipos.Add(s);
+        }
+
+        /// <summary>
+        /// constructor de personaje en la aventura grafica
+        /// Reads one row of datos/registroAventura/personajes exactly as the other constructor
+        /// reads it (nombre|nombreing|descripesp|descripingles|dibujo|ficha|tipos), with the sheet
+        /// taken from the row itself. The adventure does not fight, so the equipment defaults to
+        /// no weapons, accessories or perks and a bare armour with no bonuses; the weapon lookups
+        /// in obtenerPuntuacion and the rest therefore must not be used on this character.
+        /// Loads the texture graficos/personajes/ + dibujo (datos[4]) and stands the character on
+        /// the floor line at the bottom of the screen, centred.
+        /// </summary>
+        public Personaje(ContentManager content, string[] registro)
+            : this(registro, null, new IArma[0], new Accesorio[0], new Armadura(), new Perk[0])
+        {
+            this.coraza.bonifs = new ElementoBonificador[0];
+            imagen = content.Load<Texture2D>("graficos/personajes/" + dibujo);
+            posicion = new Vector2(640 - imagen.Width / 2, 720 - imagen.Height);
+        }
+
+        /// <summary>
+        /// Draws the adventure sprite at posicion. As with the stick elements of the scene, the
+        /// depth comes from the foot line (a foot at Y 300 gives 0.3), so the character sorts in
+        /// front of or behind the scenery by height, and always above the background layers.
+        /// </summary>
+        public void dibujar(SpriteBatch pantalla)
+        {
+            pantalla.Draw(imagen, posicion, null, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, (posicion.Y + imagen.Height) * 0.001f);
         }
 
 

@@ -1,9 +1,6 @@
-using Grafix;
 using AlneDor;
-using Matematicas;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Temporizador;
 
 namespace Modos.cnpturnos
 {

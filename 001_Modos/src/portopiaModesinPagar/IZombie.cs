@@ -1,10 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Grafix;
-using Fisicas;
-using General_Perlora;
-using Matematicas;
 using AlneDor;
 
 namespace Modos.portopiaModesinPagar

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 
 using AlneDor;
-using PerloraEng.screens;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;

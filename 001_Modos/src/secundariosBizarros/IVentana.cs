@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using Fisicas;
-using Grafix;
 using AlneDor;
 using Microsoft.Xna.Framework.Input;
 

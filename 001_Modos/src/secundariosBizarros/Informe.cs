@@ -12,7 +12,7 @@ namespace Modos.secundariosBizarros
     /// Scrollable report screen built from a data file: row 0 holds background, font, final effect
     /// and text colour; later rows add calculations, sticks, wrapped text, or a block of lines.
     /// </summary>
-    class Informe : IModo
+    public class Informe : IModo
     {
         SpriteFont font;
         Texture2D fondo;

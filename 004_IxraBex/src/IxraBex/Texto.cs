@@ -48,7 +48,7 @@ namespace IxraBex
             // Text of "none-", in any case, draws nothing at all, not even the background.
             if (!text.Equals("none-",System.StringComparison.OrdinalIgnoreCase))
             {
-                p = new Color(fondo.R, fondo.G, fondo.B, 165);
+                p = new Color(fondo.R, fondo.G, fondo.B, (byte)165);
                 pantalla.Draw(pixelBlanco, new Rectangle(80, 0, (int)(1060 * reescalado), (int)(alto * reescalado)), p); ;
                 if (cara != null)
                 {

@@ -1,11 +1,6 @@
 using AlneDor;
-using Matematicas;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Grafix;
-using General_Perlora;
-using Sintonizador;
-using Temporizador;
 
 
 namespace Modos._4PUnits.gestion
