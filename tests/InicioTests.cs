@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Modos;
 using Modos.Interrogatorio;
@@ -27,11 +30,22 @@ namespace Tests
 			Assert.Equal(System.Environment.UserName, Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[Microsoft.Xna.Framework.PlayerIndex.One].Gamertag);
 			f.Pulsar(Keys.Escape);
 			Assert.IsType<modoInterrogatorio>(f.principal);
+			f.Pulsar(Keys.F1);
+			Assert.True(JuegoFixture.Campo<bool>(f.welrovo, "paused"));
+			f.Pulsar(Keys.F1);
+			Assert.False(JuegoFixture.Campo<bool>(f.welrovo, "paused"));
 			f.Pulsar(Keys.Enter);
 			f.Pulsar(Keys.Enter);
 			f.Frames(2);
 			Assert.IsType<MenuPrincipl>(f.principal);
 			Assert.False(f.data.datos.puedepausarse);
+			// Up wraps to the last item, "exit/x": WelrovoGame's Update then answers true.
+			f.Pulsar(Keys.Up);
+			List<Keys> pulsadas = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			pulsadas.Add(Keys.Enter);
+			bool salir = f.welrovo.Update(new GameTime(System.TimeSpan.Zero, System.TimeSpan.FromMilliseconds(16)), f.juego.Content, true);
+			pulsadas.Remove(Keys.Enter);
+			Assert.True(salir);
 		}
 	}
 }
