@@ -289,7 +289,8 @@ namespace Modos.gamewatch
     {
       // While the quit prompt is open, only confirm and cancel are read. The game itself is
       // frozen. previo and kprevio track edges here, kept apart from _previo and _kprevio used in
-      // play, so a press counts only on the frame it goes down.
+      // play, so a press counts only on the frame it goes down. kprevio is also refreshed in play,
+      // so the Escape that opens the prompt does not close it on the next frame.
       if (this.paraexit)
       {
         if (GamePad.GetState(mando).IsButtonDown(Buttons.B) && !this.previo.IsButtonDown(Buttons.B))
@@ -440,7 +441,7 @@ namespace Modos.gamewatch
         bool[] flagArray1 = MetodosEstaticos.dir(mando, this._previo, this._kprevio, data, this.permitirTeclado);
         bool[] flagArray2 = MetodosEstaticos.botons(mando, this._previo, this._kprevio, data);
         this._previo = GamePad.GetState(mando);
-        this._kprevio = Keyboard.GetState();
+        this._kprevio = this.kprevio = Keyboard.GetState();
         if (flagArray1[0] || flagArray1[1] || (flagArray1[2] || flagArray1[3]))
           this.permitirTeclado = false;
         foreach (Follarin follarin in this.follarines)

@@ -50,7 +50,7 @@ namespace Modos.secundariosBizarros
             string[][] stream = content.Load<string[][]>("datos/secundarios/informes/" + nombre); 
             fondo = content.Load<Texture2D>("graficos/fondos/" + stream[0][0]);
             font = content.Load<SpriteFont>("fuentes/informes/" + stream[0][1]);
-            colorfuente = (Color)Enum.Parse(typeof(Color), stream[0][3], true);
+            colorfuente = MetodosEstaticos.obtenerColorTexto(stream[0][3]);
             efectofinal = stream[0][2];
             // Parsing is stateful: after a "lineas" row, rows are read as "linea"/"var" until
             // "fin", so row order in the file matters. Unknown row types are ignored.
