@@ -203,9 +203,9 @@ namespace Perlora_noFrost
             String[] ordenSplit;
             if (particulas.particleEmitterList != null && particulas.particleEmitterList.Count > 0)
             {
-                for (int i = 0; i < nombresDibujoParticula.Length; i++)
+                for (int i = 0; i < particulasVivas.Count; i++)
                 {
-                    if (orden.Equals(nombresDibujoParticula[i], StringComparison.OrdinalIgnoreCase))
+                    if (orden.Equals(particulasVivas[i], StringComparison.OrdinalIgnoreCase))
                     {
                         particulas.particleEmitterList[i].Active = activar;
                         return;

@@ -785,7 +785,7 @@ namespace AlneDor
             datos.asignarVariable("volumensonidofx", 1);
             // This makes the next Update with a device reload cfgaudio.sav.
             opcionescargadas = false;
-            interdata = null;
+            interdata = "none";
             tempForLoad = null;
         }
 
