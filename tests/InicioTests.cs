@@ -22,7 +22,7 @@ namespace Tests
 		[Fact]
 		public void DeLaIntroAlDialogoYAlMenuPrincipal()
 		{
-			f.juego.welrovo = new JalsaVia.WelrovoGame(f.juego.Content);
+			f.NuevaPartida();
 			Assert.IsType<FirstIntro>(f.principal);
 			f.Pulsar(Keys.Left);
 			f.Pulsar(Keys.Enter);

@@ -28,6 +28,14 @@ namespace Tests
 
 		public WelrovoGame welrovo => juego.welrovo;
 
+		/// <summary>A new WelrovoGame joined to the program as the start joins it, back at the intro.</summary>
+		public void NuevaPartida()
+		{
+			juego.Components.Remove(welrovo.clima.particulas);
+			juego.welrovo = new WelrovoGame(juego.Content);
+			juego.Components.Add(welrovo.clima.AsignarComponentesparticula(juego));
+		}
+
 		/// <summary>Runs frames of the whole program (WelrovoGame's Update and Draw).</summary>
 		public void Frames(int n)
 		{

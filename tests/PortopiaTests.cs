@@ -25,9 +25,6 @@ namespace Tests
 		public PortopiaTests(JuegoFixture f)
 		{
 			this.f = f;
-			// A test that builds a new WelrovoGame leaves its weather without the particle component the start gives it.
-			if (f.welrovo.clima.particulas == null)
-				f.juego.Components.Add(f.welrovo.clima.AsignarComponentesparticula(f.juego));
 		}
 
 		private GestionClima clima => f.welrovo.clima;

@@ -20,7 +20,7 @@ namespace Tests
 		public VariosTests(JuegoFixture f)
 		{
 			this.f = f;
-			f.juego.welrovo = new JalsaVia.WelrovoGame(f.juego.Content);
+			f.NuevaPartida();
 		}
 
 		/// <summary>Holds a key down for n frames, as a real key press lasts, then releases it.</summary>

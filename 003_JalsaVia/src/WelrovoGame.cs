@@ -181,13 +181,13 @@ namespace JalsaVia
 					// "tema". This relies on the root being a single segment and on GetFiles
 					// joining the file with '\'.
 					string road = cancOn[i];
-					string[] palabras = road.Split('/');
+					string[] palabras = road.Split(new char[] { '/' }, 4);
 					StringBuilder sb = new StringBuilder();
 					sb.Append(palabras[1]);
 					sb.Append("/");
 					sb.Append(palabras[2]);
 					sb.Append("/");
-					string[] tempo = palabras[3].Split(new char[1] { '\\' });
+					string[] tempo = palabras[3].Split(new char[] { '\\', '/' });
 					sb.Append(tempo[0]);
 					sb.Append("/");
 					string nombreCadena = tempo[1].Split('.')[0];
@@ -715,6 +715,7 @@ namespace JalsaVia
 				positionLoad.X = 0;
 				clima.parar();
 				segundoModo.Unload();
+				data.datos.canciones = canciones.Keys.ToArray();
 				secundario = new Menu(segundoModo, idioma, mandoActivo, data);
 				break;
 			case "dialogo":

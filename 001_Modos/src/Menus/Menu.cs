@@ -136,7 +136,7 @@ namespace Modos.Menus
                 }
                 if (interaccion.StartsWith(@"mus/"))
                 {
-                    return interaccion;
+                    return MetodosEstaticos.ejecutaTodo(interaccion, data);
                 }
                 if (interaccion.StartsWith(@"back/"))
                 {

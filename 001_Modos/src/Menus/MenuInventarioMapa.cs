@@ -101,13 +101,13 @@ namespace Modos.Menus
                 imagenDescripcion = new Texture2D[rutas.Length];
                 descripciones = new string[rutas.Length];
                 for (int i = 0; i < rutas.Length; i++) {
-                    // This expects exactly the form Content/graficos/objetosGrandes\name.ext; any
-                    // other separator layout throws on the fixed indexes.
-                    string[] fin = rutas[i].Split('/');
+                    // This expects the form Content/graficos/objetosGrandes\name.ext (or with '/'
+                    // before the name); any other layout throws on the fixed indexes.
+                    string[] fin = rutas[i].Split(new char[] { '/' }, 3);
                     StringBuilder builder = new StringBuilder();
                     builder.Append(fin[1]);
                     builder.Append("/");
-                    string[] fin2 = fin[2].Split('\\');
+                    string[] fin2 = fin[2].Split(new char[] { '\\', '/' });
                     builder.Append(fin2[0]);
                     builder.Append("/");
                     string fin3 = fin2[1].Split('.')[0];
