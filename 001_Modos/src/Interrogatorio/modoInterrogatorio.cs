@@ -468,16 +468,15 @@ namespace Modos.Interrogatorio
                             ejecutarEleccion(data, opcion(t));
                     break;
                 case modoEleccionInterrogatorio.eleccionRueda:
-                    // The wheel is rebuilt from scratch each frame, but only while one exists.
-                    // enviar then discards it, and moves the pointer only when the wheel returns a
-                    // line number above 0.
+                    // The wheel is built when none exists. enviar moves the pointer and discards
+                    // the wheel only when the wheel returns a line number above 0.
                     actualizarRueda(data, mando);
                     enviar(ruedaActual.update(t));
                     break;
                 case modoEleccionInterrogatorio.eleccionTemporal:
-                    // Entering a timed choice after an earlier timeout: restart the countdown at
-                    // 2.5 seconds.
-                    if (contadorFinal < -500) contadorFinal = 2500;
+                    // Entering a timed choice (first time, or after an earlier timeout): start the
+                    // countdown at 2.5 seconds.
+                    if (contadorFinal <= 0) contadorFinal = 2500;
                     seAcabaelTiempo(time, data, t);
                     break;
                 case modoEleccionInterrogatorio.animacionPura:
@@ -1010,8 +1009,11 @@ namespace Modos.Interrogatorio
         }
         private void enviar(int resultado)
         {
-            if (resultado > 0) this.puntero = resultado;
-            this.ruedaActual = null;
+            if (resultado > 0)
+            {
+                this.puntero = resultado;
+                this.ruedaActual = null;
+            }
         }
         /// <summary>
         /// Options come from the Spanish text split on '|', whatever the language. Only options
@@ -1019,7 +1021,7 @@ namespace Modos.Interrogatorio
         /// </summary>
         private void actualizarRueda(DataBase data,PlayerIndex Mando)
         {
-            if (this.ruedaActual != null)
+            if (this.ruedaActual == null)
             {
                 string[] abuelo = dialogos[puntero - 1].textoespañol.Split(Convert.ToChar("|"));
                 List<Texture2D> opciones = new List<Texture2D>();
@@ -1044,7 +1046,7 @@ namespace Modos.Interrogatorio
         /// </summary>
         private bool[] condicionesCumplidasLista(DataBase data)
         {
-            bool[] cumplidas=new bool[dialogos[puntero-1].condiciones.Length];
+            bool[] cumplidas=new bool[dialogos[puntero-1].condiciones.Split(';').Length];
             for (int i = 0; i < cumplidas.Length; i++)
                 cumplidas[i] = dialogos[puntero - 1].cumple(data, i);
             return cumplidas;
@@ -1076,7 +1078,11 @@ namespace Modos.Interrogatorio
             if (AjustarContador(time))
             {
                 if (botonPulsado(botones, dialogos[puntero - 1].destino.Length))
+                {
+                    // A choice in time also sets the sentinel, so the clock stops showing.
+                    this.contadorFinal = -500;
                     ejecutarEleccion(data, opcion(botones));
+                }
             }
             else
             {
