@@ -92,9 +92,8 @@ namespace Modos._4PUnits
                 escudo = null;
 
 
-            // The weapon texture is named by the whole first field, including any "|" translated
-            // part.
-            if (dibujararma)  arma = Content.Load<Texture2D>("graficos/armas/" + Reglas[0]);
+            // The weapon texture is named by the Spanish name, the part before any "|".
+            if (dibujararma)  arma = Content.Load<Texture2D>("graficos/armas/" + nombre);
 
 
             coordenadas = new CoordenadasArma(Content, tipo);

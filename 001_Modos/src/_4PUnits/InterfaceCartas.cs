@@ -199,15 +199,14 @@ namespace Modos._4PUnits
             puntero = Content.Load<Texture2D>("graficos/fx/puntero");
             pixelBlanco = Content.Load<Texture2D>("graficos/fx/pixelblanco");
             // Card textures are found by listing the folder, so the file names are the keys for
-            // recuperarDibujo. The split expects paths of the form
-            // "Content/graficos\cartas\name.ext".
+            // recuperarDibujo.
             string[] texturas = Directory.GetFiles("Content/graficos/cartas");
             texturaCartas = new Texture2D[texturas.Length];
             graficosCartas = new string[texturas.Length];
 
             for (int x = 0; x < texturas.Length; x++)
             {
-                string transfo = texturas[x].Split('/')[2].Split('\\')[1].Split('.')[0];
+                string transfo = texturas[x].Split(new char[] { '/' }, 3)[2].Split(new char[] { '\\', '/' })[1].Split('.')[0];
 
                 texturaCartas[x] = Content.Load<Texture2D>("graficos/cartas/" + transfo);
                 graficosCartas[x] = transfo;

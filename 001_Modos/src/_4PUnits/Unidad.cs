@@ -620,6 +620,7 @@ namespace Modos._4PUnits
                                 {
                                     Tempspecials[x] = null;
                                     temporizadores[x] = 0;
+                                    break;
                                 }
                             }
                         }

@@ -123,12 +123,13 @@ namespace Modos._4PUnits
         /// <summary>
         /// Each card fills at most one slot, the first unfilled one it matches, checked in card
         /// order. This is greedy, so a card that could fill a later slot may take an earlier one
-        /// and leave a valid assignment unfound.
+        /// and leave a valid assignment unfound. The cards are packed, so the first empty place
+        /// ends them.
         /// </summary>
         public bool CompruebaSpecial(Carta[] cartas)
         {
             bool[] ok = new bool[numeroCondiciones];
-            for (int i = 0; i < cartas.Length; i++)
+            for (int i = 0; i < cartas.Length && cartas[i] != null; i++)
             {
                 for (int j = 0; j < numeroCondiciones; j++)
                 {

@@ -1,0 +1,190 @@
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Modos._4PUnits;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The card battle (batalla/aliados-enemigos, emitted by a Messenger step). It reads only the pad,
+	/// so the player's moves are made through the card table's own methods.
+	/// </summary>
+	[Collection("Juego")]
+	public class BatallaTests
+	{
+		private readonly JuegoFixture f;
+
+		public BatallaTests(JuegoFixture f)
+		{
+			this.f = f;
+		}
+
+		private static object Llamar(object o, string metodo, params object[] args)
+		{
+			foreach (MethodInfo m in o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance))
+				if (m.Name == metodo && m.GetParameters().Length == args.Length)
+					return m.Invoke(o, args);
+			throw new System.MissingMethodException(metodo);
+		}
+
+		private static void Poner(object o, string campo, object valor)
+		{
+			o.GetType().GetField(campo, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, valor);
+		}
+
+		/// <summary>Opens the battle through WelrovoGame and runs frames until the table has slid in and dealt
+		/// (a frame may run several updates, so the frames are not counted).</summary>
+		private Batalla Abrir()
+		{
+			f.juego.welrovo = new JalsaVia.WelrovoGame(f.juego.Content);
+			f.Comando("batalla/aliados-enemigos");
+			Batalla batalla = Assert.IsType<Batalla>(f.secundario);
+			InterfaceCartas mesa = JuegoFixture.Campo<InterfaceCartas>(batalla, "InterfazDeControl");
+			int n = 0;
+			while (!JuegoFixture.Campo<bool>(mesa, "acaboReparto") && n++ < 600)
+				f.Frames(1);
+			return batalla;
+		}
+
+		/// <summary>Takes the first card on the table and drops it on the named area, as A at the cursor would.</summary>
+		private static void JugarCarta(InterfaceCartas mesa, string combo, Vector2 destino)
+		{
+			Poner(mesa, "cursor", new Vector2(130, 130));
+			Llamar(mesa, "cogerCartaJugador");
+			Poner(mesa, "cursor", destino);
+			Llamar(mesa, "colocarCartasCombo", JuegoFixture.Campo<Carta[]>(mesa, combo == "ataque" ? "ataqueJugador" : "defensaJugador"), combo);
+		}
+
+		[Fact]
+		public void AbreDesdeElComandoReparteYJuegaUnTurno()
+		{
+			Batalla batalla = Abrir();
+			InterfaceCartas mesa = JuegoFixture.Campo<InterfaceCartas>(batalla, "InterfazDeControl");
+			Assert.True(JuegoFixture.Campo<bool>(mesa, "acaboReparto"));
+			Carta[] repartidas = JuegoFixture.Campo<Carta[]>(mesa, "enJuegoJugador");
+			Assert.All(repartidas, Assert.NotNull);
+			Carta primera = repartidas[0];
+
+			JugarCarta(mesa, "ataque", new Vector2(430, 330));
+			JugarCarta(mesa, "defensa", new Vector2(590, 330));
+			Llamar(mesa, "finalizarturno", JuegoFixture.Campo<Ejercito>(batalla, "aliado"), JuegoFixture.Campo<Ejercito>(batalla, "rival"));
+			int n = 0;
+			while (JuegoFixture.Campo<bool>(batalla, "interfaz") && n++ < 200)
+				f.Frames(1);
+			Assert.False(JuegoFixture.Campo<bool>(batalla, "interfaz"));
+			turnoResuelto turno = JuegoFixture.Campo<turnoResuelto>(batalla, "resultado");
+			Assert.Equal(primera.numero, turno.atak1[0].numero);
+			Assert.Equal(primera.palo, turno.atak1[0].palo);
+			// The canvas plays the round (a volley and a charge) and hands back to the table, which deals again.
+			n = 0;
+			while (!JuegoFixture.Campo<bool>(batalla, "interfaz") && n++ < 3000)
+				f.Frames(1);
+			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
+			Assert.Equal(new[] { "dist|0|3", "atac|3|1" }, JuegoFixture.Campo<string[]>(JuegoFixture.Campo<object>(batalla, "lienzo"), "acciones"));
+			f.Frames(2);
+			Assert.NotSame(repartidas, JuegoFixture.Campo<Carta[]>(mesa, "enJuegoJugador"));
+			Assert.Equal("none", batalla.update(new GameTime(), f.data, PlayerIndex.One));
+		}
+	
+
+		/// <summary>Builds a battle directly, in English, without running it.</summary>
+		private Batalla Nueva()
+		{
+			return new Batalla(f.juego.Content, PlayerIndex.One, "ing", "aliados", "enemigos");
+		}
+
+		private static Carta[] Mano(params Carta[] cartas)
+		{
+			Carta[] mano = new Carta[4];
+			cartas.CopyTo(mano, 0);
+			return mano;
+		}
+
+		[Fact]
+		public void ElGeneralSacaNivelYPerksDeSuCampoYDeSuClase()
+		{
+			Batalla batalla = Nueva();
+			General aliado = JuegoFixture.Campo<Ejercito>(batalla, "aliado").Comandante;
+			General rival = JuegoFixture.Campo<Ejercito>(batalla, "rival").Comandante;
+			// "0#veterano": level 1, the class perk of level 1 plus veterano (a permaperk: morale +1).
+			Assert.Equal(1, aliado.nivel);
+			Assert.Equal(new[] { "emboscada", "veterano" }, aliado.Perks);
+			Assert.Equal(2, aliado.bonifMoral);
+			// "40": level 2 and no perks of its own.
+			Assert.Equal(2, rival.nivel);
+			Assert.Equal(new[] { "emboscada", "disciplinado" }, rival.Perks);
+			Assert.Equal(5, rival.mano);
+		}
+
+		[Fact]
+		public void LosCombosAceptanSoloCartasDeApoyo()
+		{
+			InterfaceCartas mesa = JuegoFixture.Campo<InterfaceCartas>(Nueva(), "InterfazDeControl");
+			Carta[] ataque = JuegoFixture.Campo<Carta[]>(mesa, "ataqueJugador");
+			Carta[] defensa = JuegoFixture.Campo<Carta[]>(mesa, "defensaJugador");
+			bool Colocar(Carta[] combo, string cond, Carta carta)
+			{
+				Poner(mesa, "enCursor", carta);
+				Llamar(mesa, "colocarCartasCombo", combo, cond);
+				return JuegoFixture.Campo<Carta>(mesa, "enCursor") == null;
+			}
+			Assert.True(Colocar(ataque, "ataque", new Carta(3, paloCarta.espadas)));
+			Assert.False(Colocar(ataque, "ataque", new Carta(4, paloCarta.espadas)));
+			Assert.True(Colocar(ataque, "ataque", new Carta(5, paloCarta.oro)));
+			// The defending spearmen are "escudado", so a shield card supports the defence.
+			Assert.True(Colocar(defensa, "defensa", new Carta(9, paloCarta.escudos)));
+			Assert.True(Colocar(defensa, "defensa", new Carta(2, paloCarta.escudos)));
+			Assert.True(Colocar(defensa, "defensa", new Carta(5, paloCarta.oro)));
+			// The fourth place takes nothing.
+			Assert.False(Colocar(defensa, "defensa", new Carta(4, paloCarta.oro)));
+		}
+
+		[Fact]
+		public void ElTurnoQuitaTropasSegunCartasUnidadesYArmas()
+		{
+			Batalla batalla = Nueva();
+			Ejercito aliado = JuegoFixture.Campo<Ejercito>(batalla, "aliado");
+			Ejercito rival = JuegoFixture.Campo<Ejercito>(batalla, "rival");
+			Unidad arqueros = aliado.atacante, lanceros = aliado.defensor, enemigoDef = rival.defensor, enemigoAtk = rival.atacante;
+			Carta[] fuerte = Mano(new Carta(10, paloCarta.espadas), new Carta(9, paloCarta.espadas));
+			Carta[] debil = Mano(new Carta(1, paloCarta.espadas));
+			// Archers: 10+9 of swords plus 2 against 3; the bow's sword entry (3, perforante) gets through no armour.
+			turnoResuelto turno = new turnoResuelto("none", "none", "none", "none", fuerte, debil, Mano(new Carta(10, paloCarta.oro)), debil);
+			Assert.Equal(1, ResolverTurno.matarAotros(ref arqueros, ref enemigoDef, turno, false));
+			Assert.Equal(99, enemigoDef.cantidad);
+			Assert.True(enemigoDef.chupar);
+			// The enemy spearmen's gold attack uses the spear's third entry, which stuns for two more frames.
+			Assert.Equal(1, ResolverTurno.matarAotros(ref enemigoAtk, ref lanceros, turno, true));
+			Assert.True(lanceros.comprobarPerk("aturdido"));
+			string[][] perks = f.juego.Content.Load<string[][]>("datos/registrosBatalla/listaPerks");
+			for (int i = 0; i < 3; i++)
+				lanceros.aplicarTempoPerks(perks);
+			Assert.False(lanceros.comprobarPerk("aturdido"));
+			// A weak hand against a strong defence kills nobody.
+			turno = new turnoResuelto("none", "none", "none", "none", debil, debil, debil, fuerte);
+			Assert.Equal(0, ResolverTurno.matarAotros(ref arqueros, ref enemigoDef, turno, false));
+			Assert.Equal(99, enemigoDef.cantidad);
+		}
+
+		[Fact]
+		public void ElEspecialPideSusCartas()
+		{
+			ListarSpecial especiales = JuegoFixture.Campo<ListarSpecial>(Nueva(), "listadeMagias");
+			Assert.Equal("emboscada+-1", especiales.ValidarSpecialTexto(Mano(new Carta(3, paloCarta.magia), new Carta(7, paloCarta.magia)), -1, "emboscada"));
+			Assert.Equal("none", especiales.ValidarSpecialTexto(Mano(new Carta(3, paloCarta.magia), new Carta(7, paloCarta.oro)), -1, "emboscada"));
+			Assert.Equal("none", especiales.ValidarSpecialTexto(Mano(), -1, "emboscada", "veterano"));
+		}
+
+		[Fact]
+		public void LaBarajaRecuperaLosDescartesAlBarajar()
+		{
+			Baraja baraja = new Baraja();
+			Assert.Equal(new[] { 0, 120, 0 }, baraja.ContarCartas());
+			foreach (Carta c in baraja.repartir())
+				c.modo = modoCarta.descarte;
+			Assert.True(baraja.ContarCartas()[0] >= 3);
+			baraja.barajar();
+			Assert.Equal(new[] { 0, 120, 0 }, baraja.ContarCartas());
+		}
+	}
+}
