@@ -36,7 +36,7 @@ namespace Tests
 		/// (a frame may run several updates, so the frames are not counted).</summary>
 		private Batalla Abrir()
 		{
-			f.juego.welrovo = new JalsaVia.WelrovoGame(f.juego.Content);
+			f.NuevaPartida();
 			f.Comando("batalla/aliados-enemigos");
 			Batalla batalla = Assert.IsType<Batalla>(f.secundario);
 			InterfaceCartas mesa = JuegoFixture.Campo<InterfaceCartas>(batalla, "InterfazDeControl");

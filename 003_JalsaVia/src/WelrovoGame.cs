@@ -175,11 +175,10 @@ namespace JalsaVia
 				string[] cancOn = Directory.GetFiles(Content.RootDirectory + "/audios/musica/cancionesBasicas");
 				for (int i = 0; i < cancOn.Length; i++)
 				{
-					// Example: "Content/audios/musica/cancionesBasicas\tema.xnb" splits on '/'
-					// into four parts, and the last part splits on '\' into folder and file,
-					// giving the asset name "audios/musica/cancionesBasicas/tema" and the key
-					// "tema". This relies on the root being a single segment and on GetFiles
-					// joining the file with '\'.
+					// Example: "Content/audios/musica/cancionesBasicas/tema.xnb" splits on '/'
+					// into four parts, and the last part splits on '\' or '/' into folder and
+					// file, giving the asset name "audios/musica/cancionesBasicas/tema" and the
+					// key "tema". This relies on the root being a single segment.
 					string road = cancOn[i];
 					string[] palabras = road.Split(new char[] { '/' }, 4);
 					StringBuilder sb = new StringBuilder();
@@ -245,10 +244,10 @@ namespace JalsaVia
 			if (Guide.IsVisible)
 				paused = true;
 			// In demo mode, after 440000 ms (440 s) of accumulated game time, both modes are
-			// unloaded and replaced by the demo ending. pruebafinal is never reset, so this
-			// repeats on every later frame.
+			// unloaded and replaced by the demo ending. pruebafinal then starts again from 0.
 			if (demo && pruebafinal > 440000f)
 			{
+				pruebafinal = 0f;
 				Cancion = "stop";
 				cancion?.Stop();
 				segundoModo.Unload();
@@ -774,9 +773,7 @@ namespace JalsaVia
 				primerModo.Unload();
 				secundario = null;
 				segundoModo.Unload();
-				// The new main mode loads into segundoModo, not primerModo, so any later overlay
-				// command unloads its content.
-				principal = new MenuPrincipl(g[1], data, segundoModo, mandoActivo, idioma, reinicio: true);
+				principal = new MenuPrincipl(g[1], data, primerModo, mandoActivo, idioma, reinicio: true);
 				break;
 			case "ama":
 				segundoModo.Unload();

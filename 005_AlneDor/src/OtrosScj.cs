@@ -91,6 +91,7 @@ namespace AlneDor
 			else
 			{
 				bool algo=false;
+				vuelta=0;
 				foreach(string vari in this.interruptores)
 				{
 					// Only switches that are on are written. The off ones leave no trace.
@@ -98,7 +99,7 @@ namespace AlneDor
 					{
 						algo=true;
 						resp.Append(vari);
-						if(vuelta<this.variables.Length-1)
+						if(vuelta<this.interruptores.Length-1)
 						resp.Append(";");
 					}
 					vuelta++;
@@ -136,12 +137,13 @@ namespace AlneDor
 			if(this.interruptores[0].Equals("none"))resp.Append("none");
 			else
 			{
+				vuelta=0;
 				foreach(string vari in this.interruptores)
 				{
 					if(data.datos.obtenerInterruptor(vari))
 					{
 						resp.Append(vari);
-						if(vuelta<this.variables.Length-1)
+						if(vuelta<this.interruptores.Length-1)
 						resp.Append(";");
 					}
 					vuelta++;

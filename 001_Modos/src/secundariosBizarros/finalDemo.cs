@@ -24,9 +24,7 @@ namespace Modos.secundariosBizarros
         string aceptar; // Efectos de A o Enter
         string salida; // Efectos de B
         // The ctor gets no pad, so no previous state is taken here: they start released, and a
-        // button already held when the screen appears counts as a new press. The game also builds
-        // this screen again on every frame once the demo time is over, so nothing kept between
-        // frames would survive anyway.
+        // button already held when the screen appears counts as a new press.
         GamePadState _previo;
         KeyboardState _kprevio;
 
