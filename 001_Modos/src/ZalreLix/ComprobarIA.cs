@@ -45,8 +45,8 @@ namespace Modos.ZalreLix
             if (azar >= factor && Causalidad != 0) { return false; }
             if (condicion.Equals("botonA")) { return botones[0] && actual.jugador; }
             if (condicion.Equals("botonR")) { return botones[6] && actual.jugador; }
-            if (condicion.StartsWith("pegar") && actual.jugador) { return siPegar(actual, ref luchadores); }
-            if (condicion.StartsWith("disparar") && actual.jugador) { return siDispara(actual, ref luchadores); }
+            if (condicion.StartsWith("pegar") && !actual.jugador) { return siPegar(actual, ref luchadores); }
+            if (condicion.StartsWith("disparar") && !actual.jugador) { return siDispara(actual, ref luchadores); }
             if (condicion.StartsWith("BL")) {
                 string[] det = condicion.Split('#');
                 if (actual.turbo >= consumoTurbo) {
