@@ -19,19 +19,6 @@ namespace Tests
 			this.f = f;
 		}
 
-		private static object Llamar(object o, string metodo, params object[] args)
-		{
-			foreach (MethodInfo m in o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance))
-				if (m.Name == metodo && m.GetParameters().Length == args.Length)
-					return m.Invoke(o, args);
-			throw new System.MissingMethodException(metodo);
-		}
-
-		private static void Poner(object o, string campo, object valor)
-		{
-			o.GetType().GetField(campo, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, valor);
-		}
-
 		/// <summary>Opens the battle through WelrovoGame and runs frames until the table has slid in and dealt
 		/// (a frame may run several updates, so the frames are not counted).</summary>
 		private Batalla Abrir()
@@ -49,10 +36,10 @@ namespace Tests
 		/// <summary>Takes the first card on the table and drops it on the named area, as A at the cursor would.</summary>
 		private static void JugarCarta(InterfaceCartas mesa, string combo, Vector2 destino)
 		{
-			Poner(mesa, "cursor", new Vector2(130, 130));
-			Llamar(mesa, "cogerCartaJugador");
-			Poner(mesa, "cursor", destino);
-			Llamar(mesa, "colocarCartasCombo", JuegoFixture.Campo<Carta[]>(mesa, combo == "ataque" ? "ataqueJugador" : "defensaJugador"), combo);
+			JuegoFixture.Poner(mesa, "cursor", new Vector2(130, 130));
+			JuegoFixture.Llamar(mesa, "cogerCartaJugador");
+			JuegoFixture.Poner(mesa, "cursor", destino);
+			JuegoFixture.Llamar(mesa, "colocarCartasCombo", JuegoFixture.Campo<Carta[]>(mesa, combo == "ataque" ? "ataqueJugador" : "defensaJugador"), combo);
 		}
 
 		[Fact]
@@ -67,7 +54,7 @@ namespace Tests
 
 			JugarCarta(mesa, "ataque", new Vector2(430, 330));
 			JugarCarta(mesa, "defensa", new Vector2(590, 330));
-			Llamar(mesa, "finalizarturno", JuegoFixture.Campo<Ejercito>(batalla, "aliado"), JuegoFixture.Campo<Ejercito>(batalla, "rival"));
+			JuegoFixture.Llamar(mesa, "finalizarturno", JuegoFixture.Campo<Ejercito>(batalla, "aliado"), JuegoFixture.Campo<Ejercito>(batalla, "rival"));
 			int n = 0;
 			while (JuegoFixture.Campo<bool>(batalla, "interfaz") && n++ < 200)
 				f.Frames(1);
@@ -124,8 +111,8 @@ namespace Tests
 			Carta[] defensa = JuegoFixture.Campo<Carta[]>(mesa, "defensaJugador");
 			bool Colocar(Carta[] combo, string cond, Carta carta)
 			{
-				Poner(mesa, "enCursor", carta);
-				Llamar(mesa, "colocarCartasCombo", combo, cond);
+				JuegoFixture.Poner(mesa, "enCursor", carta);
+				JuegoFixture.Llamar(mesa, "colocarCartasCombo", combo, cond);
 				return JuegoFixture.Campo<Carta>(mesa, "enCursor") == null;
 			}
 			Assert.True(Colocar(ataque, "ataque", new Carta(3, paloCarta.espadas)));

@@ -18,7 +18,6 @@ namespace Tests
 	{
 		private readonly JuegoFixture f;
 		private readonly DataBase data;
-		private static readonly List<Keys> teclado = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
 		public DialogoTests(JuegoFixture f)
 		{
@@ -34,9 +33,9 @@ namespace Tests
 		/// <summary>Presses a key for one update of the mode and releases it for the next; returns the command.</summary>
 		private string Pulsar(IModo modo, Keys tecla)
 		{
-			teclado.Add(tecla);
+			JuegoFixture.Teclado.Add(tecla);
 			string r = modo.update(Paso(16), data, PlayerIndex.One);
-			teclado.Remove(tecla);
+			JuegoFixture.Teclado.Remove(tecla);
 			string r2 = modo.update(Paso(16), data, PlayerIndex.One);
 			return r != "none" ? r : r2;
 		}

@@ -41,10 +41,9 @@ namespace Tests
 			Assert.False(f.data.datos.puedepausarse);
 			// Up wraps to the last item, "exit/x": WelrovoGame's Update then answers true.
 			f.Pulsar(Keys.Up);
-			List<Keys> pulsadas = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			pulsadas.Add(Keys.Enter);
+			JuegoFixture.Teclado.Add(Keys.Enter);
 			bool salir = f.welrovo.Update(new GameTime(System.TimeSpan.Zero, System.TimeSpan.FromMilliseconds(16)), f.juego.Content, true);
-			pulsadas.Remove(Keys.Enter);
+			JuegoFixture.Teclado.Remove(Keys.Enter);
 			Assert.True(salir);
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using System.Reflection;
 using JalsaVia;
@@ -43,14 +44,22 @@ namespace Tests
 				juego.RunOneFrame();
 		}
 
-		/// <summary>Presses a key for one frame and releases it for the next, as SDL would.</summary>
+		/// <summary>The keys SDL holds down; a test adds and removes keys as SDL's events would.</summary>
+		public static readonly List<Keys> Teclado = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+		/// <summary>Holds a key down for n frames, as a real key press lasts, then releases it for one.</summary>
+		public void Mantener(Keys tecla, int n)
+		{
+			Teclado.Add(tecla);
+			Frames(n);
+			Teclado.Remove(tecla);
+			Frames(1);
+		}
+
+		/// <summary>Presses a key for one frame and releases it for the next.</summary>
 		public void Pulsar(Keys tecla)
 		{
-			List<Keys> pulsadas = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			pulsadas.Add(tecla);
-			Frames(1);
-			pulsadas.Remove(tecla);
-			Frames(1);
+			Mantener(tecla, 1);
 		}
 
 		/// <summary>Hands WelrovoGame a command as if a mode had returned it.</summary>
@@ -63,6 +72,20 @@ namespace Tests
 		public static T Campo<T>(object o, string nombre)
 		{
 			return (T)o.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+		}
+
+		/// <summary>Calls a method of the game's own code, private or not, by name and argument count.</summary>
+		public static object Llamar(object o, string metodo, params object[] args)
+		{
+			return o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+				.First(m => m.Name == metodo && m.GetParameters().Length == args.Length).Invoke(o, args);
+		}
+
+		/// <summary>Sets a field of the game's own code; a string given for an enum field is parsed.</summary>
+		public static void Poner(object o, string campo, object valor)
+		{
+			FieldInfo fi = o.GetType().GetField(campo, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+			fi.SetValue(o, valor is string s && fi.FieldType.IsEnum ? Enum.Parse(fi.FieldType, s) : valor);
 		}
 
 		public IModo principal => Campo<IModo>(welrovo, "principal");

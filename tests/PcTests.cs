@@ -21,16 +21,6 @@ namespace Tests
 			this.f = f;
 		}
 
-		private static object Llamar(object o, string metodo, params object[] args)
-		{
-			return o.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
-		}
-
-		private static void Poner(object o, string campo, object valor)
-		{
-			o.GetType().GetField(campo, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, valor);
-		}
-
 		/// <summary>A desktop of its own, on its own content and data, for the rules.</summary>
 		private PCDesktop Escritorio(DataBase data)
 		{
@@ -57,17 +47,17 @@ namespace Tests
 			f.Comando("000");
 			f.Frames(2);
 			f.data.datos.puedepausarse = true;
-			Poner(f.welrovo, "paused", false);
+			JuegoFixture.Poner(f.welrovo, "paused", false);
 			f.Comando("pcd/escritorio");
 			f.Frames(2);
 			PCDesktop pc = (PCDesktop)f.secundario;
-			Llamar(pc, "activarVentana", "correo");
+			JuegoFixture.Llamar(pc, "activarVentana", "correo");
 			ventana_email correo = (ventana_email)Ventana(pc, 2);
 			// Pad A on the password field: the window asks for the prompt.
 			string estado = correo.devolverResultado(new Rectangle(600, 520, 10, 10), f.data, null);
 			Assert.StartsWith("loggin+clave|", estado);
-			Llamar(pc, "signacionesSeña", estado.Split('+')[1]);
-			Poner(pc, "stoped", true);
+			JuegoFixture.Llamar(pc, "signacionesSeña", estado.Split('+')[1]);
+			JuegoFixture.Poner(pc, "stoped", true);
 
 			f.Frames(2);
 			Assert.True(Guide.IsVisible);
@@ -93,11 +83,11 @@ namespace Tests
 		{
 			DataBase data = new DataBase(f.juego.Content);
 			PCDesktop pc = Escritorio(data);
-			Llamar(pc, "activarVentana", "correo");
-			Llamar(pc, "activarVentana", "buscador");
+			JuegoFixture.Llamar(pc, "activarVentana", "correo");
+			JuegoFixture.Llamar(pc, "activarVentana", "buscador");
 			// Pad Y while a hackable window is open starts the puzzle of the last open window
 			// row, so the desk lists the mail window last.
-			Llamar(pc, "preHackeo", new bool[] { false, false, true, false, false, false, false, false }, Vector2.Zero);
+			JuegoFixture.Llamar(pc, "preHackeo", new bool[] { false, false, true, false, false, false, false, false }, Vector2.Zero);
 			Assert.True(JuegoFixture.Campo<bool>(pc, "hacking"));
 			IHacking puzzle = JuegoFixture.Campo<IHacking>(pc, "carmack");
 			Assert.NotNull(puzzle);
@@ -124,24 +114,24 @@ namespace Tests
 			ventana_Comun documentos = (ventana_Comun)Ventana(pc, 0);
 			// The entry whose condition fails is left out.
 			Assert.Single(documentos.cosas);
-			Llamar(pc, "activarVentana", "documentos");
+			JuegoFixture.Llamar(pc, "activarVentana", "documentos");
 			Assert.True(documentos.titular);
 			Assert.Equal("none", documentos.devolverResultado(new Rectangle(330, 240, 10, 10), data, null));
 			Assert.True(documentos.secundario);
 			Assert.True(data.datos.obtenerInterruptor("notaleida"));
-			Llamar(pc, "cerrarventana");
+			JuegoFixture.Llamar(pc, "cerrarventana");
 			Assert.False(documentos.activo);
 
 			// The search window matches the typed term, lower-cased, against datos/eventos/pc_busqueda.
 			object buscador = Ventana(pc, 1);
-			Llamar(pc, "activarVentana", "buscador");
-			Assert.StartsWith("loggin+none|", (string)Llamar(buscador, "devolverResultado", new Rectangle(600, 490, 10, 10), data, null));
+			JuegoFixture.Llamar(pc, "activarVentana", "buscador");
+			Assert.StartsWith("loggin+none|", (string)JuegoFixture.Llamar(buscador, "devolverResultado", new Rectangle(600, 490, 10, 10), data, null));
 			Rectangle buscar = new Rectangle(810, 525, 10, 10);
-			Assert.Equal("none", Llamar(buscador, "devolverResultado", buscar, data, "nada"));
+			Assert.Equal("none", JuegoFixture.Llamar(buscador, "devolverResultado", buscar, data, "nada"));
 			Assert.False(data.datos.obtenerInterruptor("buscado"));
 			// A click while a result shows only dismisses it.
-			Llamar(buscador, "devolverResultado", buscar, data, null);
-			Llamar(buscador, "devolverResultado", buscar, data, "Welrovo");
+			JuegoFixture.Llamar(buscador, "devolverResultado", buscar, data, null);
+			JuegoFixture.Llamar(buscador, "devolverResultado", buscar, data, "Welrovo");
 			Assert.Equal("Resultado de la búsqueda.", JuegoFixture.Campo<string>(buscador, "textoEnAlmacen"));
 			Assert.True(data.datos.obtenerInterruptor("buscado"));
 		}
@@ -162,9 +152,9 @@ namespace Tests
 			// Pad A on a key of the 4x3 grid (row, column).
 			Func<int, int, string> pulsar = (fila, columna) =>
 			{
-				Poner(caja, "horizontalCursor", fila);
-				Poner(caja, "verticalCursor", columna);
-				return (string)Llamar(caja, "ejecutarCursor", data);
+				JuegoFixture.Poner(caja, "horizontalCursor", fila);
+				JuegoFixture.Poner(caja, "verticalCursor", columna);
+				return (string)JuegoFixture.Llamar(caja, "ejecutarCursor", data);
 			};
 			pulsar(0, 0);
 			pulsar(0, 1);
@@ -201,12 +191,12 @@ namespace Tests
 			JuegoFixture.Campo<int[]>(botiquin, "_pulsacionesRojo")[0] = 3;
 			JuegoFixture.Campo<int[]>(botiquin, "_pulsacionesAzul")[0] = 2;
 			JuegoFixture.Campo<int[]>(botiquin, "_pulsacionesVerde")[0] = 4;
-			Assert.Equal(1080, (int)Llamar(botiquin, "sumaTotal", 0));
+			Assert.Equal(1080, (int)JuegoFixture.Llamar(botiquin, "sumaTotal", 0));
 			Assert.Contains("1080", paciente[1].Split('#'));
 
 			// The success and failure scripts are effects that, once run, mark the patient treated.
 			Efecto.realizarEfectos(paciente[2], data);
-			Llamar(botiquin, "ValidarAcciones", data);
+			JuegoFixture.Llamar(botiquin, "ValidarAcciones", data);
 			Assert.Equal(-1, JuegoFixture.Campo<int[]>(botiquin, "_pulsacionesAzul")[0]);
 			Efecto.realizarEfectos("var/botiquinok = 0", data);
 			Assert.Equal(0, JuegoFixture.Campo<int[]>(new AutoBotiquin(content, PlayerIndex.One, data, "botiquin", "esp"), "_pulsacionesAzul")[0]);

@@ -31,21 +31,11 @@ namespace Tests
 
 		private Emitter Emisor(string nombre) => clima.particulas.particleEmitterList[clima.particulasVivas.LastIndexOf(nombre)];
 
-		private static object Llamar(object o, string metodo, params object[] args) =>
-			o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
-				.First(m => m.Name == metodo && m.GetParameters().Length == args.Length).Invoke(o, args);
-
-		private static void Poner(object o, string campo, object valor)
-		{
-			FieldInfo fi = o.GetType().GetField(campo, BindingFlags.NonPublic | BindingFlags.Instance);
-			fi.SetValue(o, valor is string s && fi.FieldType.IsEnum ? Enum.Parse(fi.FieldType, s) : valor);
-		}
-
 		private (Portopia, DataBase) Escena(string escena, string puerta)
 		{
 			DataBase data = new DataBase(f.juego.Content);
 			Portopia p = new Portopia(escena, puerta, f.juego.Content, data, "esp", PlayerIndex.One, clima);
-			Poner(p, "modojuegoActual", "juego");
+			JuegoFixture.Poner(p, "modojuegoActual", "juego");
 			return (p, data);
 		}
 
@@ -100,7 +90,7 @@ namespace Tests
 		public void SeAndaDentroDelAreaYFueraDeLoQueColisiona()
 		{
 			(Portopia casa, _) = Escena("casa", "inicio");
-			Func<Portopia, int, int, bool> libre = (p, x, y) => (bool)Llamar(p, "comprobarLacolision", new Rectangle(x, y, 32, 12));
+			Func<Portopia, int, int, bool> libre = (p, x, y) => (bool)JuegoFixture.Llamar(p, "comprobarLacolision", new Rectangle(x, y, 32, 12));
 			Assert.True(libre(casa, 200, 500));
 			Assert.False(libre(casa, -5, 500));
 			Assert.False(libre(casa, 850, 400));
@@ -122,14 +112,14 @@ namespace Tests
 			// The wardrobe collides and is never in range; the second character (RB) stands by the table.
 			personajes[0].obtenerPosicion("820,420");
 			personajes[1].obtenerPosicion("560,380");
-			Poner(p, "jugador", 1);
+			JuegoFixture.Poner(p, "jugador", 1);
 			p.update(tiempo, data, PlayerIndex.One);
 			// Coming into range plays "mesa|auto"; its effects run on the next frame.
 			p.update(tiempo, data, PlayerIndex.One);
 			Assert.Equal(new[] { "mesa" }, JuegoFixture.Campo<string[]>(p, "enPantalla"));
 			Assert.Equal("amiga", data.datos.PersonajeActivo);
 			// A hidden drawing takes its object out of range.
-			Llamar(p, "ejecutaTodo", new object[] { new[] { "img/mesa.nodibujado" } });
+			JuegoFixture.Llamar(p, "ejecutaTodo", new object[] { new[] { "img/mesa.nodibujado" } });
 			p.update(tiempo, data, PlayerIndex.One);
 			Assert.Equal(new[] { "" }, JuegoFixture.Campo<string[]>(p, "enPantalla"));
 		}
@@ -140,21 +130,21 @@ namespace Tests
 			(Portopia p, DataBase data) = Escena("casa", "inicio");
 			stickStack[] sticks = JuegoFixture.Campo<stickStack[]>(p, "sticks");
 			stickStack lampara = sticks.First(s => s.nombre == "lampara"), encendida = sticks.First(s => s.nombre == "lamparaOn");
-			Llamar(p, "retornoEvento", "mesa|usar", data);
+			JuegoFixture.Llamar(p, "retornoEvento", "mesa|usar", data);
 			Assert.Equal("No tengo nada que usar.", Texto(p));
-			Llamar(p, "retornoEvento", "mesa|mirar", data);
+			JuegoFixture.Llamar(p, "retornoEvento", "mesa|mirar", data);
 			Assert.Equal("Una mesa vieja.#Hay una llave encima: la cojo.", Texto(p));
 			Assert.True(data.datos.obtenerInterruptor("llave"));
-			Llamar(p, "retornoEvento", "mesa|usar", data);
+			JuegoFixture.Llamar(p, "retornoEvento", "mesa|usar", data);
 			Assert.StartsWith("caras,portopia_heroe|", Texto(p));
-			Poner(p, "modojuegoActual", "juego");
+			JuegoFixture.Poner(p, "modojuegoActual", "juego");
 			p.update(tiempo, data, PlayerIndex.One);
 			Assert.False(lampara.Dibujado);
 			Assert.True(encendida.Dibujado);
 			// Unknown actions fall back to the object's "generico" event, and an object without one gives nothing.
-			Llamar(p, "retornoEvento", "mesa|foto1", data);
+			JuegoFixture.Llamar(p, "retornoEvento", "mesa|foto1", data);
 			Assert.Equal("Eso no sirve aquí.", Texto(p));
-			Assert.Equal("none", Llamar(p, "retornoEvento", "armario|mirar", data));
+			Assert.Equal("none", JuegoFixture.Llamar(p, "retornoEvento", "armario|mirar", data));
 		}
 
 		[Fact]
@@ -163,7 +153,7 @@ namespace Tests
 			(Portopia p, DataBase data) = Escena("casa", "inicio");
 			Func<string, string> ruta = clave =>
 			{
-				Llamar(p, "retornoEvento", clave, data);
+				JuegoFixture.Llamar(p, "retornoEvento", clave, data);
 				return p.update(tiempo, data, PlayerIndex.One);
 			};
 			Assert.Equal("dialogo/muestra#dialluvia|0,0,0,66", ruta("menu|hablar"));
@@ -180,7 +170,7 @@ namespace Tests
 		public void LasOpcionesDependenDeSusCondiciones()
 		{
 			(Portopia casa, DataBase data) = Escena("casa", "inicio");
-			Func<Portopia, string, string[][]> opciones = (p, o) => (string[][])Llamar(p, "obtenerlasOpciones", o, data);
+			Func<Portopia, string, string[][]> opciones = (p, o) => (string[][])JuegoFixture.Llamar(p, "obtenerlasOpciones", o, data);
 			Assert.Equal(new[] { "mirar", "usar" }, opciones(casa, "mesa")[0]);
 			Efecto.realizarEfectos("int/llave&si", data);
 			Assert.Equal(new[] { "mirar", "usar", "items" }, opciones(casa, "mesa")[0]);
@@ -198,16 +188,16 @@ namespace Tests
 		public void ElInventarioMuestraLoPoseidoYLoUsaSobreElObjeto()
 		{
 			(Portopia p, DataBase data) = Escena("casa", "inicio");
-			Llamar(p, "InicializarInventario", data);
+			JuegoFixture.Llamar(p, "InicializarInventario", data);
 			List<int>[] inventario = JuegoFixture.Campo<List<int>[]>(p, "inventario");
 			Assert.All(inventario, l => Assert.Empty(l));
 			Efecto.realizarEfectos("int/llave&si", data);
-			Llamar(p, "InicializarInventario", data);
+			JuegoFixture.Llamar(p, "InicializarInventario", data);
 			Assert.Equal(new[] { 0 }, JuegoFixture.Campo<List<int>[]>(p, "inventario")[0]);
 			// A on the key, with the table marked, plays "mesa|llave".
-			Poner(p, "enPantalla", new[] { "mesa" });
-			Poner(p, "modojuegoActual", "menuItem");
-			Llamar(p, "actualizarMenuItem", new[] { true, false, false, false, false }, new bool[5], data);
+			JuegoFixture.Poner(p, "enPantalla", new[] { "mesa" });
+			JuegoFixture.Poner(p, "modojuegoActual", "menuItem");
+			JuegoFixture.Llamar(p, "actualizarMenuItem", new[] { true, false, false, false, false }, new bool[5], data);
 			Assert.Equal("La llave abre el cajón: hay una foto.", Texto(p));
 			Assert.True(data.datos.obtenerInterruptor("foto1"));
 		}

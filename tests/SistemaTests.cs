@@ -64,11 +64,6 @@ namespace Tests
 			});
 		}
 
-		private static void Poner(object o, string nombre, object valor)
-		{
-			o.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, valor);
-		}
-
 		[Fact]
 		public void UnLogroCumplidoSaleTresSegundosSeGuardaYSeLeeAlArrancar()
 		{
@@ -166,7 +161,7 @@ namespace Tests
 		public void TrasElTiempoDeDemoSaleElFinalYSuPantallaDeCompraSeQueda()
 		{
 			WelrovoGame w = Arrancar();
-			Poner(w, "pruebafinal", 440001f);
+			JuegoFixture.Poner(w, "pruebafinal", 440001f);
 			f.Frames(1);
 			finalDemo final = Assert.IsType<finalDemo>(f.principal);
 			f.Frames(2);
@@ -193,7 +188,7 @@ namespace Tests
 				f.Frames(1);
 				Assert.True(JuegoFixture.Campo<bool>(teclas, "señalizado"));
 				// A click on the fifth box (slot 4, the A button) waits for a key.
-				Poner(teclas, "asignado", 4);
+				JuegoFixture.Poner(teclas, "asignado", 4);
 				f.Pulsar(Keys.P);
 				Assert.Equal(Keys.P, f.data.teclas[4]);
 				teclas.guardarCambios(f.data);

@@ -38,11 +38,6 @@ namespace Tests
 		private IElementoMenu[] Apps => JuegoFixture.Campo<IElementoMenu[]>(f.secundario, "elemento");
 		private IElementoMenu Activa => Apps[JuegoFixture.Campo<int>(f.secundario, "activo")];
 
-		private static object Llamar(object o, string metodo, params object[] args)
-		{
-			return o.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-		}
-
 		/// <summary>The active app answers texto on the next frame; Menu and WelrovoGame handle it.</summary>
 		private void Responder(string texto)
 		{
@@ -119,19 +114,19 @@ namespace Tests
 			AbrirTelefono();
 			object agenda = Apps[1];
 			IList numeros = JuegoFixture.Campo<IList>(agenda, "numerosDeAgenda");
-			Assert.Equal("dlc/anafuera", Llamar(agenda, "ejecutarLlamada", numeros[0], f.data));
+			Assert.Equal("dlc/anafuera", JuegoFixture.Llamar(agenda, "ejecutarLlamada", numeros[0], f.data));
 			f.data.datos.asignarInterruptor("anaEnCasa", true);
-			Assert.Equal("dlc/anaencasa", Llamar(agenda, "ejecutarLlamada", numeros[0], f.data));
-			Assert.Equal("none", Llamar(agenda, "ejecutarLlamada", numeros[2], f.data));
+			Assert.Equal("dlc/anaencasa", JuegoFixture.Llamar(agenda, "ejecutarLlamada", numeros[0], f.data));
+			Assert.Equal("none", JuegoFixture.Llamar(agenda, "ejecutarLlamada", numeros[2], f.data));
 			f.data.datos.asignarVariable("confianza", 2);
-			Assert.Equal("dlc/carla", Llamar(agenda, "ejecutarLlamada", numeros[2], f.data));
+			Assert.Equal("dlc/carla", JuegoFixture.Llamar(agenda, "ejecutarLlamada", numeros[2], f.data));
 			f.data.datos.asignarInterruptor("anaEnCasa", false);
 			f.data.datos.asignarVariable("confianza", 0);
 
 			// Dialling an unknown number unlocks its contact; the app's "back/" answer keeps it.
 			Responder("chg/agenda");
 			agenda.GetType().GetField("numeroPantalla", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(agenda, new System.Text.StringBuilder("444"));
-			Assert.Equal("dlc/dani", Llamar(agenda, "llamar", f.data));
+			Assert.Equal("dlc/dani", JuegoFixture.Llamar(agenda, "llamar", f.data));
 			string guardado = JuegoFixture.Campo<System.Text.StringBuilder>(agenda, "listadoAgenda").ToString();
 			Assert.Equal("agenda+0123", guardado);
 			Responder("back/" + guardado);
@@ -180,8 +175,8 @@ namespace Tests
 			Responder("chg/carlitos explorer");
 			Assert.Equal(new[] { "inicio", "noticias" }, JuegoFixture.Campo<System.Collections.Generic.List<string>>(web, "paginasActivas"));
 			Assert.Equal(2, JuegoFixture.Campo<IList>(web, "parrafos").Count);
-			Assert.True((bool)Llamar(web, "posibilidadEfectoCarro"));
-			string enlace = (string)Llamar(web, "ejecutarEfectosCarro", f.data);
+			Assert.True((bool)JuegoFixture.Llamar(web, "posibilidadEfectoCarro"));
+			string enlace = (string)JuegoFixture.Llamar(web, "ejecutarEfectosCarro", f.data);
 			Assert.Equal("web/noticias", enlace);
 			Responder(enlace);
 			Assert.Same(web, Activa);
@@ -203,10 +198,10 @@ namespace Tests
 			f.data.datos.asignarInterruptor("llave", true);
 			Responder("chg/inventario");
 			Assert.Equal(new[] { 0 }, JuegoFixture.Campo<System.Collections.Generic.List<int>[]>(inventario, "inventario")[0]);
-			Llamar(inventario, "obtenerTextoPreparado");
+			JuegoFixture.Llamar(inventario, "obtenerTextoPreparado");
 			inventario.GetType().GetField("modoMostrar", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(inventario, true);
 			f.Frames(2);
-			Assert.NotNull(Llamar(inventario, "obtenerGrafico", "llave"));
+			Assert.NotNull(JuegoFixture.Llamar(inventario, "obtenerGrafico", "llave"));
 			f.data.datos.asignarInterruptor("llave", false);
 			Responder("salida");
 		}

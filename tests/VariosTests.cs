@@ -23,16 +23,6 @@ namespace Tests
 			f.NuevaPartida();
 		}
 
-		/// <summary>Holds a key down for n frames, as a real key press lasts, then releases it.</summary>
-		private void Mantener(Keys tecla, int n)
-		{
-			List<Keys> pulsadas = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			pulsadas.Add(tecla);
-			f.Frames(n);
-			pulsadas.Remove(tecla);
-			f.Frames(1);
-		}
-
 		private int Posicion(object follarin)
 		{
 			return JuegoFixture.Campo<int>(follarin, "punteroMovimiento");
@@ -69,11 +59,11 @@ namespace Tests
 		{
 			f.Comando("gyw/pantalla");
 			GameWatchScreen gw = Assert.IsType<GameWatchScreen>(f.secundario);
-			Mantener(Keys.Escape, 4);
+			f.Mantener(Keys.Escape, 4);
 			Assert.True(JuegoFixture.Campo<bool>(gw, "paraexit"));
-			Mantener(Keys.Escape, 4);
+			f.Mantener(Keys.Escape, 4);
 			Assert.False(JuegoFixture.Campo<bool>(gw, "paraexit"));
-			Mantener(Keys.Escape, 4);
+			f.Mantener(Keys.Escape, 4);
 			f.Pulsar(Keys.Enter);
 			Assert.Null(f.secundario);
 			Assert.IsType<MenuPrincipl>(f.principal);
