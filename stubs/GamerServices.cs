@@ -1,6 +1,6 @@
 // Stand-in for XNA 4.0's Microsoft.Xna.Framework.GamerServices, which MonoGame lacks. There is no
-// sign-in service and no marketplace here: ShowSignIn signs in one local, non-guest gamer named
-// after the OS user, for every pad; the game is always a trial (IsTrialMode is true and only a
+// sign-in service and no marketplace here: ShowSignIn signs in one local, non-guest gamer for
+// every pad; the game is always a trial (IsTrialMode is true and only a
 // test may set it otherwise) and ShowMarketplace buys nothing. The on-screen keyboard takes the
 // text typed in the game window (GamerServicesComponent registers for it) until Enter; its title
 // and text show in the window's title bar while it is open. Only the members that the game calls.
@@ -14,17 +14,10 @@ namespace Microsoft.Xna.Framework.GamerServices
 	public abstract class Gamer
 	{
 		public static SignedInGamerCollection SignedInGamers { get; } = new SignedInGamerCollection();
-
-		public string Gamertag { get; protected set; }
 	}
 
 	public sealed class SignedInGamer : Gamer
 	{
-		internal SignedInGamer(string gamertag)
-		{
-			Gamertag = gamertag;
-		}
-
 		public bool IsGuest => false;
 	}
 
@@ -47,9 +40,9 @@ namespace Microsoft.Xna.Framework.GamerServices
 
 		public static bool IsVisible => teclado != null;
 
-		public static void ShowSignIn(int paneCount, bool onlineOnly)
+		public static void ShowSignIn(int paneCount, bool showOnlineOnly)
 		{
-			Gamer.SignedInGamers.local ??= new SignedInGamer(Environment.UserName);
+			Gamer.SignedInGamers.local ??= new SignedInGamer();
 		}
 
 		public static void ShowMarketplace(PlayerIndex player)

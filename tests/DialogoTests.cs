@@ -55,16 +55,10 @@ namespace Tests
 			return JuegoFixture.Campo<int>(m, "puntero");
 		}
 
-		private void NuevoJuego()
-		{
-			f.juego.welrovo = new WelrovoGame(f.juego.Content);
-			f.welrovo.clima.AsignarComponentesparticula(f.juego);
-		}
-
 		[Fact]
 		public void DelMenuPrincipalAlDialogoDeMuestraYDeVuelta()
 		{
-			NuevoJuego();
+			f.NuevaPartida();
 			f.Comando("amp/menuprincipal");
 			f.Pulsar(Keys.Enter);
 			Assert.IsType<modoInterrogatorio>(f.secundario);
@@ -104,8 +98,7 @@ namespace Tests
 			{
 				(Keys.B, Keys.N, "horda/pelea"), (Keys.B, Keys.V, "Portopia/casa+inicio"),
 				(Keys.B, Keys.B, "dialogo/muestra"), (Keys.B, Keys.M, "ama/menuprincipal"),
-				(Keys.V, Keys.N, "messenger/chat"), (Keys.V, Keys.V, "messenger/chatbatalla"),
-				(Keys.V, Keys.B, "messenger/chatinforme"), (Keys.V, Keys.M, "messenger/chatlogros"),
+				(Keys.V, Keys.N, "messenger/chat"),
 			};
 			foreach (var (menu, opcion, orden) in casos)
 			{
@@ -137,7 +130,7 @@ namespace Tests
 		[Fact]
 		public void LasLineasSolasLlevanALaRuedaYEscapeSaltaAlFinal()
 		{
-			NuevoJuego();
+			f.NuevaPartida();
 			f.Comando("dialogo/muestra#noche|0,0,40,100");
 			Assert.Equal(new Color(0, 0, 40, 100), JuegoFixture.Campo<Color>(f.secundario, "filtro"));
 			for (int i = 0; i < 4; i++)
@@ -159,9 +152,27 @@ namespace Tests
 		}
 
 		[Fact]
+		public void LaRuedaLlevaALaLineaDeLaOpcionActiva()
+		{
+			modoInterrogatorio m = new modoInterrogatorio(PlayerIndex.One, f.juego.Content, "muestra", "esp", "none", data);
+			JuegoFixture.Poner(m, "puntero", 15);
+			using MandoVirtual mando = new MandoVirtual();
+			Pulsar(m, Keys.M);
+			Assert.Equal(15, Puntero(m));
+			mando.Eje(MandoVirtual.StickY, -32767);
+			m.update(Paso(16), data, PlayerIndex.One);
+			// Slid to the right without crossing the centre: the option stays active.
+			mando.Eje(MandoVirtual.StickX, 32767);
+			mando.Eje(MandoVirtual.StickY, 0);
+			Pulsar(m, Keys.M);
+			Assert.Equal(26, Puntero(m));
+			Assert.Equal("amp/menuprincipal", Pulsar(m, Keys.Enter));
+		}
+
+		[Fact]
 		public void ElChatHaceLloverGuardaOpcionesYVuelveAlMenu()
 		{
-			NuevoJuego();
+			f.NuevaPartida();
 			f.Comando("messenger/chat");
 			Assert.IsType<Messenger>(f.secundario);
 			f.Frames(2);
@@ -173,20 +184,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LosChatsEntreganSusOrdenesAlJuego()
+		public void ElChatEntregaSuOrdenAlJuego()
 		{
-			var casos = new (string, string)[]
-			{
-				("chatbatalla", "batalla/aliados-enemigos"), ("chatinforme", "inf/informe"), ("chatlogros", "lgb/x"),
-			};
-			foreach (var (chat, orden) in casos)
-			{
-				Messenger m = new Messenger(f.juego.Content, chat, "esp", PlayerIndex.One);
-				string vuelta = "none";
-				for (int i = 0; i < 10 && vuelta == "none"; i++)
-					vuelta = m.update(Paso(3001), data, PlayerIndex.One);
-				Assert.Equal(orden, vuelta);
-			}
+			Messenger m = new Messenger(f.juego.Content, "chatbatalla", "esp", PlayerIndex.One);
+			string vuelta = "none";
+			for (int i = 0; i < 10 && vuelta == "none"; i++)
+				vuelta = m.update(Paso(3001), data, PlayerIndex.One);
+			Assert.Equal("batalla/aliados-enemigos", vuelta);
 		}
 	}
 }

@@ -27,7 +27,6 @@ namespace Tests
 			f.Pulsar(Keys.Left);
 			f.Pulsar(Keys.Enter);
 			f.Frames(3);
-			Assert.Equal(System.Environment.UserName, Microsoft.Xna.Framework.GamerServices.Gamer.SignedInGamers[Microsoft.Xna.Framework.PlayerIndex.One].Gamertag);
 			f.Pulsar(Keys.Escape);
 			Assert.IsType<modoInterrogatorio>(f.principal);
 			f.Pulsar(Keys.F1);

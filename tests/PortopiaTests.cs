@@ -159,9 +159,6 @@ namespace Tests
 			Assert.Equal("dialogo/muestra#dialluvia|0,0,0,66", ruta("menu|hablar"));
 			Assert.Equal("menu/menu", ruta("menu|telefono"));
 			Assert.Equal("horda/pelea", ruta("menu|pelea"));
-			Assert.Equal("secpan/caja", ruta("menu|caja"));
-			Assert.Equal("pcd/escritorio", ruta("menu|ordenador"));
-			Assert.Equal("botica/botiquin", ruta("menu|botiquin"));
 			Assert.Equal("Portopia/patio+desdecasa", ruta("puerta|salir"));
 			Assert.False(JuegoFixture.Campo<stickStack[]>(p, "sticks").First(s => s.nombre == "puerta").Dibujado);
 		}

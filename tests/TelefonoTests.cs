@@ -93,6 +93,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UnaLlamadaAbreSuDialogo()
+		{
+			AbrirTelefono();
+			Responder("dlc/anafuera");
+			Assert.IsType<Modos.Interrogatorio.modoInterrogatorio>(f.secundario);
+			f.Comando("salida");
+		}
+
+		[Fact]
+		public void ElBDelMandoSacaDeJuez2000()
+		{
+			AbrirTelefono();
+			Responder("chg/juez2000");
+			using (MandoVirtual mando = new MandoVirtual())
+			{
+				mando.Boton(MandoVirtual.B, true);
+				f.Frames(1);
+				mando.Boton(MandoVirtual.B, false);
+				f.Frames(1);
+			}
+			Assert.IsType<DesktopSmartphone>(Activa);
+			Responder("salida");
+		}
+
+		[Fact]
 		public void ElReproductorPideLaCancionYSuena()
 		{
 			AbrirTelefono();

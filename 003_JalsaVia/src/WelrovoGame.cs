@@ -286,7 +286,7 @@ namespace JalsaVia
 						{
 							if (!Guide.IsVisible)
 							{
-								Guide.ShowSignIn(1, false);
+								Guide.ShowSignIn(1, showOnlineOnly: false);
 							}
 						}
 						else

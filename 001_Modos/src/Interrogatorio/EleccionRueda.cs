@@ -20,6 +20,7 @@ namespace Modos.Interrogatorio
         SpriteFont Font;
         string opcionActiva="";
         int thumbstick=0;
+        int indiceActivo=-1;
 
         public EleccionRueda(string[] opciones, Texture2D[] opcionesDibujos, int[] destinos, Texture2D circuloFondo,Texture2D circulopequeño,
             PlayerIndex Mando,string lenaguaje,SpriteFont font)
@@ -50,13 +51,16 @@ namespace Modos.Interrogatorio
             {
                 // Sectors beyond the option count keep the previous highlighted name.
                 if (!(thumbstick > this.name.Length))
-                    opcionActiva = name[thumbstick - 1];
+                {
+                    indiceActivo = thumbstick - 1;
+                    opcionActiva = name[indiceActivo];
+                }
             }
             else
                 opcionActiva = "";
 
             if (botones[0] && opcionActiva != "")
-                return resultados[thumbstick];
+                return resultados[indiceActivo];
             else
                 return -1;
         }

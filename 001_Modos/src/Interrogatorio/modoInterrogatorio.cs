@@ -468,10 +468,11 @@ namespace Modos.Interrogatorio
                             ejecutarEleccion(data, opcion(t));
                     break;
                 case modoEleccionInterrogatorio.eleccionRueda:
-                    // The wheel is built when none exists. enviar moves the pointer and discards
-                    // the wheel only when the wheel returns a line number above 0.
+                    // The wheel is built when none exists. enviar moves the pointer to the chosen
+                    // line, lays it out and discards the wheel only when the wheel returns a line
+                    // number above 0.
                     actualizarRueda(data, mando);
-                    enviar(ruedaActual.update(t));
+                    enviar(ruedaActual.update(t), data);
                     break;
                 case modoEleccionInterrogatorio.eleccionTemporal:
                     // Entering a timed choice (first time, or after an earlier timeout): start the
@@ -1007,12 +1008,14 @@ namespace Modos.Interrogatorio
                 }
             }
         }
-        private void enviar(int resultado)
+        private void enviar(int resultado, DataBase data)
         {
             if (resultado > 0)
             {
                 this.puntero = resultado;
                 this.ruedaActual = null;
+                preparamensaje();
+                efectosRealizados = dialogos[puntero - 1].cumpleEfectos(data);
             }
         }
         /// <summary>

@@ -134,7 +134,7 @@ namespace Modos.Menus
                 {
                    cambiaElemento(interaccion.Split('/')[1],data);                    
                 }
-                if (interaccion.StartsWith(@"mus/"))
+                if (interaccion.StartsWith(@"mus/") || interaccion.StartsWith(@"dlc/"))
                 {
                     return MetodosEstaticos.ejecutaTodo(interaccion, data);
                 }

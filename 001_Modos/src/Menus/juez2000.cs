@@ -63,6 +63,8 @@ namespace Modos.Menus
             // The previous pad state is refreshed after reading so the next frame can detect new
             // presses.
             previo = GamePad.GetState(Mando);
+            if (boto[3])
+                return "back";
             return "none";
         }
         public void dibujar(SpriteBatch Pantalla)

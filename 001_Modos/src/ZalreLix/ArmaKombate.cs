@@ -6,8 +6,7 @@ using Microsoft.Xna.Framework.Content;
 namespace Modos.ZalreLix
 {
     /// <summary>
-    /// A fighter's weapon: a name and its list of attacks, read from one row of
-    /// "datos/fichas/armas".
+    /// A fighter's weapon: its list of attacks, read from one row of "datos/fichas/armas".
     /// Row format: [0] name, [1..n] one attack per field, each in the '$'-separated format of the
     /// Ataque constructor:
     /// nombre$tipo$daño$perforacion$penalizacionVel$penalizacionAt$retraso$municiones$perks$estadistica$afectado$inclinacion[$lado]
@@ -17,29 +16,9 @@ namespace Modos.ZalreLix
     public struct ArmaKombate
     {
         /// <summary>
-        /// nombre del arma
-        /// </summary>
-        public string nombre;
-        /// <summary>
         /// ataques del arma, en el orden de la fila de datos
         /// </summary>
         public Ataque[] ataques;
-
-        public ArmaKombate(string[] data)
-        {
-            nombre = data[0];
-            // A row with a name but no attack fields falls back to the fists attack.
-            if (data.Length > 1)
-            {
-                ataques = new Ataque[data.Length - 1];
-                for (int i = 1; i < data.Length; i++)
-                {
-                    ataques[i - 1] = new Ataque(data[i].Split('$'));
-                }
-            }
-            else
-                ataques = new Ataque[] { ataquePuños() };
-        }
 
         public ArmaKombate(ContentManager content, string Nombre)
         {
@@ -60,7 +39,6 @@ namespace Modos.ZalreLix
             }
             if (data != null && data.Length > 1)
             {
-                nombre = data[0];
                 ataques = new Ataque[data.Length - 1];
                 for (int i = 1; i < data.Length; i++)
                 {
@@ -70,7 +48,6 @@ namespace Modos.ZalreLix
             else
             {
                 // Unarmed: an empty slot or an unknown weapon still lets the fighter hit.
-                nombre = "none";
                 ataques = new Ataque[] { ataquePuños() };
             }
         }

@@ -37,11 +37,8 @@ namespace Modos.ZalreLix
         public AtaqueCuerpoaCuerpo(int ID, IKombatiente inicial, int[] datos, string bang)
         {
             id = ID;
-            Ataque[] ataques = inicial.ataquesArmaPrincipal();
-            int cual = datos[0];
-            if (cual < 0 || cual >= ataques.Length) cual = 0;
             // A copy, so turning the push side below never changes the weapon's own attack.
-            atak = new Ataque(ataques[cual]);
+            atak = new Ataque(inicial.ataquesArmaPrincipal()[datos[0]]);
             inicial.lanzarAtaque(atak); // El golpe cansa como cualquier otro ataque
             alcance = datos[1];
             frameGolpe = datos[2];

@@ -61,27 +61,17 @@ namespace Modos.logros
             colorHecho = MetodosEstaticos.obtenerColorTexto(info[1][1]);
             colorPendiente = MetodosEstaticos.obtenerColorTexto(info[1][2]);
 
-            // Without a Logros asset DataBase leaves Logros null, and the list is just empty.
-            if (data.Logros != null)
+            hechos = data.LogrosRealizados();
+            titulos = new string[data.Logros.Length];
+            descripciones = new string[data.Logros.Length];
+            for (int i = 0; i < data.Logros.Length; i++)
             {
-                hechos = data.LogrosRealizados();
-                titulos = new string[data.Logros.Length];
-                descripciones = new string[data.Logros.Length];
-                for (int i = 0; i < data.Logros.Length; i++)
-                {
-                    Logro logro = data.Logros[i];
-                    // A name or description with no English part falls back to the Spanish one.
-                    int n = (espanol || logro.nombre.Length < 2) ? 0 : 1;
-                    int d = (espanol || logro.descripcion.Length < 2) ? 0 : 1;
-                    titulos[i] = logro.nombre[n] + "  (" + logro.puntos + ")";
-                    descripciones[i] = MetodosEstaticos.WrapText(fuente, logro.descripcion[d], area.Width);
-                }
-            }
-            else
-            {
-                hechos = new bool[0];
-                titulos = new string[0];
-                descripciones = new string[0];
+                Logro logro = data.Logros[i];
+                // A name or description with no English part falls back to the Spanish one.
+                int n = (espanol || logro.nombre.Length < 2) ? 0 : 1;
+                int d = (espanol || logro.descripcion.Length < 2) ? 0 : 1;
+                titulos[i] = logro.nombre[n] + "  (" + logro.puntos + ")";
+                descripciones[i] = MetodosEstaticos.WrapText(fuente, logro.descripcion[d], area.Width);
             }
             primero = 0;
         }
