@@ -164,11 +164,20 @@ namespace Tests
 			JuegoFixture.Poner(w, "pruebafinal", 440001f);
 			f.Frames(1);
 			finalDemo final = Assert.IsType<finalDemo>(f.principal);
-			f.Frames(2);
-			Assert.Same(final, f.principal);
-			f.Pulsar(Keys.Enter);
-			Assert.IsType<CompraDemo>(f.secundario);
-			f.Frames(2);
+			// One update a frame, however slow the frame: the buy screen closes on its second.
+			f.juego.IsFixedTimeStep = false;
+			try
+			{
+				f.Frames(2);
+				Assert.Same(final, f.principal);
+				f.Pulsar(Keys.Enter);
+				Assert.IsType<CompraDemo>(f.secundario);
+				f.Frames(2);
+			}
+			finally
+			{
+				f.juego.IsFixedTimeStep = true;
+			}
 			Assert.Null(f.secundario);
 			Assert.Same(final, f.principal);
 			Assert.True(f.data.datos.obtenerInterruptor("demosi"));
