@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Modos._4PUnits;
@@ -133,6 +134,7 @@ namespace Tests
 			Ejercito aliado = JuegoFixture.Campo<Ejercito>(batalla, "aliado");
 			Ejercito rival = JuegoFixture.Campo<Ejercito>(batalla, "rival");
 			Unidad arqueros = aliado.atacante, lanceros = aliado.defensor, enemigoDef = rival.defensor, enemigoAtk = rival.atacante;
+			arqueros.cantidad = lanceros.cantidad = enemigoDef.cantidad = enemigoAtk.cantidad = 100;
 			Carta[] fuerte = Mano(new Carta(10, paloCarta.espadas), new Carta(9, paloCarta.espadas));
 			Carta[] debil = Mano(new Carta(1, paloCarta.espadas));
 			// Archers: 10+9 of swords plus 2 against 3; the bow's sword entry (3, perforante) gets through no armour.
@@ -151,6 +153,68 @@ namespace Tests
 			turno = new turnoResuelto("none", "none", "none", "none", debil, debil, debil, fuerte);
 			Assert.Equal(0, ResolverTurno.matarAotros(ref arqueros, ref enemigoDef, turno, false));
 			Assert.Equal(99, enemigoDef.cantidad);
+		}
+
+		[Fact]
+		public void ConMenosDeDiezTropasLasBajasSonElDañoEntero()
+		{
+			Batalla batalla = Nueva();
+			Unidad arqueros = JuegoFixture.Campo<Ejercito>(batalla, "aliado").atacante, enemigoDef = JuegoFixture.Campo<Ejercito>(batalla, "rival").defensor;
+			// Two archers against two: fewer than ten troops count as one tenth, so the damage (13) is the loss.
+			turnoResuelto turno = new turnoResuelto("none", "none", "none", "none", Mano(new Carta(10, paloCarta.espadas), new Carta(9, paloCarta.espadas)), Mano(), Mano(), Mano(new Carta(1, paloCarta.espadas)));
+			Assert.Equal(13, ResolverTurno.matarAotros(ref arqueros, ref enemigoDef, turno, false));
+			Assert.Equal(2 - 13, enemigoDef.cantidad);
+		}
+
+		[Fact]
+		public void ElPuestoDeUnaUnidadSinTropasPasaALaOtra()
+		{
+			Batalla batalla = Nueva();
+			Ejercito aliado = JuegoFixture.Campo<Ejercito>(batalla, "aliado");
+			aliado.defensor.cantidad = 0;
+			Assert.Equal("none", batalla.update(new GameTime(), f.data, PlayerIndex.One));
+			Assert.Same(aliado.atacante, aliado.defensor);
+			Assert.Equal("none", batalla.update(new GameTime(), f.data, PlayerIndex.One));
+		}
+
+		[Fact]
+		public void UnaUnidadRivalQueHuyeDejaElCampo()
+		{
+			Batalla batalla = Nueva();
+			Ejercito rival = JuegoFixture.Campo<Ejercito>(batalla, "rival");
+			rival.atacante.huida = true;
+			batalla.update(new GameTime(), f.data, PlayerIndex.One);
+			Assert.Same(rival.defensor, rival.atacante);
+		}
+
+		/// <summary>Hands the canvas of a new battle a resolved turn, as End turn does, and runs the battle until the
+		/// round is over; returns the enemy spearmen (the rival attacker at the start), whom the player's side strikes.</summary>
+		private Unidad JugarRonda(turnoResuelto turno)
+		{
+			Batalla batalla = Nueva();
+			JuegoFixture.Poner(batalla, "resultado", turno);
+			JuegoFixture.Poner(batalla, "interfaz", false);
+			GameTime paso = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
+			for (int n = 0; n < 3000 && !JuegoFixture.Campo<bool>(batalla, "interfaz"); n++)
+				batalla.update(paso, f.data, PlayerIndex.One);
+			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
+			return JuegoFixture.Campo<Ejercito>(batalla, "rival").Unidades[0];
+		}
+
+		[Fact]
+		public void UnaUnidadMuertaBajoCeroNoDetieneLaRonda()
+		{
+			Carta[] debil = Mano(new Carta(1, paloCarta.espadas)), fuerte = Mano(new Carta(10, paloCarta.espadas), new Carta(9, paloCarta.espadas));
+			// The volley leaves the enemy spearmen below zero; their charge comes next and has nobody to charge with.
+			Assert.True(JugarRonda(new turnoResuelto("none", "none", "none", "none", fuerte, fuerte, debil, debil)).cantidad < 0);
+		}
+
+		[Fact]
+		public void ElEspecialElegidoSeJuegaEnElCampo()
+		{
+			// Weak attacks against strong defences, so only the ambush (30, less the light armour's 2) kills.
+			Carta[] debil = Mano(new Carta(1, paloCarta.espadas)), fuerte = Mano(new Carta(10, paloCarta.escudos), new Carta(9, paloCarta.escudos));
+			Assert.Equal(2 - 28, JugarRonda(new turnoResuelto("none", "none", "emboscada+-1", "none", debil, fuerte, debil, fuerte)).cantidad);
 		}
 
 		[Fact]

@@ -17,7 +17,7 @@ namespace Modos._4PUnits
     {
 //que dibujar
 
-    private bool[] dibujarEspecial;//solo en 4P
+    private bool[] dibujarEspecial = new bool[4];//solo en 4P
     /// <summary>
     /// frameSpecials counts up at 12 per second; the special ends once it passes frameSpecialsMax,
     /// the frame count of the special's sequence.
@@ -449,12 +449,12 @@ namespace Modos._4PUnits
                         conatdorInterno = 0;
                         muertes = 0;
                         cuentaAcciones++;
-                        if (cuentaAcciones > cambios.Length - 1)
+                        if (cuentaAcciones > especiales.Length - 1)
                         {
                             //reasignar las batallas
                             asignarAccionesreales(ref aliado, ref enemigo);
                             ejecutarOrden(acciones[0]);
-                            cambios = null;
+                            especiales = null;
                             cuentaAcciones = 0;
                             return false;
                         }
@@ -853,8 +853,8 @@ namespace Modos._4PUnits
             if (bajasata < 0)
                 bajasata = matarcosas(atacante, defensor, resolucion);
 
-            // A unit with zero count has nothing to draw, so the sequence is skipped.
-            if (enPantalla[atacante].cantidad == 0 || enPantalla[defensor].cantidad == 0)
+            // A unit with no troops left has nothing to draw, so the sequence is skipped.
+            if (enPantalla[atacante].cantidad < 1 || enPantalla[defensor].cantidad < 1)
                 return true;
 
             else if (conatdorInterno == 0)
@@ -908,7 +908,7 @@ namespace Modos._4PUnits
             if (bajasdef < 0)
                 bajasdef = matarcosas(defensor, atacante, resolucion);
 
-            if (enPantalla[atacante].cantidad == 0 || enPantalla[defensor].cantidad == 0)
+            if (enPantalla[atacante].cantidad < 1 || enPantalla[defensor].cantidad < 1)
                 return true;
 
             else if (conatdorInterno == 0)
@@ -1001,7 +1001,7 @@ namespace Modos._4PUnits
             if (bajasdef < 0)
                 bajasdef = matarcosas(defensor, atacante, resolucion);
 
-            if (enPantalla[atacante].cantidad == 0 || enPantalla[defensor].cantidad == 0)
+            if (enPantalla[atacante].cantidad < 1 || enPantalla[defensor].cantidad < 1)
                 return true;
 
             else if (conatdorInterno == 0)
@@ -2436,9 +2436,9 @@ namespace Modos._4PUnits
 
             int contador2 = 0;
             if (resolucion.special1 != "none")
-                contador++;
+                contador2++;
             if (resolucion.special2 != "none")
-                contador++;
+                contador2++;
 
             if (contador2 == 0)
             {
@@ -2446,17 +2446,17 @@ namespace Modos._4PUnits
             }
             else
             {
-                especiales = new string[contador];
+                especiales = new string[contador2];
                 int j = 0;
                 if (resolucion.special1 != "none")
                 {
-                    cambios[j] = devuelvecambio(resolucion.cambio1);
+                    especiales[j] = "special|" + resolucion.special1;
                     j++;
                 }
 
                 if (resolucion.special2 != "none")
                 {
-                    cambios[j] = devuelvecambio(resolucion.cambio2);
+                    especiales[j] = "special|" + resolucion.special2;
                     j++;
                 }
             }
@@ -2702,8 +2702,9 @@ namespace Modos._4PUnits
 
         }
         /// <summary>
-        /// After the round: slots whose unit has no troops left are emptied, units marked huida run
-        /// outward 10..19 px per call, and empty slots refilled in the army are set up again.
+        /// After the round: slots whose unit has no troops left, or is marked huida and runs outward
+        /// 10..19 px per call, pass to the other unit of its side, and empty slots refilled in the
+        /// army are set up again.
         /// </summary>
         public void retirarHuidos(Ejercito aliado,Ejercito enemigo, GameTime time)
         {
@@ -2717,16 +2718,16 @@ namespace Modos._4PUnits
                         switch(i)
                         {
                             case 0:
-                                aliado.atacante = null;
+                                aliado.atacante = aliado.defensor;
                                 break;
                             case 1:
-                                aliado.defensor = null;
+                                aliado.defensor = aliado.atacante;
                                 break;
                             case 2:
-                                enemigo.defensor = null;
+                                enemigo.defensor = enemigo.atacante;
                                 break;
                             case 3:
-                                enemigo.atacante = null;
+                                enemigo.atacante = enemigo.defensor;
                                 break;
                         }
                     }
@@ -2741,8 +2742,10 @@ namespace Modos._4PUnits
                                 salir *= -1;
                             posiciones[i][j].X += salir;
                             if(i<2)
+                           {
                             if (posiciones[i][j].X > -100)
                                 check = false;
+                           }
                             else if (posiciones[i][j].X < 1380)
                                 check = false;
                         }
@@ -2751,16 +2754,16 @@ namespace Modos._4PUnits
                             switch (i)
                             {
                                 case 0:
-                                    aliado.atacante = null;
+                                    aliado.atacante = aliado.defensor;
                                     break;
                                 case 1:
-                                    aliado.defensor = null;
+                                    aliado.defensor = aliado.atacante;
                                     break;
                                 case 2:
-                                    enemigo.defensor = null;
+                                    enemigo.defensor = enemigo.atacante;
                                     break;
                                 case 3:
-                                    enemigo.atacante = null;
+                                    enemigo.atacante = enemigo.defensor;
                                     break;
                             }
                         }

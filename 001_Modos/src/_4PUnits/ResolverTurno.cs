@@ -137,10 +137,10 @@ namespace Modos._4PUnits
                     // Losses are damage divided by tenths of the attacker's troops; a formed
                     // defender takes the smaller of that and damage over tenths of its own troops.
                     // Example: damage 30, attacker 200, formed defender 50 gives min(1, 6) = 1.
-                    int soportarAtaque = daño / (atacante.cantidad/10);
+                    int soportarAtaque = daño / Math.Max(1, atacante.cantidad/10);
                     if (defensor.formado)
                     {
-                        int soportarDefensa = daño / (defensor.cantidad/10);
+                        int soportarDefensa = daño / Math.Max(1, defensor.cantidad/10);
                         if (soportarDefensa < soportarAtaque) soportarAtaque = soportarDefensa;
                     }
                 defensor.cantidad -= soportarAtaque;
