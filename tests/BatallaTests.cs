@@ -167,6 +167,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UnEjercitoSinTropasEnPiePierdeYLaBatallaSeCierra()
+		{
+			f.NuevaPartida();
+			f.Comando("batalla/aliados-enemigos");
+			Batalla batalla = Assert.IsType<Batalla>(f.secundario);
+			Ejercito rival = JuegoFixture.Campo<Ejercito>(batalla, "rival");
+			rival.Unidades[0].cantidad = 0;
+			Assert.False(rival.derrota());
+			rival.Unidades[1].huida = true;
+			Assert.True(rival.derrota());
+			Assert.False(JuegoFixture.Campo<Ejercito>(batalla, "aliado").derrota());
+			f.Frames(1);
+			Assert.Null(f.secundario);
+		}
+
+		[Fact]
 		public void ElPuestoDeUnaUnidadSinTropasPasaALaOtra()
 		{
 			Batalla batalla = Nueva();

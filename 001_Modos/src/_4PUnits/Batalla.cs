@@ -152,9 +152,12 @@ namespace Modos._4PUnits
                 rival.Unidades[i].normalizar();
             }
         }
+        /// <summary>
+        /// The battle is an overlay, so won or lost it ends with "salida".
+        /// </summary>
         private string estadisticasBatalla(bool ganador)
         {
-            return "none";
+            return "salida";
         }
     }
 }

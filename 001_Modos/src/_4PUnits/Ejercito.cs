@@ -87,9 +87,16 @@ namespace Modos._4PUnits
             inicialBP = BP;
         }
 
+        /// <summary>
+        /// Beaten when no unit has troops left that have not fled.
+        /// </summary>
         public bool derrota()
         {
-            return false;
+            for (int i = 0; i < unidades.Length; i++)
+            {
+                if (unidades[i].cantidad > 0 && !unidades[i].huida) return false;
+            }
+            return true;
         }
 
         public int calcularHambre()
