@@ -4,6 +4,7 @@ using System.Linq;
 using AlneDor;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
 using Modos;
 using Modos.ZalreLix;
 using Xunit;
@@ -144,8 +145,15 @@ namespace Tests
 			// Button A (pad only) restarts: the retry effect runs and the fight loads again.
 			typeof(KombateHorda).GetMethod("Reiniciar", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(horda, new object[] { f.data });
 			Assert.True(f.data.datos.obtenerInterruptor("kombate_reintento"));
+			Actualizar(horda);
 			for (int i = 0; i < 300 && JuegoFixture.Campo<bool>(horda, "cargando"); i++)
-				Actualizar(horda);
+			{
+				EjecutarPendientes();
+				System.Threading.Thread.Sleep(10);
+			}
+			// The program may draw the loaded fight before its next update.
+			using (SpriteBatch sb = new SpriteBatch(f.juego.GraphicsDevice))
+				f.welrovo.dibujar(sb);
 			Assert.Equal(new[] { 100, 100 }, Combatientes(horda).Values.Select(k => k.porcentajeVida));
 			Combatientes(horda).Values.Single(k => k.nombre == "heroe").morir();
 			string ruta = "none";

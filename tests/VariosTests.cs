@@ -85,6 +85,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void GameWatchEnElNivelMasAltoGuardaElUmbralMasAlto()
+		{
+			f.data.datos.asignarVariable("experiencia", 5001);
+			f.Comando("gyw/pantalla");
+			f.Frames(1);
+			GameWatchScreen gw = Assert.IsType<GameWatchScreen>(f.secundario);
+			Assert.Equal(10, JuegoFixture.Campo<int>(gw, "nivel"));
+			Assert.Equal(5000, JuegoFixture.Campo<int>(gw, "maxp"));
+		}
+
+		[Fact]
 		public void CreditosSeSaltanConUnBotonOAceleranYTerminanSolos()
 		{
 			f.Comando("cred/x");

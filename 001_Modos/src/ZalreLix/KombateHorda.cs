@@ -609,10 +609,10 @@ namespace Modos.ZalreLix
                     // bandoHorda's side count.
                     if (exterminados > hordes[numeroHorda].Length-1)
                     {
-                        ThreadPool.QueueUserWorkItem(CargarNuevosLuchadores);
                         // All per-wave counters go back to zero, so the next wave's 2-second
                         // banner and spawn timer start fresh.
                         numeroHorda++; hordatime = 0; exterminados = 0; punterohorda = 0; oleadaReceiber = 0;colorcontrol = 0;
+                        ThreadPool.QueueUserWorkItem(CargarNuevosLuchadores);
                     }
                     else
                     {
@@ -742,6 +742,7 @@ namespace Modos.ZalreLix
                 // player after every load.
                 if (combatientes.ContainsKey(jugadorActivo)) combatientes[jugadorActivo].jugador = true;
                 interfaz = new HUDMokseteros(content, combatientes, cambios.ToArray());
+                interfaz.update(ref combatientes, jugadorActivo, mando);
                 // Wave 0 starts preloading now. Each later wave is queued when the previous one is
                 // cleared.
                 ThreadPool.QueueUserWorkItem(CargarNuevosLuchadores);

@@ -107,14 +107,15 @@ namespace Modos.gamewatch
       // Thresholds are scanned in order and the first one that xp strictly exceeds wins. Entry i
       // gives level 10 - i, so the list runs from the highest threshold down. maxp takes the entry
       // just before the hit. For example, a hit at i = 3 gives level 7 and maxp = niveles[2], the
-      // threshold for level 8. With no hit, the level stays 1.
+      // threshold for level 8. A hit at i = 0 (level 10) keeps the top threshold, niveles[0]. With
+      // no hit, the level stays 1.
       for (int index2 = 0; index2 < this.niveles.Length; ++index2)
       {
         if (this.xp > this.niveles[index2])
         {
           this.nivel = 10 - index2;
           data.datos.numerosRapidos["nivel"] = this.nivel;
-          this.maxp = this.niveles[10 - this.nivel - 1];
+          this.maxp = this.niveles[Math.Max(10 - this.nivel - 1, 0)];
           break;
         }
       }
@@ -223,7 +224,7 @@ namespace Modos.gamewatch
         {
           this.nivel = 10 - index2;
           data.datos.numerosRapidos["nivel"] = this.nivel;
-          this.maxp = this.niveles[10 - this.nivel - 1];
+          this.maxp = this.niveles[Math.Max(10 - this.nivel - 1, 0)];
           break;
         }
       }
@@ -345,7 +346,7 @@ namespace Modos.gamewatch
           {
             this.nivel = 10 - index1;
             data.datos.numerosRapidos["nivel"] = this.nivel;
-            this.maxp = this.niveles[10 - this.nivel - 1];
+            this.maxp = this.niveles[Math.Max(10 - this.nivel - 1, 0)];
             break;
           }
         }
