@@ -73,6 +73,30 @@ namespace Tests
 			Assert.NotSame(repartidas, JuegoFixture.Campo<Carta[]>(mesa, "enJuegoJugador"));
 			Assert.Equal("none", batalla.update(new GameTime(), f.data, PlayerIndex.One));
 		}
+
+		[Fact]
+		public void ElBAntesDeQueEmpieceLaPrimeraRondaLaResuelveDeGolpe()
+		{
+			Batalla batalla = Abrir();
+			InterfaceCartas mesa = JuegoFixture.Campo<InterfaceCartas>(batalla, "InterfazDeControl");
+			Ejercito rival = JuegoFixture.Campo<Ejercito>(batalla, "rival");
+			JugarCarta(mesa, "ataque", new Vector2(430, 330));
+			JugarCarta(mesa, "defensa", new Vector2(590, 330));
+			JuegoFixture.Llamar(mesa, "finalizarturno", JuegoFixture.Campo<Ejercito>(batalla, "aliado"), rival);
+			int n = 0;
+			while (JuegoFixture.Campo<bool>(batalla, "interfaz") && n++ < 200)
+				f.Frames(1);
+			Assert.False(JuegoFixture.Campo<bool>(batalla, "interfaz"));
+			// B is down on the canvas's first frame, before the round has built its commands.
+			using (MandoVirtual mando = new MandoVirtual())
+			{
+				mando.Boton(MandoVirtual.B, true);
+				f.Frames(3);
+				mando.Boton(MandoVirtual.B, false);
+			}
+			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
+			Assert.Equal(new[] { "dist|0|3", "atac|3|1" }, JuegoFixture.Campo<string[]>(JuegoFixture.Campo<object>(batalla, "lienzo"), "acciones"));
+		}
 	
 
 		/// <summary>Builds a battle directly, in English, without running it.</summary>

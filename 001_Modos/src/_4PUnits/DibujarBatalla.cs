@@ -391,8 +391,14 @@ namespace Modos._4PUnits
 
             // The B press resolves all remaining commands at once, snaps everyone home and clears
             // any flying arrows. It returns false here; the next frame returns true via getOut.
+            // Before the commands play, this round's lists are built first, so the skip resolves them.
             if (presses[3])//hay que tener cuidado con los movimientos
             {
+                if (!iniciar)
+                {
+                    asignarAcciones(comandosOrdenes);
+                    asignarAccionesreales(ref aliado, ref enemigo);
+                }
                 megaMatar(ref aliado, ref enemigo, comandosOrdenes);
                 MegaVolver();
                 Animar(time);
