@@ -308,11 +308,14 @@ namespace Modos
 
                                 posicion = registro;
 
+                                advance = 0;
+                                cuentaAvances = 0;
                                 timeQuieto = 0;
                                 punteroRuta = 0;
 
                             }
 
+                            return;
                         }
 
 
