@@ -35,9 +35,9 @@ namespace Modos.AventuraGrafica
             {
                 for (int h = 0; h < registroPersonajes.Length; h++)
                 {
-                    // Equals on string[] compares references, not contents. A hero with no
-                    // matching entry leaves a null slot, which dibujar would hit.
-                    if (registroPersonajes[h].Equals(escenario[0].heroes[i]))
+                    // A registry entry matches when its first field, the name, is the hero's name.
+                    // A hero with no matching entry leaves a null slot, which dibujar would hit.
+                    if (registroPersonajes[h][0].Equals(escenario[0].heroes[i]))
                     {
                         personaje[i] = new Personaje(Content, registroPersonajes[h]);
                         break;
