@@ -74,8 +74,8 @@ namespace Modos.AventuraGrafica{
                 // Parallax offset: each layer slides in proportion to its extra width beyond the
                 // 1280-pixel screen, so the widest layer moves by exactly the camera value.
                 // Example: widest 2560, a layer 1920 wide, camara 640 gives dif = 640*640/1280 =
-                // 320. If the widest layer is exactly 1280 wide this divides by zero.
-                int dif = (fondos[i].Width - 1280) *camara/(longitudmax-1280);
+                // 320. If the widest layer is exactly 1280 wide no layer slides.
+                int dif = longitudmax == 1280 ? 0 : (fondos[i].Width - 1280) *camara/(longitudmax-1280);
                 // Layer depth grows with the index, so later backgrounds sort above earlier ones
                 // by a tiny step that stays far below other sprite depths.
                 Pantalla.Draw(fondos[i], new Vector2(-dif, 0), null, Color.White, 0, Vector2.Zero, 1.0f, SpriteEffects.None, 0.000001f*i);
