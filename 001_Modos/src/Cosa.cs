@@ -157,7 +157,7 @@ namespace Modos
                     area.X = (int)st.Posicionado.X - sobrante;
                     // The area sits above the drawing's position, so that point marks its bottom
                     // edge.
-                    area.Y = (int)st.Posicionado.Y - area.Height - sobrante;
+                    area.Y = (int)st.Posicionado.Y - area.Height;
                 }
             }
             }
