@@ -24,8 +24,12 @@ namespace Tests
 		{
 			f.NuevaPartida();
 			Assert.IsType<FirstIntro>(f.principal);
+			// Nine seconds on the language choice do not fade the first picture.
+			JuegoFixture.Poner(f.principal, "Contador", 9000.0);
+			f.Frames(1);
 			f.Pulsar(Keys.Left);
 			f.Pulsar(Keys.Enter);
+			Assert.Equal((byte)255, JuegoFixture.Campo<byte>(f.principal, "omicron"));
 			f.Frames(3);
 			f.Pulsar(Keys.Escape);
 			Assert.IsType<modoInterrogatorio>(f.principal);

@@ -106,7 +106,7 @@ namespace Modos
             //Actualiza el contador
             Contador += time.ElapsedGameTime.TotalMilliseconds;
             //Pasados 8 segundos la imagen se desvanece
-            if (Contador > 8000)
+            if (elegido && Contador > 8000)
             {
                 // Fading takes 3 from the alpha per frame. Once below 10 it is set to 0, which
                 // keeps the byte from wrapping back to 255.
