@@ -117,7 +117,7 @@ namespace Modos
 
             // Confirming re-enables pausing and returns the chosen item's effect. Otherwise "none"
             // is returned.
-            if (botones[0] || botones[8])
+            if ((botones[0] || botones[8]) && elementosContextuales.Count > 0)
             {
                 data.datos.puedepausarse = true;
                 return elementosContextuales[menuActivo].devuelveEfecto(data);
