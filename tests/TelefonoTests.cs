@@ -227,6 +227,16 @@ namespace Tests
 			inventario.GetType().GetField("modoMostrar", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(inventario, true);
 			f.Frames(2);
 			Assert.NotNull(JuegoFixture.Llamar(inventario, "obtenerGrafico", "llave"));
+			// The selected last item is used up: the selection moves back onto the list.
+			JuegoFixture.Poner(inventario, "modoMostrar", false);
+			f.data.datos.asignarInterruptor("foto1", true);
+			JuegoFixture.Llamar(inventario, "InicializarInventario", f.data);
+			JuegoFixture.Poner(inventario, "punteroItem", 1);
+			JuegoFixture.Poner(inventario, "marcadorPuntero", 1);
+			f.data.datos.asignarInterruptor("foto1", false);
+			JuegoFixture.Llamar(inventario, "InicializarInventario", f.data);
+			f.Frames(2);
+			Assert.Equal(0, JuegoFixture.Campo<int>(inventario, "punteroItem"));
 			f.data.datos.asignarInterruptor("llave", false);
 			Responder("salida");
 		}

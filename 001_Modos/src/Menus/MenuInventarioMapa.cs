@@ -253,6 +253,17 @@ namespace Modos.Menus
                         inventario[MetodosEstaticos.devolverPosicionTabla(categorias, datosObjeto[i].tipo)].Add(i);
                 }
             }
+            while (punteroItem > 0 && punteroItem >= inventario[eleccioncategoria].Count) {
+                punteroItem--;
+                if (marcadorPosicion > 0)
+                    marcadorPosicion--;
+                else if (marcadorPuntero > 0)
+                    marcadorPuntero--;
+            }
+            while (marcadorPosicion > 0 && marcadorPosicion + 8 > inventario[eleccioncategoria].Count) {
+                marcadorPosicion--;
+                marcadorPuntero++;
+            }
         }
         public string update(GameTime time, AlneDor.DataBase Data, string[] cord)
         {
@@ -309,7 +320,7 @@ namespace Modos.Menus
                 float incremento = 0;
                 foreach (ObjetoSatisfacerSibaritismo o in this.oss) {
                     o.dibujar(Pantalla, fuentesSibaritas, multidioma, new Vector2(enseñamelotodoVector.X, enseñamelotodoVector.Y + incremento), enseñamelotodoVector);
-                    incremento = o.largo + 15;
+                    incremento += o.largo + 15;
                 }
             }
             else //Mostrando el menu completo
