@@ -99,6 +99,11 @@ namespace Modos.Menus
             {
                 tempushoras -= 1;
                 tempusminutos = 60 - this.minutos;
+                if (tempushoras < 0 && tempusdias > 0)
+                {
+                    tempusdias -= 1;
+                    tempushoras += 24;
+                }
             }
 
             string resultado = "";
