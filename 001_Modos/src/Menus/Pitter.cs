@@ -47,6 +47,9 @@ namespace Modos.Menus
 
         public Pitter(ContentManager content,string Idioma,DataBase data,PlayerIndex mando)
         {
+            fechafont = content.Load<SpriteFont>("fuentes/escritoriofecha");
+            Fecha = MetodosEstaticos.fecha(data, Idioma);
+            Hora = MetodosEstaticos.hora(data);
             Mando = mando;
             idioma = Idioma;
             string[][] datos= content.Load<string[][]>("datos/pitts");
