@@ -56,6 +56,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UnaPalabraMasLargaQueLaLineaQuedaEnteraSinColgarElJuego()
+		{
+			Microsoft.Xna.Framework.Graphics.SpriteFont fuente = f.juego.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("fuentes/modoInterrogatorio");
+			var partir = System.Threading.Tasks.Task.Run(() => MetodosEstaticos.WrapText(fuente, "Mira " + new string('a', 120), 200f));
+			Assert.True(partir.Wait(3000));
+			Assert.Equal("Mira\n" + new string('a', 120), partir.Result);
+		}
+
+		[Fact]
 		public void DelMenuPrincipalAlDialogoDeMuestraYDeVuelta()
 		{
 			f.NuevaPartida();

@@ -51,12 +51,10 @@ namespace Modos
                         busca--;
                     }
                     // A space at index 0 is never turned into a break, so a line never starts with
-                    // an empty row.
-                    if (busca > 0) basura[busca] = '\n';
+                    // an empty row. After a new break, scanning resumes just after it with the width
+                    // reset; without one, the word stays whole and scanning goes on.
+                    if (busca > 0) { basura[busca] = '\n'; n = busca + 1; }
                     l = 0;
-                    // Scanning resumes after the new break with the width reset. Characters
-                    // already placed before the break are not measured again.
-                    n = busca + 1;
                 }
             }
             return new string(basura); 
@@ -632,7 +630,7 @@ namespace Modos
             int contador = 0;
             for (int i = 0; i < texto.Length; i++)
                 if (texto[i].Equals('\n') || texto[i].Equals('\r')) { contador++; }
-            return contador;
+            return contador + 1;
 
         }
         /// <summary>
@@ -852,7 +850,7 @@ namespace Modos
                 case "pcd":
                     return evento;
                 case "salida": return "salida";
-                case "menu": return "menu/menu";
+                case "menu": return "menu";
                 case "botica": return evento;
                 case "amp": return evento;
                 case "ama": return evento;
