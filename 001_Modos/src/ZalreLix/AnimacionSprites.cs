@@ -103,7 +103,7 @@ namespace Modos.ZalreLix
         public void updateFase2(Vector2 position) { posicionDibujo = position; }
 
         public void dibujar(SpriteBatch pantalla,int camx, int camy) {
-            Vector2 dibujo = new Vector2((posicionDibujo.X - camx), (posicionDibujo.Y));
+            Vector2 dibujo = new Vector2((posicionDibujo.X - camx), (posicionDibujo.Y - camy));
             // The origin is bottom centre, so the position marks the feet; depth follows Y so
             // lower sprites draw on top.
             pantalla.Draw(dibujos[frames], dibujo, null,Color.White, 0,new Vector2(dibujos[frames].Width / 2, dibujos[frames].Height), 1, SpriteEffects.None, posicionDibujo.Y*0.001f);
