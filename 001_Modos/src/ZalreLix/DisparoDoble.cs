@@ -282,6 +282,7 @@ namespace Modos.ZalreLix
 
                 case tipoImpacto.corte:
                     animacionesOstia.Add(new Golpe("cut", id1, id, combatientes));
+                    if (!combatientes.ContainsKey(id)) { sonidos.obtenerAudio("cut").Play(); break; }
                     if (combatientes[id].tish != null && combatientes[id].tish.State == SoundState.Playing) combatientes[id].tish.Stop();
                     combatientes[id].tish = sonidos.obtenerAudio("cut").CreateInstance();
                     combatientes[id].tish.Play();
@@ -289,6 +290,7 @@ namespace Modos.ZalreLix
 
                 case tipoImpacto.impacto:
                     animacionesOstia.Add(new Golpe("hit", id1, id, combatientes));
+                    if (!combatientes.ContainsKey(id)) { sonidos.obtenerAudio("hit").Play(); break; }
                     if (combatientes[id].tish != null && combatientes[id].tish.State == SoundState.Playing) combatientes[id].tish.Stop();
                     combatientes[id].tish = sonidos.obtenerAudio("hit").CreateInstance();
                     combatientes[id].tish.Play();
@@ -296,12 +298,14 @@ namespace Modos.ZalreLix
 
                 case tipoImpacto.perforacion:
                     animacionesOstia.Add(new Golpe("per", id1, id, combatientes));
+                    if (!combatientes.ContainsKey(id)) { sonidos.obtenerAudio("per").Play(); break; }
                     if (combatientes[id].tish != null && combatientes[id].tish.State == SoundState.Playing) combatientes[id].tish.Stop();
                     combatientes[id].tish = sonidos.obtenerAudio("per").CreateInstance();
                     combatientes[id].tish.Play();
                     break;
                 case tipoImpacto.energia:
                     animacionesOstia.Add(new Golpe("en", id1, id, combatientes));
+                    if (!combatientes.ContainsKey(id)) { sonidos.obtenerAudio("en").Play(); break; }
                     if (combatientes[id].tish != null && combatientes[id].tish.State == SoundState.Playing) combatientes[id].tish.Stop();
                     combatientes[id].tish = sonidos.obtenerAudio("en").CreateInstance();
                     combatientes[id].tish.Play();
