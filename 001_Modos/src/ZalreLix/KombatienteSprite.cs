@@ -62,11 +62,12 @@ namespace Modos.ZalreLix
         public void cargarAnimacion(string animacion)
         {
             int num=animaciones[animacionActual].numFrames;
+            int fr=frameActual;
             float mT=animaciones[animacionActual].mostrarTiempo;
             animacionActual = animacion;
             if (!animaciones.ContainsKey(animacion)) animacionActual = animaciones.Values.ToArray<IAnimacion>()[0].Nombre;
             if (animaciones[animacionActual].numFrames == num)
-                animaciones[animacionActual].inicializar(frameActual,mT);
+                animaciones[animacionActual].inicializar(fr,mT);
             else
                 animaciones[animacionActual].inicializar();
         }
