@@ -949,12 +949,13 @@ namespace Modos.ZalreLix
                 foreach (IKombatiente entrada in luchadores.Values)
                 {
                     IKombatiente target = entrada;
-                    // Without a break the last free enemy in dictionary order becomes the target,
-                    // and every free enemy passed is marked as assigned.
+                    // The first free enemy in dictionary order becomes the target, and only it is
+                    // marked as assigned.
                     if (!target.bando.Equals(luchadores[id].bando) && !target.bando.Equals("fantasma") && target.blancoYaAsignado==false)
                     {
                         blancoAsignado = target.ID;
                         target.blancoYaAsignado = true;
+                        break;
                     }
                 }
                 foreach (IKombatiente entrada in luchadores.Values)
