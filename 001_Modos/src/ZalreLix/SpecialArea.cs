@@ -108,10 +108,9 @@ namespace Modos.ZalreLix
                 Rectangle arepa1 = new Rectangle((int)origen.X - (int)areacorta.X, (int)origen.Y - (int)areacorta.Y / 2, (int)areacorta.X, (int)areacorta.Y);
                 Rectangle arepa2 = new Rectangle((int)origen.X , (int)origen.Y - (int)areacorta.Y / 2, (int)areacorta.X, (int)areacorta.Y);
                 // The left long box sits beyond the short one. The right long box starts at
-                // origen.X + areaLarga.X, so it lines up with the short box only when both widths
-                // are equal.
+                // origen.X + areacorta.X, so it sits just beyond the right short box.
                 Rectangle arepaL1 = new Rectangle((int)origen.X - ((int)areaLarga.X + (int)areacorta.X), (int)origen.Y - (int)areaLarga.Y / 2, (int)areaLarga.X, (int)areaLarga.Y);
-                Rectangle arepaL2 = new Rectangle((int)origen.X + (int)areaLarga.X, (int)origen.Y - (int)areaLarga.Y / 2, (int)areaLarga.X, (int)areaLarga.Y);
+                Rectangle arepaL2 = new Rectangle((int)origen.X + (int)areacorta.X, (int)origen.Y - (int)areaLarga.Y / 2, (int)areaLarga.X, (int)areaLarga.Y);
                 foreach (IKombatiente lu in combatientes.Values)
                 {
                     bool aqui = true;
@@ -131,6 +130,7 @@ namespace Modos.ZalreLix
                             // the box.
                             defendido = lu.recibirImpactoArea(atak1d, clon, (int)(arepa2.Right - lu.pos.X));
                             golpeados.Add(lu.ID);
+                            volverOstia.Add(0);
                             // A block only switches the effect to the blocked one. Since tipogolpe
                             // is never reset here, every later hit from this area also shows as
                             // blocked.
@@ -142,6 +142,7 @@ namespace Modos.ZalreLix
                         {
                             defendido = lu.recibirImpactoArea(atak2d, clon, (int)(arepaL2.Right - lu.pos.X));
                             golpeados.Add(lu.ID);
+                            volverOstia.Add(0);
                             if (defendido.Equals("def"))
                                 tipogolpe = tipoImpacto.bloqueado;
                             añadirAnimacion(lu.ID, combatientes, sonidos);
@@ -150,6 +151,7 @@ namespace Modos.ZalreLix
                         {
                             defendido = lu.recibirImpactoArea(atak1i, clon, (int)(lu.pos.X - arepa1.Left));
                             golpeados.Add(lu.ID);
+                            volverOstia.Add(0);
                             if (defendido.Equals("def"))
                                 tipogolpe = tipoImpacto.bloqueado;
                             añadirAnimacion(lu.ID, combatientes, sonidos);
@@ -158,6 +160,7 @@ namespace Modos.ZalreLix
                         {
                             defendido = lu.recibirImpactoArea(atak2i, clon, (int)(lu.pos.X - arepaL1.Left));
                             golpeados.Add(lu.ID);
+                            volverOstia.Add(0);
                             if (defendido.Equals("def"))
                                 tipogolpe = tipoImpacto.bloqueado;
                             añadirAnimacion(lu.ID, combatientes, sonidos);
