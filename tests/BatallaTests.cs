@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Modos._4PUnits;
@@ -276,6 +277,7 @@ namespace Tests
 			Assert.True(baraja.ContarCartas()[0] >= 3);
 			baraja.barajar();
 			Assert.Equal(new[] { 0, 120, 0 }, baraja.ContarCartas());
+			Assert.Equal(120, JuegoFixture.Campo<Carta[]>(baraja, "baraja").Distinct().Count());
 		}
 	}
 }

@@ -55,26 +55,23 @@ namespace Modos._4PUnits
                     baraja[n].modo = modoCarta.enbaza;
             }
 
-            // Each round reads 20 pairs of random positions and then writes each pair back
-            // swapped. A position can be drawn more than once.
+            // Each round draws 20 pairs of random positions and then swaps each pair in
+            // turn. A position can be drawn more than once.
             for (int vueltas = 0; vueltas < 10; vueltas++)
             {
-                Carta[] primeras = new Carta[20];
-                Carta[] segundas = new Carta[20];
                 int[] indicesPrimeros = new int[20];
                 int[] indicesSegundos = new int[20];
                 for (int n = 0; n < 20; n++)
                 {
                     indicesPrimeros[n] = azar.Next(120);
-                    primeras[n] = baraja[indicesPrimeros[n]];
                     indicesSegundos[n] = azar.Next(120);
-                    segundas[n] = baraja[indicesSegundos[n]];
                 }
 
                 for (int n = 0; n < 20; n++)
                 {
-                    baraja[indicesPrimeros[n]] = segundas[n];
-                    baraja[indicesSegundos[n]] = primeras[n];
+                    Carta temporal = baraja[indicesPrimeros[n]];
+                    baraja[indicesPrimeros[n]] = baraja[indicesSegundos[n]];
+                    baraja[indicesSegundos[n]] = temporal;
                 }
             }
         }
