@@ -111,8 +111,9 @@ namespace Modos._4PUnits
                     }
                 }
             }
-            // If no class matched, perks is still null and this throws.
-            HallarAjustarPermaPerk(Content);
+            // If no class matched, perks is still null and no permanent perks are applied.
+            if (perks != null)
+                HallarAjustarPermaPerk(Content);
         }
 
         public General(String Nombre, String datosdegeneral, ContentManager Content, string idioma)
@@ -187,7 +188,8 @@ namespace Modos._4PUnits
                     }
                 }
             }
-            HallarAjustarPermaPerk(Content);
+            if (perks != null)
+                HallarAjustarPermaPerk(Content);
         }
 
         /// <summary>

@@ -53,13 +53,13 @@ namespace Modos._4PUnits
 
         /// <summary>
         /// Returns the text of the first listed special (in list order, not argument order) whose
-        /// card condition the hand meets. It returns null for a null argument and "none" when
-        /// nothing matches.
+        /// card condition the hand meets. It returns "none" for a null argument and when nothing
+        /// matches.
         /// </summary>
         public string ValidarSpecialTexto(Carta[] baraja, int lanzador, params string[] specials)
         {
             if (specials == null)
-                return null;
+                return "none";
 
             for(int i = 0; i < listaSpecial.Length; i++)
             for (int k = 0; k < specials.Length; k++)
