@@ -1723,6 +1723,9 @@ namespace Modos._4PUnits
             temp[0] = izquierdaPasa(time, mando);
             temp[1] = derechaPasa(time, mando);
 
+            if (temp[0] || temp[1])
+                tiempoUnidad = time.ElapsedGameTime.TotalMilliseconds + double.Epsilon;
+
             return temp;
         }
 
