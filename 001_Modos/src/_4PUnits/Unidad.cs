@@ -294,12 +294,13 @@ namespace Modos._4PUnits
 
         /// <summary>
         /// Constructor with no per-army record: it starts with zero troops, takes experience only
-        /// from the table, and skips permanent perks. It creates neither the timed-perk slots nor
+        /// from the table, and skips permanent perks. It creates the timed-perk slots but not
         /// the armour.
         /// </summary>
         public Unidad(string[] datos, ContentManager Content, string color, string idioma, General comandante, int Hambre)
         {
             hambre = Hambre;
+            Tempspecials = new string[10];
             cantidad = 0;
             disciplina += 10;
             nombre = datos[0];
@@ -562,7 +563,7 @@ namespace Modos._4PUnits
                                     disciplina += int.Parse(bonos[3]);
 
                                     agotamientoMaximoT += int.Parse(bonos[4]);
-                                    agotamiento = int.Parse(bonos[4]);
+                                    agotamiento += int.Parse(bonos[4]);
 
                                     bonifCargaT += int.Parse(bonos[5]);
                                     DañoT += int.Parse(bonos[6]);
@@ -609,7 +610,7 @@ namespace Modos._4PUnits
                                     disciplina += int.Parse(bonos[3]);
 
                                     agotamientoMaximoT += int.Parse(bonos[4]);
-                                    agotamiento = int.Parse(bonos[4]);
+                                    agotamiento += int.Parse(bonos[4]);
 
                                     bonifCargaT += int.Parse(bonos[5]);
                                     DañoT += int.Parse(bonos[6]);
@@ -629,7 +630,7 @@ namespace Modos._4PUnits
         }
 
         /// <summary>
-        /// Clears the turn-only bonuses. DañoT and bonifCargaT are not reset here, and the
+        /// Clears the turn-only bonuses, and the
         /// slow-charge countdown drops by one on each call.
         /// </summary>
         public void normalizar()
@@ -640,6 +641,8 @@ namespace Modos._4PUnits
             disciplinaMaximaT = 0;
             agotamientoMaximoT = 0;
             penalizadorT = 0;
+            bonifCargaT = 0;
+            DañoT = 0;
             if (cargaLentaTemp > 0) cargaLentaTemp--;
             carga = false;
             chupar = false;
