@@ -172,6 +172,7 @@ namespace Modos._4PUnits.gestion
                 }
 
                     if (normalflag) { 
+                        if (elementos[imagen, bubble] != null)
                         Pantalla.Draw(elementos[imagen, bubble], new Vector2(posicion.Pos.X - (elementos[imagen, bubble].Width / 2), posicion.Pos.Y - (elementos[imagen, bubble].Height / 2)-camara), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.1f);
                         if (elementos[imagen, bubble+2] != null)
                             Pantalla.Draw(elementos[imagen, bubble+2], new Vector2(posicion.Pos.X - (elementos[imagen, bubble+2].Width / 2), posicion.Pos.Y - (elementos[imagen, bubble+2].Height / 2)-camara), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.3f);
@@ -201,12 +202,12 @@ namespace Modos._4PUnits.gestion
                         // The camera follows each active army, leaving it at mid-screen (360 of a
                         // 720-high view); when several are active the last one wins.
                         int limite = ((int)(ejercitos[i].posicion.Y - (ejercitos[i].dibujo.Height / 2)))/1;
-                        if (limite > pantallaenmedio)
+                        if (limite > Mapita.Height - 360)
+                            camara = Mapita.Height - 720;
+                        else if (limite > pantallaenmedio)
                             camara = limite - pantallaenmedio;
                         else if (limite < pantallaenmedio)
                             camara = 0;
-                        else if (limite > Mapita.Height - 360)
-                            camara = Mapita.Height - 720;
                     }
                    
             }
