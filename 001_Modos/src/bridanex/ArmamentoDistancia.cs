@@ -124,9 +124,9 @@ namespace Modos.bridanex
             if (distancia > 1) retardo += distancia - 1;
 
             retardo += atak.retardo + lanzador.obtenerPuntuacion("retardo") + bonificacionretardo+ammo.bonificacionretardo;
-            // Example: weapon 2-6, attack 1-3 and ammo 0-1 give a range of 10-4=6, so damage is 3
-            // to 8 and never reaches the full summed maximum.
-            dañogolpe = azar.Next(dañomaximo+atak.dañomaximo+ammo.dañomaximo-(dañominimo+atak.dañominimo+ammo.dañominimo))+dañominimo+atak.dañominimo;
+            // Example: weapon 2-6, attack 1-3 and ammo 0-1 give a range of 10-3=7, so damage is 3
+            // to 9 and never reaches the full summed maximum.
+            dañogolpe = azar.Next(dañomaximo+atak.dañomaximo+ammo.dañomaximo-(dañominimo+atak.dañominimo+ammo.dañominimo))+dañominimo+atak.dañominimo+ammo.dañominimo;
             perforaciongolpe = perforacion + atak.perforacion+lanzador.obtenerPuntuacion("perforacion")+ammo.perforacion;
             exactitudesfinal = azar.Next(100) + lanzador.obtenerPuntuacion("combate");
 
