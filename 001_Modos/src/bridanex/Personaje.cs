@@ -597,7 +597,7 @@ namespace Modos.bridanex
                 receso = golpe.daño - this.calculaarmadura(golpe.perforacion); posicion = "acierto"; recepcionrecesos += golpe.receso;frenazo = true; }
             else { receso = golpe.daño * 2 - this.calculaarmadura(golpe.perforacion); posicion = "critico";recepcionrecesos += golpe.receso; frenazo = true; }
             //calculo de parte dañada
-            float calcparte = (staminamax * 100 / receso);
+            float calcparte = (receso * 100 / staminamax);
                 if (calcparte > 15)
                     parte = "clavar";
                 if (calcparte > 30)
