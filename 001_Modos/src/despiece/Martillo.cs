@@ -80,15 +80,15 @@ namespace Modos.despiece
             // Each part is placed relative to the previous one: legs, then torso, then arms and
             // head. Changing one offset moves every part after it.
             Vector2 piernaDposition = new Vector2((posicion.X - piernaD.Width / 2) - camx, (posicion.Y - piernaD.Height) - camy - Z);
-            Vector2 torsoposition = new Vector2((piernaDposition.X - piernaD.Width / 2 + torso.Width / 2) - camx, (piernaDposition.Y + 15) - camy - Z);
-            Vector2 piernaIposition = new Vector2((torsoposition.X + piernaI.Width / 3) - camx, (torsoposition.Y - 15) - camy - Z);
-            Vector2 BrazoIposition = new Vector2((torsoposition.X + torso.Width / 2 - 10) - camx, (torsoposition.Y - torso.Height + 10) - camy - Z);
-            Vector2 BrazoDposition = new Vector2((torsoposition.X - torso.Width / 2 + 10) - camx, (torsoposition.Y - torso.Height + 10) - camy - Z);
+            Vector2 torsoposition = new Vector2((piernaDposition.X - piernaD.Width / 2 + torso.Width / 2), (piernaDposition.Y + 15));
+            Vector2 piernaIposition = new Vector2((torsoposition.X + piernaI.Width / 3), (torsoposition.Y - 15));
+            Vector2 BrazoIposition = new Vector2((torsoposition.X + torso.Width / 2 - 10), (torsoposition.Y - torso.Height + 10));
+            Vector2 BrazoDposition = new Vector2((torsoposition.X - torso.Width / 2 + 10), (torsoposition.Y - torso.Height + 10));
             Vector2 Armaposiction = new Vector2(BrazoDposition.X, BrazoDposition.Y);
             Vector2 Seca = new Vector2(BrazoIposition.X, BrazoIposition.Y);
 
-            Vector2 caberaposition = new Vector2(torsoposition.X - camx, torsoposition.Y - torso.Height + 10 - -camy - Z);
-            Vector2 peloposition = new Vector2(caberaposition.X + cabeza.Width / 2 - camx, caberaposition.Y - cabeza.Height - camy - Z);
+            Vector2 caberaposition = new Vector2(torsoposition.X, torsoposition.Y - torso.Height + 10);
+            Vector2 peloposition = new Vector2(caberaposition.X + cabeza.Width / 2, caberaposition.Y - cabeza.Height);
             // The layer depth grows with Y, so characters lower on screen sort in front. Small
             // offsets of 0.00001 order the parts within one character, and these work only while
             // the batch is sorted by depth.
