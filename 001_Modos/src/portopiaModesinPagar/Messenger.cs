@@ -87,7 +87,7 @@ namespace Modos.portopiaModesinPagar
             // secuencia array is still run below.
             if (secuencias[3])
             {
-                pasos = messages.Length - 1;
+                pasos = Math.Max(0, messages.Length - 1);
                 Enscuencia = false;
             }
             if (pasos < messages.Length)
