@@ -292,7 +292,7 @@ namespace Perlora_noFrost
                         climaTemp = datosClima[0];
                         break;
                     }
-                    else if (minHora > maxHora)
+                    else if (minHora > maxHora && (hora >= minHora || hora <= maxHora))
                     {
 
                         climaTemp = datosClima[0];

@@ -532,20 +532,20 @@ namespace Modos.ZalreLix
                 {
                     int X = 0;
                     int Y = 0;
-                    // X and Y tile offsets advance together each pass. The loop stops as soon as
-                    // either one covers its side of repFondos.
+                    // The layer is tiled row by row: X moves forward by one tile each pass and,
+                    // once a row is covered, returns to 0 while Y moves down one tile.
                     while (X < repFondos[i].Width && Y < repFondos[i].Height)
                     {
                         int guardadaX = 0;
-                        int guardadaY = 0;
+                        int guardadaY = Y;
                         if(X < repFondos[i].Width)
                         {
                             guardadaX = X;
                             X+=fondos[i].Width;
                         }
-                        if (Y < repFondos[i].Height)
+                        if (X >= repFondos[i].Width)
                         {
-                            guardadaY = Y;
+                            X = 0;
                             Y += fondos[i].Height;
                         }
                         // Layer i is drawn at depth 0.000001*(i+2), so later backgrounds sit above

@@ -592,22 +592,21 @@ namespace Modos.portopiaModesinPagar
                         {
                             int a = 0;
                             int b=0;
-                            // The layer is tiled from the repFondos origin, with a and b both
-                            // moving forward by one tile each pass. The loop stops when either
-                            // axis is covered, so the tiles follow a diagonal rather than filling
-                            // a grid.
+                            // The layer is tiled from the repFondos origin, row by row: a moves
+                            // forward by one tile each pass and, once a row is covered, returns
+                            // to 0 while b moves down one tile, so the whole area is filled.
                             while(a<repFondos[i].Width && b<repFondos[i].Height)
                             {
                                 int k = 0;
-                                int l=0;
+                                int l=b;
                                 if (a < repFondos[i].Width)
                                 {
                                     k = a;
                                     a += fondos[i].Width;
                                 }
-                                if(b<repFondos[i].Height)
+                                if(a>=repFondos[i].Width)
                                 {
-                                    l=b;
+                                    a=0;
                                     b += fondos[i].Height;
                                 }
                                 // Each later background draws at a slightly higher layer depth,
@@ -756,6 +755,7 @@ namespace Modos.portopiaModesinPagar
 
         private string retornoEvento(string orden, DataBase data)//esto es lo que debe llamarse cuando hago click en un objetivo y que y que realiza el efecto si es que le pertoca en este caso a hacer efecto
         {
+            if (eventos != null)
             for (int i=0;i<eventos.Length;i++) 
                 for (int j = 0; j < eventos[i].Eventos.Length; j++)
                 {
@@ -1497,6 +1497,7 @@ namespace Modos.portopiaModesinPagar
 
         private string[][] obtenerlasOpciones(string dato, DataBase data)
         {
+            if (eventList != null)
             for (int i = 0; i < eventList.Length; i++)
             {
                 DatoOpciones temp = eventList[i].devolverPorNombre(dato, data);
@@ -1941,7 +1942,7 @@ namespace Modos.portopiaModesinPagar
             int hora = data.datos.obtenerVariable("hora");
             int horaUno;
             // "name:from:to" matches when from <= hour <= to. When from > to the range is taken as
-            // wrapping, but this branch matches at any hour.
+            // wrapping past midnight.
             if (calculo.Length==3) //es un intervalo de horas
             {
               horaUno = int.Parse(calculo[1]);
@@ -1950,7 +1951,7 @@ namespace Modos.portopiaModesinPagar
                 {
                    @return=calculo[0];
                 }
-                  else if (horaUno > horaDos)
+                  else if (horaUno > horaDos && (hora >= horaUno || hora <= horaDos))
                   {
                      @return = calculo[0]; 
                 }
