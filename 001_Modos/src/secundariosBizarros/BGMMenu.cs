@@ -180,7 +180,7 @@ namespace Modos.secundariosBizarros
                 int posbgm = data.datos.obtenerVariable("volumensonidofxreg");
 
                 // E.g. a stored 50 places the marker 147 px in, at x 619.
-                int xbgmvolumen = (xF * posfx) / 100;
+                int xbgmvolumen = posfx > 0 ? (xF * (100 - posfx)) / 100 : 0;
                 int xsonidovolum = (xF * posbgm) / 100;
 
                 marcadorfx = xi + xbgmvolumen;
