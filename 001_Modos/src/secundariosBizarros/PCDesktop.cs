@@ -207,7 +207,7 @@ namespace Modos.secundariosBizarros
                                 break;
                             }
                         }
-                        if (estado.StartsWith("loggin"))
+                        if (estado.StartsWith("loggin") && botonesActivos[0])
                         {
                             signacionesSeña(estado.Split('+')[1]);
                             stoped = true;
@@ -331,7 +331,7 @@ namespace Modos.secundariosBizarros
                 switch (asyncState)
                 {
                     case 0:
-                        result = Guide.BeginShowKeyboardInput(PlayerIndex.One, textomuestra, textosub, "", null, null);
+                        result = Guide.BeginShowKeyboardInput(Mando, textomuestra, textosub, "", null, null);
 
                         asyncState = 1;
                         break;
