@@ -244,7 +244,7 @@ namespace Modos.secundariosBizarros
                         {
                             string waso = textoEnAlmacen.TrimStart('@', '$');
                             Texture2D contraIalgo = Almacen.obtenerTextura(waso);
-                            tamañoTexto = contraIalgo.Width;
+                            tamañoTexto = contraIalgo.Height;
                         }
                         else
                             tamañoTexto = asignada.MeasureString(textoEnAlmacen).Y + asignada.LineSpacing * MetodosEstaticos.contarLineas(textoEnAlmacen);

@@ -225,7 +225,7 @@ namespace Modos.secundariosBizarros
                             if (textoEnAlmacen.StartsWith("@$"))
                             {
                                 Texture2D lol = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[]{'@','$'}));
-                                tamañoTexto = lol.Width;
+                                tamañoTexto = lol.Height;
                             }
                             else
                                 tamañoTexto = asignada.MeasureString(textoEnAlmacen).Y +(asignada.LineSpacing*MetodosEstaticos.contarLineas(textoEnAlmacen));

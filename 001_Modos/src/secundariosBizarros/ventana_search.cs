@@ -149,6 +149,7 @@ namespace Modos.secundariosBizarros
             Activo = false;
             titular = false;
             showText = false;
+            carro = 0;
             altura = 0;
             charlies = null;
             nombreTemp = null;
@@ -189,12 +190,12 @@ namespace Modos.secundariosBizarros
                                 textoEnAlmacen = MetodosEstaticos.WrapText(asignada, referencias.Eventos[i].Mensaje(Idioma), ventana.Width - 200);
                                 charlies = referencias.Eventos[i].cumpleEfectos(data);
                                 // tamañoTexto is the content height used by OperacionesCarro: the
-                                // image width here, or measured height plus one LineSpacing per
+                                // image height here, or measured height plus one LineSpacing per
                                 // counted line for text.
                                 if (textoEnAlmacen.StartsWith("@$"))
                                 {
                                     Texture2D TextoGigante = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[] { '@', '$' }));
-                                    tamañoTexto = TextoGigante.Width;
+                                    tamañoTexto = TextoGigante.Height;
                                 }
                                     
                                 else tamañoTexto = asignada.MeasureString(textoEnAlmacen).Y + (asignada.LineSpacing * MetodosEstaticos.contarLineas(textoEnAlmacen));
@@ -230,6 +231,7 @@ namespace Modos.secundariosBizarros
         public void anular()
         {
             showText = false;
+            carro = 0;
         }
 
         public bool titular
