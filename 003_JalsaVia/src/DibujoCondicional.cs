@@ -92,8 +92,11 @@ namespace JalsaVia
                     minimoy = int.Parse(cadenas[5]);
                     maximoy = int.Parse(cadenas[6]);
                 }
-                detonante = int.Parse(cadenas[1]);
-                findetonante = int.Parse(cadenas[2]);
+                if (cadenas.Length > 2)
+                {
+                    detonante = int.Parse(cadenas[1]);
+                    findetonante = int.Parse(cadenas[2]);
+                }
             }
             condicionador = datos[2];
             // datos must hold at least six entries, since index 5 is read just below even when
@@ -146,6 +149,8 @@ namespace JalsaVia
                         }
                         activado = true;
                     }
+                    else
+                        activado = false;
                     break;
             }
             // Both stacks are updated every frame whether or not the picture is active, so their
