@@ -35,18 +35,17 @@ namespace IxraBex
         {
 
             /*la idea es promediar donde cae el puntero en la pantalla respecto de la escena y ajustar el background donde corresponda en porcentaje*/
-            int raiz = fondo.Width - ancho;
-            int escena = largoescenario - ancho;
-            int punt = Calculo.IgualarPorcentaje(raiz, escena, camara);
+            int raiz = fondo.Width - anchopantalla;
+            int escena = largoescenario - anchopantalla;
+            int punt = Calculo.IgualarPorcentaje(escena, raiz, camara);
             return punt * -1;
         }
 
         private int avanceAlto(int camara, int largoescenario)
         {
-            int raiz = fondo.Height - largo;
-            // Subtracts the texture width, not its height, from the scene height.
-            int escena = largoescenario - ancho;
-            int punt = Calculo.IgualarPorcentaje(raiz, escena, camara);
+            int raiz = fondo.Height - largopantalla;
+            int escena = largoescenario - largopantalla;
+            int punt = Calculo.IgualarPorcentaje(escena, raiz, camara);
             return punt * -1;
         }
     }
