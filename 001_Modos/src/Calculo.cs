@@ -161,15 +161,15 @@ namespace Modos
 
                 if (posicion.Y > puntoIzquierdo.Y) return false;
                 float cateto1b = puntoIzquierdo.Y - puntoDerecho.Y;
-                float cateto2b = posicion.Y - puntoIzquierdo.Y;
+                float cateto2b = posicion.Y - puntoDerecho.Y;
                 return cruzartangente((int)cateto1b, (int)cateto1a, (int)cateto2b, (int)cateto2a);
 
             }
             else
             {
-                if (posicion.Y > puntoIzquierdo.Y) return false;
+                if (posicion.Y > puntoDerecho.Y) return false;
                 float cateto1b = puntoDerecho.Y - puntoIzquierdo.Y;
-                float cateto2b = posicion.Y - puntoIzquierdo.Y;
+                float cateto2b = puntoDerecho.Y - posicion.Y;
                 return !cruzartangente((int)cateto1b, (int)cateto1a, (int)cateto2b, (int)cateto2a);
 
             }

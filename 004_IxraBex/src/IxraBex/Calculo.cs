@@ -144,21 +144,21 @@ namespace IxraBex
                 else
                 {
                     cat3 = puntoInferior.X - puntoSuperior.X;
-                    cat4 = posicion.X - puntoInferior.X;
+                    cat4 = posicion.X - puntoSuperior.X;
                     return cruzartangente((int)cat3, (int)cat2, (int)cat4, (int)cat1);
                 }
 
             }
             else
             {
-                if (posicion.X > puntoInferior.X)
+                if (posicion.X > puntoSuperior.X)
                 {
                     return false;
                 }
                 else
                 {
                     cat3 = puntoSuperior.X - puntoInferior.X;
-                    cat4 = posicion.X - puntoInferior.X;
+                    cat4 = puntoSuperior.X - posicion.X;
                     return !cruzartangente((int)cat3, (int)cat2, (int)cat4, (int)cat1);
                 }
             }
@@ -176,7 +176,7 @@ namespace IxraBex
                 return posicion.Y > puntoDerecho.Y;
             }
 
-            if (posicion.X > puntoIzquierdo.X || posicion.X < puntoDerecho.X)
+            if (posicion.X < puntoIzquierdo.X || posicion.X > puntoDerecho.X)
                 return false;
             cat1 = posicion.X - puntoDerecho.X;
             cat2 = puntoIzquierdo.X - puntoDerecho.X;
@@ -189,21 +189,21 @@ namespace IxraBex
                 else
                 {
                     cat3 = puntoIzquierdo.Y - puntoDerecho.Y;
-                    cat4 = posicion.Y - puntoIzquierdo.Y;
+                    cat4 = posicion.Y - puntoDerecho.Y;
                     return cruzartangente((int)cat3, (int)cat2, (int)cat4, (int)cat1);
                 }
 
             }
             else
             {
-                if (posicion.Y > puntoIzquierdo.Y)
+                if (posicion.Y > puntoDerecho.Y)
                 {
                     return false;
                 }
                 else
                 {
                     cat3 = puntoDerecho.Y - puntoIzquierdo.Y;
-                    cat4 = posicion.Y - puntoIzquierdo.Y;
+                    cat4 = puntoDerecho.Y - posicion.Y;
                     return !cruzartangente((int)cat3, (int)cat2, (int)cat4, (int)cat1);
                 }
             }
