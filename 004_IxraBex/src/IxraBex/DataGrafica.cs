@@ -348,7 +348,8 @@ namespace IxraBex
 
         private SoundEffect buscarPorNombreAudio(string nombre)
         {
-            // Throws when the audios folder was missing, because audios is then null.
+            // audios is null when the audios folder was missing.
+            if (audios == null) return null;
             for (int i = 0; i < audios.GetLength(0); i++)
             {
                 if (audios[i] != null)
