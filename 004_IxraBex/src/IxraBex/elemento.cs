@@ -13,10 +13,10 @@ namespace IxraBex
         private Texture2D dibujo;
         private int anchoreal { get { return dibujo.Width / frames; } }
         /// <summary>
-        /// Divides by maxaltura, which the constructor sets to 0, so reading this throws
-        /// DivideByZeroException unless a derived class changes that field.
+        /// Height of one row of the sheet, dividing the texture height by maxaltura, which the
+        /// constructor sets to 1.
         /// </summary>
-        private int largoreal { get { return dibujo.Width / maxaltura; } }
+        private int largoreal { get { return dibujo.Height / maxaltura; } }
         private int animacionactual;
         private int frames;
         private int velAnimacion;
@@ -50,7 +50,7 @@ namespace IxraBex
             origen = Vector2.Zero;
             effect = SpriteEffects.None;
             dibujo = Dibujo;
-            maxaltura = 0;
+            maxaltura = 1;
             frames = Frames;
             velAnimacion = cadencia;
             prioridad = 0f;
@@ -81,7 +81,7 @@ namespace IxraBex
                 prioridad = 0.9f;
                 pantalla.Draw(dibujo,
                     new Rectangle(posicionx, posiciony, ancho, largo),
-                    new Rectangle(0, 0,
+                    new Rectangle(frameactual * anchoreal, 0,
                     anchoreal,
                     largoreal),
                     color, rotation, origen, effect, prioridad);
