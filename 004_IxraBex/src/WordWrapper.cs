@@ -50,15 +50,14 @@ public static class WordWrapper
             {
                 if (char.IsWhiteSpace(currentCharacter))
                 {
-                    // A space that overflows the line is still appended after the break, so the
-                    // new line begins with it.
-                    text.Insert(currentIndex, NewLine);
+                    // A space that overflows the line becomes the break and is not copied.
+                    text.Append(NewLine);
                     lineWidth = 0f;
                     lineRollingWidth = 0f;
 
                     continue;
                 }
-                else if (lineRollingWidth > bounds.Width)
+                else if (lineRollingWidth < bounds.Width)
                 {
                     // The break goes where the last space was, and that space is then removed.
                     // With lastSpace 10 the text gains "\r\n" at 10 and 11 and loses the space now
@@ -69,7 +68,6 @@ public static class WordWrapper
                     // The word carried to the new line keeps its measured width as the start of
                     // that line.
                     lineWidth = lineRollingWidth;
-                    lineRollingWidth = 0f;
                 }
             }
             else
