@@ -326,11 +326,11 @@ namespace AlneDor
            // This method uses a fixed "Content" base path rather than RootDirectory, so it relies
            // on that folder layout.
            if (!Directory.Exists("Content/datos/" + Data)) return null;
-           string[] NC = Directory.GetFiles("content/datos/" + Data);
+           string[] NC = Directory.GetFiles("Content/datos/" + Data);
            string[][] D = new string[NC.Length][];
            for (int x = 0; x < NC.Length; x++)
            {
-               string[] S = NC[x].Split('\\');
+               string[] S = NC[x].Split(new char[] { '\\', '/' });
                StringBuilder SNP = new StringBuilder();
                for (int s = 1; s < S.Length; s++)
                {
@@ -384,16 +384,17 @@ namespace AlneDor
        }
 
        /// <summary>
-       /// Loaded entries are added with Add. A key that already exists, such as "hora" or "dia",
-       /// which the constructor always creates, throws and ends the load.
+       /// Loaded variables and switches overwrite existing keys, such as "hora" and "dia", which the
+       /// constructor always creates, and "demo", which the game sets every frame. Inventories are
+       /// added with Add, and a name that already exists throws.
        /// </summary>
        public void CargarlosDatos(SaveData data)
        {
            // Values and keys are parallel arrays written in the same order by SaveData, so index x
            // pairs them again.
-           for (int x = 0; x < data.variables.Length; x++) Variables.Add(data.Variables[x], data.variables[x]);
+           for (int x = 0; x < data.variables.Length; x++) Variables[data.Variables[x]] = data.variables[x];
            contadores = data.contadores;
-           for (int x = 0; x < data.interruptores.Length; x++) Interruptores.Add(data.Interruptores[x], data.interruptores[x]);
+           for (int x = 0; x < data.interruptores.Length; x++) Interruptores[data.Interruptores[x]] = data.interruptores[x];
            Uno = data.uno;
            Dos = data.dos;
            // The saved reserve refills disponibles and the saved party refills grupo. Null means
