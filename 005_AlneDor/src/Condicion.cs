@@ -77,7 +77,7 @@ namespace AlneDor
 				case Trigger.ficha:
 					return false;
 				case Trigger.personajeActivo:
-					break;
+					return this.comprobarPersonaje(datos);
 				case Trigger.grupo:
 					return this.personajeEnGrupo(datos);
 				case Trigger.inventario:
