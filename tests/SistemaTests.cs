@@ -110,6 +110,10 @@ namespace Tests
 			Esperar(() => data.Logros[1].poseido);
 			Assert.False(data.Logros[0].poseido);
 			Assert.Equal(new[] { new[] { false }, new[] { true, true } }, data.parsealogros("no|si#si"));
+			// Both conditions in one effect list reach the achievement.
+			DataBase junta = new DataBase(f.juego.Content);
+			Efecto.realizarEfectos("int/reloj&si;int/findecuenta&si", junta);
+			Esperar(() => junta.Logros[1].poseido);
 		}
 
 		[Fact]

@@ -36,6 +36,7 @@ namespace AlneDor
 
         public Logro[] Logros;
         private bool logroscargados = true, logrosiniciados = false;
+        private readonly object cerrojoLogros = new object();
 
         public CentralDatos datos;
         public DataGrafica graficos;
@@ -259,14 +260,16 @@ namespace AlneDor
                     try
                     {
                         container = StorageDevice.EndShowSelector(result);
-                        // A null device means the player cancelled. detenCiclo then stays true and
-                        // preparaCargar stays set, so the selector is not offered again by this
-                        // branch.
+                        // A null device means the player cancelled. detenCiclo is then cleared, so
+                        // the game resumes, and preparaCargar stays set, so the selector is not
+                        // offered again by this branch.
                         if (container != null)
                         {
                             detenCiclo = false;
                             preparadoparaCargar = true;
                         }
+                        else
+                            detenCiclo = false;
                     }
                     catch (Exception Ex)
                     {
@@ -856,8 +859,8 @@ namespace AlneDor
 
                     String fileName = "logros.slog";
                     String datos = null;
-                    // With no file, datos stays null and parsealogros returns null. In that case
-                    // the container is not disposed in this method.
+                    // With no file, datos stays null and parsealogros returns null. The container
+                    // is disposed in both cases.
                     if (Deposito.FileExists("logros.slog"))
                     {
                         Stream convertidor = Deposito.OpenFile("logros.slog", FileMode.Open);
@@ -868,6 +871,8 @@ namespace AlneDor
                        
                         Deposito.Dispose();
                     }
+                    else
+                        Deposito.Dispose();
                     return parsealogros(datos);
                 }
                 catch (Exception Ex)
@@ -884,13 +889,14 @@ namespace AlneDor
         }
 
         /// <summary>
-        /// This runs on a thread-pool thread. It reads tempForLoad when the work item starts, not
-        /// when actLogInt queued it.
+        /// This runs on a thread-pool thread. It receives the condition that actLogInt queued as
+        /// its state argument.
         /// </summary>
         private void actualizarLogros(Object stateInfo)
         {
-            String ingresar = tempForLoad;
+            String ingresar = (String)stateInfo;
             int contador = 0;
+            lock (cerrojoLogros)
             foreach (Logro logST in Logros)
             {
                 for (int i = 0; i < logST.condiciones.Length; i++)
@@ -930,7 +936,7 @@ namespace AlneDor
                 tempForLoad = interruptor;
                 // The update and its file write are queued on the thread pool, so actLogInt
                 // returns without waiting for storage.
-                System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(actualizarLogros));
+                System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(actualizarLogros), interruptor);
             }
 
         }
@@ -1007,9 +1013,11 @@ namespace AlneDor
                     DataConcreta.Add(dato[0], new ListaDatosRapidos(dato[1], dato[2], dato[3], dato[4]));
                 }
             }
-            // This forgets the device, but the selector flags are left as they are.
+            // This forgets the device and clears the selector flags so it is offered again.
             result = null;
             container = null;
+            preparaCargar = false;
+            preparadoparaCargar = false;
         }
 
         /// <summary>
