@@ -35,9 +35,9 @@ namespace AlneDor
                 mensajeInglés = "none-";
                 colorfondo = "Red";
 				destino = new int[] {2};
-				// These arrays hold null entries, so Cumplir would throw on this placeholder.
-				efectos = new Efecto[1];
-				condiciones = new Condicion[1];
+				// These arrays are empty, so Cumplir accepts this placeholder and it has no effects.
+				efectos = new Efecto[0];
+				condiciones = new Condicion[0];
 			}
 			else
 			{
