@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -175,7 +176,7 @@ namespace AlneDor
             }
         }
         public void contador(DataBase datos)
-        { datos.datos.asignarContador(comandos[0], double.Parse(comandos[2])); }
+        { datos.datos.asignarContador(comandos[0], double.Parse(comandos[2], CultureInfo.InvariantCulture)); }
         public void variable(DataBase datos)
 		{
 			int V = datos.datos.obtenerVariable(comandos[0]);
