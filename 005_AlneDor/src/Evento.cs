@@ -52,8 +52,8 @@ namespace AlneDor
 		}
         public Texture2D[] graficos(ContentManager Content)
         {
-            // imagenes stays null when the sixth field was absent, so this call then throws.
-            Texture2D[] T = new Texture2D[imagenes.Length];
+            // imagenes stays null when the sixth field was absent, so no textures are returned then.
+            Texture2D[] T = new Texture2D[imagenes == null ? 0 : imagenes.Length];
             for (int psh = 0; psh < T.Length; ++psh)
                 T[psh] = Content.Load<Texture2D>(imagenes[psh]);
             return T;
