@@ -639,7 +639,7 @@ namespace AlneDor
                {
                    if (comandos[1].Equals("atributo") || comandos[1].Equals("habilidad"))
                    {
-                       int Comprobar = grupo[x].estadisticas.ejecutaComprobacionNumerica(comandos[2], data);
+                       int Comprobar = grupo[x].estadisticas.ejecutaComprobacionNumerica(string.Join(" ", comandos), data);
                        int numerillo;
                        // The comparison value is a number or, failing that, a variable name.
                        if (!int.TryParse(comandos[4], out numerillo)) numerillo = data.datos.obtenerVariable(comandos[4]);
@@ -658,8 +658,8 @@ namespace AlneDor
                    // Column 3 set to "si" expects the check to be true; any other value negates
                    // it.
                    if (comandos[3].Equals("si"))
-                       return grupo[x].estadisticas.ejecutaComprobacion(comandos[2], data);
-                   return !grupo[x].estadisticas.ejecutaComprobacion(comandos[2], data);
+                       return grupo[x].estadisticas.ejecutaComprobacion(string.Join(" ", comandos), data);
+                   return !grupo[x].estadisticas.ejecutaComprobacion(string.Join(" ", comandos), data);
                }
            }
            return false;

@@ -669,25 +669,27 @@ namespace AlneDor
 		}
 		public int ejecutaComprobacionNumerica(string comandos, DataBase datos)
 		{
-            if (comandos[1].Equals("atributo"))
+            string[] partes = comandos.Split(' ');
+            if (partes[1].Equals("atributo"))
             {
-                return DevuelveAtributo(comandos);
+                return DevuelveAtributo(partes[2]);
             }
-            else if (comandos[1].Equals("habilidad"))
+            else if (partes[1].Equals("habilidad"))
             {
-                return Devuelvehabilidad(comandos);
+                return Devuelvehabilidad(partes[2]);
             }
             return 0;
 		}
 		public bool ejecutaComprobacion(string comandos, DataBase datos)
 		{
-            if (comandos[1].Equals("equipo"))
+            string[] partes = comandos.Split(' ');
+            if (partes[1].Equals("equipo"))
             {
-                return PoseeEquipo(comandos);
+                return PoseeEquipo(partes[2]);
             }
-            else if (comandos[1].Equals("perk"))
+            else if (partes[1].Equals("perk"))
             {
-                return poseePerk(comandos);
+                return poseePerk(partes[2]);
             }
             return false;
 		}
