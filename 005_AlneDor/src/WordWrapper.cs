@@ -27,7 +27,7 @@ public static class WordWrapper
     {
         StringBuilder str = new StringBuilder(alpha);    //string to work with
         StringBuilder output = new StringBuilder();      //String to output
-        int lastSpaceIndex = 0;
+        int lastSpaceIndex = -1;
         float longitud = 0, curLineLength = 0, size = 0;
 
         for (int i = 0; i < str.Length; ++i)
@@ -49,6 +49,7 @@ public static class WordWrapper
                     {
                         // Jump a line
                         output.Append(NewLine);
+                        lastSpaceIndex = -1;
                         longitud = 0;
                         curLineLength = 0;
                         continue;
@@ -56,14 +57,24 @@ public static class WordWrapper
                     else
                     {
                         // Turns the last recorded space into a line break by inserting NewLine
-                        // there and removing the space that follows it; if no space was seen yet,
-                        // lastSpaceIndex is 0 and the break lands at the start of the output.
-                        output.Insert(lastSpaceIndex, NewLine);
-                        output.Remove(lastSpaceIndex + NewLine.Length, 1);
+                        // there and removing the space that follows it; if no space was seen on this
+                        // line, the break is placed before the current character instead.
+                        if (lastSpaceIndex < 0)
+                        {
+                            // We didn't encounter any white spaces for a long perion of time, forcing the break.
+                            output.Append(NewLine);
+                            longitud = size;
+                            curLineLength = size;
+                        }
+                        else
+                        {
+                            output.Insert(lastSpaceIndex, NewLine);
+                            output.Remove(lastSpaceIndex + NewLine.Length, 1);
+                            lastSpaceIndex = -1;
 
-                        // We didn't encounter any white spaces for a long perion of time, forcing the break.
-                        longitud = curLineLength;
-                        curLineLength = 0;
+                            longitud = curLineLength;
+                            curLineLength = 0;
+                        }
                     }
                 }
                 else
@@ -83,6 +94,7 @@ public static class WordWrapper
                 // Reset values.
                 curLineLength = 0;
                 longitud = 0;
+                lastSpaceIndex = -1;
             }
 
             output.Append(c);
