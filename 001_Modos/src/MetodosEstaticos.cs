@@ -23,7 +23,7 @@ namespace Modos
             // width passes max, the scan walks back to the last space, turns it into '\n' and
             // starts measuring again just after it. Only spaces are treated as break points.
             float l = 0;
-            char[]basura = text.ToCharArray();
+            char[]caracteres = text.ToCharArray();
             for (int n = 0; n < text.Length;n++)
             {
                 float xp = l;
@@ -31,33 +31,33 @@ namespace Modos
                 // space, curly single quotes to '´', and curly double quotes to '"'. The swap
                 // happens before MeasureString, so the width is taken from the plain character.
                 // The returned text carries the swapped characters too.
-                if (basura[n].Equals('·')) basura[n] = ' ';
-                if (basura[n].Equals('’')) basura[n] = '´';    
-                if (basura[n].Equals('‘'))basura[n] ='´';
-                if (basura[n].Equals('“')) basura[n] = '"';
-                if (basura[n].Equals('”'))basura[n] = '"';
-                Microsoft.Xna.Framework.Vector2 dim = font.MeasureString(basura[n].ToString());
+                if (caracteres[n].Equals('·')) caracteres[n] = ' ';
+                if (caracteres[n].Equals('’')) caracteres[n] = '´';    
+                if (caracteres[n].Equals('‘'))caracteres[n] ='´';
+                if (caracteres[n].Equals('“')) caracteres[n] = '"';
+                if (caracteres[n].Equals('”'))caracteres[n] = '"';
+                Microsoft.Xna.Framework.Vector2 dim = font.MeasureString(caracteres[n].ToString());
                 l = l + dim.X;
                 // An existing line break resets the running width, so text that is already on its
                 // own line is measured from zero.
-                if (basura[n].Equals('\n') || basura[n].Equals('\r')) l = 0;
+                if (caracteres[n].Equals('\n') || caracteres[n].Equals('\r')) l = 0;
                 if (l > max)
                 {
                     int busca=n;
                     // Search backwards from the overflowing character for the nearest space on the
                     // current line.
-                    while (busca > -1 && !basura[busca].Equals(' '))
+                    while (busca > -1 && !caracteres[busca].Equals(' '))
                     {
                         busca--;
                     }
                     // A space at index 0 is never turned into a break, so a line never starts with
                     // an empty row. After a new break, scanning resumes just after it with the width
                     // reset; without one, the word stays whole and scanning goes on.
-                    if (busca > 0) { basura[busca] = '\n'; n = busca + 1; }
+                    if (busca > 0) { caracteres[busca] = '\n'; n = busca + 1; }
                     l = 0;
                 }
             }
-            return new string(basura); 
+            return new string(caracteres); 
         }
         /// <summary>
         /// Returns true only when every element is true. An empty array gives true.

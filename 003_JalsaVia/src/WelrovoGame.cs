@@ -239,7 +239,7 @@ namespace JalsaVia
 			{
 				positionLoad.X -= 16;
 			}
-			bool randomos0 = false;
+			bool cicloDetenido = false;
 			pruebafinal += (float)time.ElapsedGameTime.TotalMilliseconds;
 			if (Guide.IsVisible)
 				paused = true;
@@ -301,12 +301,12 @@ namespace JalsaVia
 						actualizarLogros(time);
 					if (data.detenCiclo)
 					{
-						randomos0 = true;
+						cicloDetenido = true;
 						paused = false;
 					}
 				}
 			}
-			if (randomos0)
+			if (cicloDetenido)
 				return false;
 			if (paused)
 				return false;

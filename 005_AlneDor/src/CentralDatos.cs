@@ -668,9 +668,9 @@ namespace AlneDor
        public static string ejecutaTodo(string efects, DataBase data)
        {
            string[] efectos = Efecto.realizarEfectos(Efecto.listarEfectos(efects), data);
-           for (int lacertae = 0; lacertae < efectos.Length; lacertae++)
+           for (int i = 0; i < efectos.Length; i++)
            {
-               string beta = ejecutaEvento(efectos[lacertae]);
+               string beta = ejecutaEvento(efectos[i]);
                if (beta.StartsWith("+")) return beta.TrimStart('+');
                if (beta.StartsWith("@")) return beta.TrimStart('@');
                // ejecutaEvento never produces '!' except for "!web", which this trims down to

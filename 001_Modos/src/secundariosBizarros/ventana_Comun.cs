@@ -187,8 +187,8 @@ namespace Modos.secundariosBizarros
                 // Content starting with "@$" is the name of an image in the store, not text.
                 if (textoEnAlmacen.StartsWith("@$"))
                 {
-                    Texture2D wenas = Almacen.obtenerTextura(textoEnAlmacen.TrimStart('@', '$'));
-                    pantalla.Draw(wenas, new Vector2(rectanguloVentana.X, 132 - (carro)), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.001f * altura + 0.0005f);
+                    Texture2D imagen = Almacen.obtenerTextura(textoEnAlmacen.TrimStart('@', '$'));
+                    pantalla.Draw(imagen, new Vector2(rectanguloVentana.X, 132 - (carro)), null, Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0.001f * altura + 0.0005f);
                 }
                 else
                 {
@@ -242,9 +242,9 @@ namespace Modos.secundariosBizarros
                         showText = true;
                         if (textoEnAlmacen.StartsWith("@$"))
                         {
-                            string waso = textoEnAlmacen.TrimStart('@', '$');
-                            Texture2D contraIalgo = Almacen.obtenerTextura(waso);
-                            tamañoTexto = contraIalgo.Height;
+                            string nombreImagen = textoEnAlmacen.TrimStart('@', '$');
+                            Texture2D imagen = Almacen.obtenerTextura(nombreImagen);
+                            tamañoTexto = imagen.Height;
                         }
                         else
                             tamañoTexto = asignada.MeasureString(textoEnAlmacen).Y + asignada.LineSpacing * MetodosEstaticos.contarLineas(textoEnAlmacen);

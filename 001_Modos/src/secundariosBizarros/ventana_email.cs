@@ -224,8 +224,8 @@ namespace Modos.secundariosBizarros
                             asignarInterruptoresVista(data);
                             if (textoEnAlmacen.StartsWith("@$"))
                             {
-                                Texture2D lol = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[]{'@','$'}));
-                                tamañoTexto = lol.Height;
+                                Texture2D imagen = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[]{'@','$'}));
+                                tamañoTexto = imagen.Height;
                             }
                             else
                                 tamañoTexto = asignada.MeasureString(textoEnAlmacen).Y +(asignada.LineSpacing*MetodosEstaticos.contarLineas(textoEnAlmacen));

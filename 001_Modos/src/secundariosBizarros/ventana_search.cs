@@ -16,7 +16,7 @@ namespace Modos.secundariosBizarros
     {
         private float carro;
         private float tamañoTexto;
-        private string[] charlies;
+        private string[] efectos;
         private ListadoEventos referencias;
 
         private Texture2D fondo;
@@ -115,10 +115,10 @@ namespace Modos.secundariosBizarros
                 // A message starting with "@$" names a texture to draw instead of text; the marker
                 // is trimmed to get the texture name.
                 if (textoEnAlmacen.StartsWith("@$")) {
-                    Texture2D TextoGigante = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[] { '@', '$' }));
+                    Texture2D imagen = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[] { '@', '$' }));
                     // The texture is drawn without the +50 indent and scrolled up by carro, like
                     // the text branch.
-                    pantalla.Draw(TextoGigante, new Vector2(rectanguloVentana.Left, rectanguloVentana.Top +30-carro), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.001f * altura + 0.0005f);
+                    pantalla.Draw(imagen, new Vector2(rectanguloVentana.Left, rectanguloVentana.Top +30-carro), null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0.001f * altura + 0.0005f);
                 }
 
                 else pantalla.DrawString(asignada, textoEnAlmacen, new Vector2(rectanguloVentana.X + 50, rectanguloVentana.Y+140-carro), Color.Black, 0, Vector2.Zero, 1, SpriteEffects.None, 0.001f * altura + 0.0005f);
@@ -139,7 +139,7 @@ namespace Modos.secundariosBizarros
             // Opening takes the foreground; cerrar and suspender release it.
             titular = true;
             altura = Altura;
-            charlies = null;
+            efectos = null;
             nombreTemp = null;
         }//fin activar
 
@@ -151,7 +151,7 @@ namespace Modos.secundariosBizarros
             showText = false;
             carro = 0;
             altura = 0;
-            charlies = null;
+            efectos = null;
             nombreTemp = null;
         }//fin cerrar
 
@@ -188,20 +188,20 @@ namespace Modos.secundariosBizarros
                             {
                                 showText = true;
                                 textoEnAlmacen = MetodosEstaticos.WrapText(asignada, referencias.Eventos[i].Mensaje(Idioma), ventana.Width - 200);
-                                charlies = referencias.Eventos[i].cumpleEfectos(data);
+                                efectos = referencias.Eventos[i].cumpleEfectos(data);
                                 // tamañoTexto is the content height used by OperacionesCarro: the
                                 // image height here, or measured height plus one LineSpacing per
                                 // counted line for text.
                                 if (textoEnAlmacen.StartsWith("@$"))
                                 {
-                                    Texture2D TextoGigante = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[] { '@', '$' }));
-                                    tamañoTexto = TextoGigante.Height;
+                                    Texture2D imagen = Almacen.obtenerTextura(textoEnAlmacen.TrimStart(new char[] { '@', '$' }));
+                                    tamañoTexto = imagen.Height;
                                 }
                                     
                                 else tamañoTexto = asignada.MeasureString(textoEnAlmacen).Y + (asignada.LineSpacing * MetodosEstaticos.contarLineas(textoEnAlmacen));
                                 // Effects run only on a match; their combined result is returned
                                 // to the caller.
-                                return MetodosEstaticos.ejecutaTodo(charlies);
+                                return MetodosEstaticos.ejecutaTodo(efectos);
                             }
                         }
                         
