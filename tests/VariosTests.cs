@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The Game&amp;Watch screen, the credits, the manual and the report (issue 11).</summary>
+	/// <summary>The Game&amp;Watch screen, the credits, the manual and the report.</summary>
 	[Collection("Juego")]
 	public class VariosTests
 	{
