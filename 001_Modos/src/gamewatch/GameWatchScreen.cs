@@ -75,24 +75,24 @@ namespace Modos.gamewatch
       this.pistola = content.Load<Texture2D>("graficos/items/pistola");
       this.magdalena = content.Load<Texture2D>("graficos/items/magdalena");
       this.llave = content.Load<Texture2D>("graficos/items/llave");
-      string[][] strArray1 = content.Load<string[][]>("datos/gamescreens/niveles");
-      List<int> intList = new List<int>();
-      int index1 = 0;
-      for (; index1 < strArray1[0].Length; ++index1)
-        intList.Add(int.Parse(strArray1[0][index1]));
-      this.niveles = intList.ToArray();
+      string[][] filasNiveles = content.Load<string[][]>("datos/gamescreens/niveles");
+      List<int> umbrales = new List<int>();
+      int j = 0;
+      for (; j < filasNiveles[0].Length; ++j)
+        umbrales.Add(int.Parse(filasNiveles[0][j]));
+      this.niveles = umbrales.ToArray();
       this.nivel = 1;
       this.maxp = 30;
       // xp has not been read yet, so it is still 0 here. The level stays 1 and maxp stays 30
       // unless a threshold is negative. This pass only seeds the "nivel" entry, and the real level
       // is worked out after experiencia is loaded.
-      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      for (int i = 0; i < this.niveles.Length; ++i)
       {
-        if (this.xp > this.niveles[index2])
+        if (this.xp > this.niveles[i])
         {
-          this.nivel = 10 - index2;
-          if (index2 + 1 < this.niveles.Length)
-            this.maxp = this.niveles[index2 + 1];
+          this.nivel = 10 - i;
+          if (i + 1 < this.niveles.Length)
+            this.maxp = this.niveles[i + 1];
           else
             this.maxp = this.niveles[this.niveles.Length - 1];
           break;
@@ -109,11 +109,11 @@ namespace Modos.gamewatch
       // just before the hit. For example, a hit at i = 3 gives level 7 and maxp = niveles[2], the
       // threshold for level 8. A hit at i = 0 (level 10) keeps the top threshold, niveles[0]. With
       // no hit, the level stays 1.
-      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      for (int i = 0; i < this.niveles.Length; ++i)
       {
-        if (this.xp > this.niveles[index2])
+        if (this.xp > this.niveles[i])
         {
-          this.nivel = 10 - index2;
+          this.nivel = 10 - i;
           data.datos.numerosRapidos["nivel"] = this.nivel;
           this.maxp = this.niveles[Math.Max(10 - this.nivel - 1, 0)];
           break;
@@ -128,42 +128,42 @@ namespace Modos.gamewatch
       this.dinero = data.datos.obtenerVariable("dinero");
       this.font = content.Load<SpriteFont>("fuentes/digitalwatch");
       this.fontb = content.Load<SpriteFont>("fuentes/digitalwatchb");
-      string[][] strArray2 = content.Load<string[][]>("datos/gamescreens/mensajeswatch");
-      int index3 = 0;
+      string[][] mensajes = content.Load<string[][]>("datos/gamescreens/mensajeswatch");
+      int k = 0;
       // Column 1 holds the Spanish text and column 2 is used for every other language. A repeated
       // key makes Dictionary.Add throw.
-      for (; index3 < strArray2.Length; ++index3)
+      for (; k < mensajes.Length; ++k)
       {
         if (idioma.Equals("esp"))
-          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][1]);
+          this.listadoTextos.Add(mensajes[k][0], mensajes[k][1]);
         else
-          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][2]);
+          this.listadoTextos.Add(mensajes[k][0], mensajes[k][2]);
       }
-      string[][] strArray3 = content.Load<string[][]>("datos/gamescreens/" + nombre);
-      this.fondo = content.Load<Texture2D>("graficos/fondos/" + strArray3[0][0]);
-      if (strArray3[0].Length > 1 && strArray3[0][1] != "none")
+      string[][] escena = content.Load<string[][]>("datos/gamescreens/" + nombre);
+      this.fondo = content.Load<Texture2D>("graficos/fondos/" + escena[0][0]);
+      if (escena[0].Length > 1 && escena[0][1] != "none")
       {
-        string[] strArray4 = strArray3[0][1].Split(';');
-        int index4 = 0;
-        for (; index4 < strArray4.Length; ++index4)
+        string[] nombresTiendas = escena[0][1].Split(';');
+        int i = 0;
+        for (; i < nombresTiendas.Length; ++i)
         {
-          string key = strArray4[index4];
+          string tienda = nombresTiendas[i];
           // A shop name listed twice in the scene makes Dictionary.Add throw.
-          this.tiendas.Add(key, new Tienda(content.Load<string[][]>("datos/watchshops/" + key)));
+          this.tiendas.Add(tienda, new Tienda(content.Load<string[][]>("datos/watchshops/" + tienda)));
         }
       }
       int nivel = this.nivel;
-      int index5 = 0;
-      for (; index5 < strArray3[1].Length; ++index5)
-        this.follarines.Add(new Follarin(content.Load<string[][]>("datos/kekos/" + strArray3[1][index5].Split('#')[0]), content, nivel, strArray3[1][index5], ref sonidos));
-      if (strArray3.Length > 2 && strArray3[2][0] != "none")
+      int n = 0;
+      for (; n < escena[1].Length; ++n)
+        this.follarines.Add(new Follarin(content.Load<string[][]>("datos/kekos/" + escena[1][n].Split('#')[0]), content, nivel, escena[1][n], ref sonidos));
+      if (escena.Length > 2 && escena[2][0] != "none")
       {
-        int index4 = 0;
-        for (; index4 < strArray3[2].Length; ++index4)
+        int i = 0;
+        for (; i < escena[2].Length; ++i)
         {
-          string[] strArray4 = strArray3[2][index4].Split('|');
-          this.objetivos.Add(strArray4[0].Split('#'));
-          this.consecuencias.Add(strArray4[1]);
+          string[] partes = escena[2][i].Split('|');
+          this.objetivos.Add(partes[0].Split('#'));
+          this.consecuencias.Add(partes[1]);
         }
       }
       this.madalena = data.datos.obtenerInterruptor("magdalena");
@@ -189,22 +189,22 @@ namespace Modos.gamewatch
       this.pistola = content.Load<Texture2D>("graficos/items/pistola");
       this.magdalena = content.Load<Texture2D>("graficos/items/magdalena");
       this.llave = content.Load<Texture2D>("graficos/items/llave");
-      string[][] strArray1 = content.Load<string[][]>("datos/gamescreens/niveles");
-      List<int> intList = new List<int>();
-      int index1 = 0;
-      for (; index1 < strArray1[0].Length; ++index1)
-        intList.Add(int.Parse(strArray1[0][index1]));
-      this.niveles = intList.ToArray();
+      string[][] filasNiveles = content.Load<string[][]>("datos/gamescreens/niveles");
+      List<int> umbrales = new List<int>();
+      int j = 0;
+      for (; j < filasNiveles[0].Length; ++j)
+        umbrales.Add(int.Parse(filasNiveles[0][j]));
+      this.niveles = umbrales.ToArray();
       this.nivel = 1;
       this.maxp = 30;
 
-      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      for (int i = 0; i < this.niveles.Length; ++i)
       {
-        if (this.xp > this.niveles[index2])
+        if (this.xp > this.niveles[i])
         {
-          this.nivel = 10 - index2;
-          if (index2 + 1 < this.niveles.Length)
-            this.maxp = this.niveles[index2 + 1];
+          this.nivel = 10 - i;
+          if (i + 1 < this.niveles.Length)
+            this.maxp = this.niveles[i + 1];
           else
             this.maxp = this.niveles[this.niveles.Length - 1];
           break;
@@ -218,11 +218,11 @@ namespace Modos.gamewatch
       this.xp = data.datos.obtenerVariable("experiencia");
       this.nivel = 1;
 
-      for (int index2 = 0; index2 < this.niveles.Length; ++index2)
+      for (int i = 0; i < this.niveles.Length; ++i)
       {
-        if (this.xp > this.niveles[index2])
+        if (this.xp > this.niveles[i])
         {
-          this.nivel = 10 - index2;
+          this.nivel = 10 - i;
           data.datos.numerosRapidos["nivel"] = this.nivel;
           this.maxp = this.niveles[Math.Max(10 - this.nivel - 1, 0)];
           break;
@@ -237,42 +237,42 @@ namespace Modos.gamewatch
 
       this.font = content.Load<SpriteFont>("fuentes/digitalwatch");
       this.fontb = content.Load<SpriteFont>("fuentes/digitalwatchb");
-      string[][] strArray2 = content.Load<string[][]>("datos/gamescreens/mensajeswatch");
-      int index3 = 0;
+      string[][] mensajes = content.Load<string[][]>("datos/gamescreens/mensajeswatch");
+      int k = 0;
 
-      for (; index3 < strArray2.Length; ++index3)
+      for (; k < mensajes.Length; ++k)
       {
         if (idioma.Equals("esp"))
-          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][1]);
+          this.listadoTextos.Add(mensajes[k][0], mensajes[k][1]);
         else
-          this.listadoTextos.Add(strArray2[index3][0], strArray2[index3][2]);
+          this.listadoTextos.Add(mensajes[k][0], mensajes[k][2]);
       }
-      string[][] strArray3 = content.Load<string[][]>("datos/gamescreens/" + nombre);
-      this.fondo = content.Load<Texture2D>("graficos/fondos/" + strArray3[0][0]);
+      string[][] escena = content.Load<string[][]>("datos/gamescreens/" + nombre);
+      this.fondo = content.Load<Texture2D>("graficos/fondos/" + escena[0][0]);
 
-      if (strArray3[0].Length > 1 && strArray3[0][1] != "none")
+      if (escena[0].Length > 1 && escena[0][1] != "none")
       {
-        string[] strArray4 = strArray3[0][1].Split(';');
-        int index4 = 0;
-        for (; index4 < strArray4.Length; ++index4)
+        string[] nombresTiendas = escena[0][1].Split(';');
+        int i = 0;
+        for (; i < nombresTiendas.Length; ++i)
         {
-          string key = strArray4[index4];
-          this.tiendas.Add(key, new Tienda(content.Load<string[][]>("datos/watchshops/" + key)));
+          string tienda = nombresTiendas[i];
+          this.tiendas.Add(tienda, new Tienda(content.Load<string[][]>("datos/watchshops/" + tienda)));
         }
       }
 
       int nivel = this.nivel;
-      int index5 = 0;
-      for (; index5 < strArray3[1].Length; ++index5)
-        this.follarines.Add(new Follarin(content.Load<string[][]>("datos/kekos/" + strArray3[1][index5].Split('#')[0]), content, nivel, strArray3[1][index5], ref sonidos));
-      if (strArray3.Length > 2 && strArray3[2][0] != "none")
+      int n = 0;
+      for (; n < escena[1].Length; ++n)
+        this.follarines.Add(new Follarin(content.Load<string[][]>("datos/kekos/" + escena[1][n].Split('#')[0]), content, nivel, escena[1][n], ref sonidos));
+      if (escena.Length > 2 && escena[2][0] != "none")
       {
-        int index4 = 0;
-        for (; index4 < strArray3[2].Length; ++index4)
+        int i = 0;
+        for (; i < escena[2].Length; ++i)
         {
-          string[] strArray4 = strArray3[2][index4].Split('|');
-          this.objetivos.Add(strArray4[0].Split('#'));
-          this.consecuencias.Add(strArray4[1]);
+          string[] partes = escena[2][i].Split('|');
+          this.objetivos.Add(partes[0].Split('#'));
+          this.consecuencias.Add(partes[1]);
         }
       }
 
@@ -333,18 +333,18 @@ namespace Modos.gamewatch
           this.weakMessageTime = 0.0f;
         }
 
-        if ((double)this.weakMessageTime < 3000.0)
+        if (this.weakMessageTime < 3000.0)
           this.weakMessageTime += (float)time.ElapsedGameTime.TotalMilliseconds;
 
         this.xp = data.datos.obtenerVariable("experiencia");
         this.nivel = 1;
 
-        int index1;
-        for (index1 = 0; index1 < this.niveles.Length; ++index1)
+        int i;
+        for (i = 0; i < this.niveles.Length; ++i)
         {
-          if (this.xp > this.niveles[index1])
+          if (this.xp > this.niveles[i])
           {
-            this.nivel = 10 - index1;
+            this.nivel = 10 - i;
             data.datos.numerosRapidos["nivel"] = this.nivel;
             this.maxp = this.niveles[Math.Max(10 - this.nivel - 1, 0)];
             break;
@@ -352,11 +352,11 @@ namespace Modos.gamewatch
         }
         if (this.nivel > data.datos.numerosRapidos["nivel"])
         {
-          string val = "up to level " + (object)this.nivel + "!";
+          string mensaje = "up to level " + this.nivel + "!";
           if (!data.datos.datosRapidos.ContainsKey("weakmessage"))
-            data.datos.datosRapidos.Add("weakmessage", val);
+            data.datos.datosRapidos.Add("weakmessage", mensaje);
           else
-            data.datos.datosRapidos["weakmessage"] = val;
+            data.datos.datosRapidos["weakmessage"] = mensaje;
           data.datos.numerosRapidos["nivel"] = this.nivel;
         }
         this.madalena = data.datos.obtenerInterruptor("magdalena");
@@ -394,35 +394,33 @@ namespace Modos.gamewatch
           }
           else
           {
-            int index2 = 0;
-            foreach (string[] strArray in this.objetivos)
+            int j = 0;
+            foreach (string[] objetivo in this.objetivos)
             {
-              bool flag = true;
-              foreach (string str in strArray)
+              bool cumplido = true;
+              foreach (string nombre in objetivo)
               {
                 foreach (Follarin follarin in this.follarines)
                 {
-                  Follarin x = follarin;
-                  if (str.Equals(x.Nombre) && x.creado)
-                    flag = false;
+                  if (nombre.Equals(follarin.Nombre) && follarin.creado)
+                    cumplido = false;
                 }
               }
-              if (flag)
+              if (cumplido)
               {
-                if (this.consecuencias[index2].StartsWith("@"))
+                if (this.consecuencias[j].StartsWith("@"))
                 {
-                  string str = this.consecuencias[index2].TrimStart('@');
+                  string nombre = this.consecuencias[j].TrimStart('@');
                   foreach (Follarin follarin in this.follarines)
                   {
-                    Follarin x = follarin;
-                    if (str.Equals(x.Nombre))
-                      x.crear();
+                    if (nombre.Equals(follarin.Nombre))
+                      follarin.crear();
                   }
                 }
                 else
-                  return MetodosEstaticos.ejecutaTodo(this.consecuencias[index2], data);
+                  return MetodosEstaticos.ejecutaTodo(this.consecuencias[j], data);
               }
-              ++index2;
+              ++j;
             }
           }
         }
@@ -431,7 +429,7 @@ namespace Modos.gamewatch
         if (!this.permitirTeclado)
         {
           this.controlTeclado += (float)time.ElapsedGameTime.TotalMilliseconds;
-          if ((double)this.controlTeclado > 250.0)
+          if (this.controlTeclado > 250.0)
           {
             this.permitirTeclado = true;
             this.controlTeclado = 0.0f;
@@ -439,18 +437,17 @@ namespace Modos.gamewatch
         }
         // The input arrays are read against the previous frame's state before that state is
         // replaced. The replacement must follow, or every held button would look new.
-        bool[] flagArray1 = MetodosEstaticos.dir(mando, this._previo, this._kprevio, data, this.permitirTeclado);
-        bool[] flagArray2 = MetodosEstaticos.botons(mando, this._previo, this._kprevio, data);
+        bool[] direcciones = MetodosEstaticos.dir(mando, this._previo, this._kprevio, data, this.permitirTeclado);
+        bool[] botones = MetodosEstaticos.botons(mando, this._previo, this._kprevio, data);
         this._previo = GamePad.GetState(mando);
         this._kprevio = this.kprevio = Keyboard.GetState();
-        if (flagArray1[0] || flagArray1[1] || (flagArray1[2] || flagArray1[3]))
+        if (direcciones[0] || direcciones[1] || (direcciones[2] || direcciones[3]))
           this.permitirTeclado = false;
         foreach (Follarin follarin in this.follarines)
         {
-          Follarin x = follarin;
           // A character returning true hands over the next screen through dataRapida. The value is
           // reset so the next reader does not repeat it.
-          if (x.update(time, this.follarines, flagArray2, flagArray1, data, ref this.mensajeaMostrar, this.tiendas, ref this.Sonidos))
+          if (follarin.update(time, this.follarines, botones, direcciones, data, ref this.mensajeaMostrar, this.tiendas, ref this.Sonidos))
           {
             string dataRapida = data.datos.dataRapida;
             data.datos.dataRapida = "none";
@@ -474,7 +471,7 @@ namespace Modos.gamewatch
               if (this.cuenta > this.acumular)
               {
                 this.mensajeEnProceso = "none";
-                this.listaMensajes = (string[])null;
+                this.listaMensajes = null;
               }
               this.mensajeaMostrar = "none";
             }
@@ -508,15 +505,15 @@ namespace Modos.gamewatch
         pantalla.DrawString(this.font, this.listaMensajes[this.cuenta], new Vector2(256f, 113f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
         pantalla.DrawString(this.font, this.listaMensajes[this.cuenta], new Vector2(255f, 112f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
       }
-      else if ((double)this.weakMessageTime < 3000.0)
+      else if (this.weakMessageTime < 3000.0)
         pantalla.DrawString(this.font, this.weakMessage, new Vector2(256f, 113f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
       // Money above 999999 and experience above 12000 are not drawn.
       if (this.dinero <= 999999)
-        pantalla.DrawString(this.fontb, "$ " + (object)this.dinero, new Vector2(841f, 184f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
-      pantalla.DrawString(this.fontb, "HP " + (object)this.hp, new Vector2(841f, 137f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+        pantalla.DrawString(this.fontb, "$ " + this.dinero, new Vector2(841f, 184f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "HP " + this.hp, new Vector2(841f, 137f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
       if (this.xp <= 12000)
-        pantalla.DrawString(this.fontb, "EXP " + (object)this.xp + "/" + (object)this.maxp, new Vector2(841f, 161f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
-      pantalla.DrawString(this.fontb, "LV " + (object)this.nivel, new Vector2(841f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+        pantalla.DrawString(this.fontb, "EXP " + this.xp + "/" + this.maxp, new Vector2(841f, 161f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
+      pantalla.DrawString(this.fontb, "LV " + this.nivel, new Vector2(841f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
       pantalla.DrawString(this.fontb, this.deportivos.ToString(), new Vector2(942f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
       pantalla.DrawString(this.fontb, "obj a", new Vector2(607f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
       pantalla.DrawString(this.fontb, "obj b", new Vector2(685f, 115f), Color.Black, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1f);
@@ -536,12 +533,11 @@ namespace Modos.gamewatch
     /// </summary>
     public int prepararMensaje()
     {
-      GameWatchScreen watchScreen = this;
-      string text = this.listadoTextos[this.mensajeaMostrar];
-      char[] chArray = new char[1]{ '|' };
-      watchScreen.listaMensajes = text.Split(chArray);
-      for (int index = 0; index < this.listaMensajes.Length; ++index)
-        this.listaMensajes[index] = MetodosEstaticos.WrapText(this.font, this.listaMensajes[index], 329f);
+      string texto = this.listadoTextos[this.mensajeaMostrar];
+      char[] separador = new char[1]{ '|' };
+      this.listaMensajes = texto.Split(separador);
+      for (int i = 0; i < this.listaMensajes.Length; ++i)
+        this.listaMensajes[i] = MetodosEstaticos.WrapText(this.font, this.listaMensajes[i], 329f);
       return this.listaMensajes.Length - 1;
     }
 
@@ -551,16 +547,16 @@ namespace Modos.gamewatch
     /// </summary>
     public void comprobarAccion()
     {
-      foreach (string[] strArray in this.objetivos)
+      foreach (string[] objetivo in this.objetivos)
       {
-        foreach (string str in strArray)
+        foreach (string nombre in objetivo)
         {
           foreach (Follarin follarin in this.follarines)
           {
-            if (str.Equals(follarin.Nombre) && !follarin.creado)
+            if (nombre.Equals(follarin.Nombre) && !follarin.creado)
             {
               this.mastuerzocreado = true;
-              this.mastuerzo = str;
+              this.mastuerzo = nombre;
             }
           }
         }
