@@ -332,18 +332,6 @@ namespace Modos
                             }
                         }
                         else
-                        if (ruta[punteroRuta].X == 5900)
-                        {
-                            advance = 0;
-                            cuentaAvances = 0;
-                            advance = 0;
-                            cuentaAvances = 0;
-                            punteroRuta = 0;
-
-                            posicion = registro;
-
-                        }
-                        else
                         {
                             // Avanza switches to the next texture set by offsetting the frame
                             // index by maxframes, wrapping back to the base set after maxavances.
