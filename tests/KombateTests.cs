@@ -165,6 +165,63 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UnaPeleaSinOleadasCargaYSigue()
+		{
+			f.Comando("horda/pelea");
+			KombateHorda horda = Assert.IsType<KombateHorda>(f.principal);
+			// As the constructor leaves it when the combat's horde entry is "none".
+			JuegoFixture.Poner(horda, "datahordas", null);
+			for (int i = 0; i < 300 && JuegoFixture.Campo<bool>(horda, "cargando"); i++)
+			{
+				Frames(1);
+				System.Threading.Thread.Sleep(10);
+			}
+			Assert.False(JuegoFixture.Campo<bool>(horda, "cargando"));
+			System.Threading.Thread.Sleep(200);
+			Assert.Equal("none", Actualizar(horda));
+			Assert.Equal(2, Combatientes(horda).Count);
+		}
+
+		[Fact]
+		public void AlCaerElJugadorElMandoPasaAUnJugableConIdMayorQueLosQueQuedan()
+		{
+			KombateHorda horda = AbrirPelea();
+			Dictionary<int, IKombatiente> luchadores = Combatientes(horda);
+			// The ally (ID 1) has left the fight, and a playable fighter came in after it (ID 2).
+			luchadores.Remove(1);
+			JuegoFixture.Llamar(horda, "añadirCombatiente", f.juego.Content, JuegoFixture.Campo<string[][]>(horda, "altered"), JuegoFixture.Campo<string[][]>(horda, "listaperks"),
+				"heroe|heroes|2|defensa", JuegoFixture.Campo<Vector2[][]>(horda, "temporaldestiny"));
+			Assert.Equal(new[] { 0, 2 }, luchadores.Keys.OrderBy(k => k));
+			luchadores[0].morir();
+			Actualizar(horda);
+			Assert.Equal(2, JuegoFixture.Campo<int>(horda, "jugadorActivo"));
+			Assert.True(luchadores[2].jugador);
+		}
+
+		[Fact]
+		public void ElHeroeSeMueveConElMandoQueEligioElJugador()
+		{
+			using MandoVirtual uno = new MandoVirtual(), dos = new MandoVirtual();
+			PlayerIndex antes = JuegoFixture.Campo<PlayerIndex>(f.welrovo, "mandoActivo");
+			JuegoFixture.Poner(f.welrovo, "mandoActivo", PlayerIndex.Two);
+			try
+			{
+				KombateHorda horda = AbrirPelea();
+				IKombatiente heroe = Combatientes(horda).Values.Single(k => k.nombre == "heroe");
+				float x = heroe.pos.X;
+				dos.Eje(MandoVirtual.StickX, 32767);
+				for (int i = 0; i < 10; i++)
+					horda.update(new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16)), f.data, PlayerIndex.Two);
+				dos.Eje(MandoVirtual.StickX, 0);
+				Assert.True(heroe.pos.X > x);
+			}
+			finally
+			{
+				JuegoFixture.Poner(f.welrovo, "mandoActivo", antes);
+			}
+		}
+
+		[Fact]
 		public void ElDañoSigueLaTiradaElBloqueoLaArmaduraYMata()
 		{
 			// heroe: 80 life (60 + 10 per class), agility 3 + ring 1 - armour 1, attack 5 + "furia" 1,

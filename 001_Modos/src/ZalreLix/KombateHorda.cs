@@ -111,6 +111,7 @@ namespace Modos.ZalreLix
         public KombateHorda(PlayerIndex Mando, string Idioma, DataBase Data, ContentManager Content, string Combate)
         {
             combate = Combate;
+            mando = Mando;
             recuperar = Content.Load<string[][]>("datos/combates/retry/" + Combate)[0][0];
             botonX = Content.Load<Texture2D>("graficos/fx/botonx");
             string[][] mensajes = null;
@@ -492,7 +493,7 @@ namespace Modos.ZalreLix
                     // Control goes to the next playable ID above the current one. If there is
                     // none, the search wraps to the lower IDs. If no playable fighter is found,
                     // jugadorActivo keeps the dead ID.
-                    for (int i = (jugadorActivo + 1); i < combatientes.Count; i++)
+                    for (int i = (jugadorActivo + 1); i < luchadoresTotales; i++)
                     {
                         if (combatientes.ContainsKey(i) && combatientes[i].jugable)
                         {
@@ -743,9 +744,9 @@ namespace Modos.ZalreLix
                 if (combatientes.ContainsKey(jugadorActivo)) combatientes[jugadorActivo].jugador = true;
                 interfaz = new HUDMokseteros(content, combatientes, cambios.ToArray());
                 interfaz.update(ref combatientes, jugadorActivo, mando);
-                // Wave 0 starts preloading now. Each later wave is queued when the previous one is
-                // cleared.
-                ThreadPool.QueueUserWorkItem(CargarNuevosLuchadores);
+                // Wave 0 starts preloading now, when the fight has waves. Each later wave is queued
+                // when the previous one is cleared.
+                if (hordes != null) ThreadPool.QueueUserWorkItem(CargarNuevosLuchadores);
                 cargando = false;
             }
         }
