@@ -127,6 +127,10 @@ namespace Tests
 			Assert.Equal(2, rival.nivel);
 			Assert.Equal(new[] { "emboscada", "disciplinado" }, rival.Perks);
 			Assert.Equal(5, rival.mano);
+			// The perk descriptions are the text of the perk list, not its kind.
+			var fuente = f.juego.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("fuentes/batalla");
+			Assert.Contains("morale and discipline", aliado.descripcionPerks(f.juego.Content, 2000, fuente));
+			Assert.Equal("defensa|defence\n", JuegoFixture.Campo<Ejercito>(batalla, "aliado").defensor.descripcionPerks(f.juego.Content, 2000, fuente));
 		}
 
 		[Fact]
@@ -223,8 +227,13 @@ namespace Tests
 		{
 			Batalla batalla = Nueva();
 			Ejercito rival = JuegoFixture.Campo<Ejercito>(batalla, "rival");
-			rival.atacante.huida = true;
+			Unidad huida = rival.atacante;
+			huida.huida = true;
 			batalla.update(new GameTime(), f.data, PlayerIndex.One);
+			// It runs off the field first, and only then gives its place to the other unit.
+			Assert.Same(huida, rival.atacante);
+			for (int n = 0; n < 200 && rival.atacante == huida; n++)
+				batalla.update(new GameTime(), f.data, PlayerIndex.One);
 			Assert.Same(rival.defensor, rival.atacante);
 		}
 
@@ -240,6 +249,34 @@ namespace Tests
 				batalla.update(paso, f.data, PlayerIndex.One);
 			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
 			return JuegoFixture.Campo<Ejercito>(batalla, "rival").Unidades[0];
+		}
+
+		[Fact]
+		public void UnCambioDeUnidadMarchaASuPasoYLasOrdenesDeLaRondaSeJueganUnaVezEnOrden()
+		{
+			Batalla batalla = Nueva();
+			Unidad lanceros = JuegoFixture.Campo<Ejercito>(batalla, "aliado").defensor;
+			Carta[] debil = Mano(new Carta(1, paloCarta.espadas));
+			JuegoFixture.Poner(batalla, "resultado", new turnoResuelto("0+" + lanceros.Nombre, "none", "none", "none", debil, debil, debil, debil));
+			JuegoFixture.Poner(batalla, "interfaz", false);
+			object lienzo = JuegoFixture.Campo<object>(batalla, "lienzo");
+			GameTime paso = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
+			Func<string> orden = () => string.Join("|", JuegoFixture.Campo<string[]>(lienzo, "comandos") ?? new[] { "none" });
+			System.Collections.Generic.List<string> jugadas = new System.Collections.Generic.List<string> { "none" };
+			for (int n = 0; n < 3000 && orden() == "none"; n++)
+				batalla.update(paso, f.data, PlayerIndex.One);
+			// The outgoing unit marches off one stride (15 px and its cadence) a frame.
+			float x = JuegoFixture.Campo<Vector2[][]>(lienzo, "posiciones")[0][0].X;
+			batalla.update(paso, f.data, PlayerIndex.One);
+			Assert.Equal(x - 15 - JuegoFixture.Campo<int[][]>(lienzo, "cadencia")[0][0], JuegoFixture.Campo<Vector2[][]>(lienzo, "posiciones")[0][0].X);
+			for (int n = 0; n < 3000 && !JuegoFixture.Campo<bool>(batalla, "interfaz"); n++)
+			{
+				if (jugadas[jugadas.Count - 1] != orden())
+					jugadas.Add(orden());
+				batalla.update(paso, f.data, PlayerIndex.One);
+			}
+			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
+			Assert.Equal(new[] { "none", "cambio|0|" + lanceros.Nombre }.Concat(JuegoFixture.Campo<string[]>(lienzo, "acciones")), jugadas);
 		}
 
 		[Fact]

@@ -447,7 +447,7 @@ namespace Modos._4PUnits
 
                 }//hacer cambios de ejércitos
 
-                if (especiales != null)
+                else if (especiales != null)
                 {
                     if (acabarSecuencia(time, presses[1], ref aliado, ref enemigo, comandosOrdenes))//el bird... hunks
                     {
@@ -470,8 +470,9 @@ namespace Modos._4PUnits
                 }//Aquí hacemos los specials en secuencia
 
 
-                // The regular action list. The round ends after its last entry.
-                if (acabarSecuencia(time, presses[1], ref aliado, ref enemigo, comandosOrdenes))//el bird... hunks
+                // The regular action list, once no swap or special is left to play. The round ends
+                // after its last entry.
+                else if (acabarSecuencia(time, presses[1], ref aliado, ref enemigo, comandosOrdenes))//el bird... hunks
                 {
                     temporizadorAlpha = 0;
                     conatdorInterno = 0;
@@ -2708,9 +2709,9 @@ namespace Modos._4PUnits
 
         }
         /// <summary>
-        /// After the round: slots whose unit has no troops left, or is marked huida and runs outward
-        /// 10..19 px per call, pass to the other unit of its side, and empty slots refilled in the
-        /// army are set up again.
+        /// After the round: slots whose unit has no troops left, or is marked huida and has run
+        /// outward (10..19 px per call) off the field, pass to the other unit of its side, and empty
+        /// slots refilled in the army are set up again.
         /// </summary>
         public void retirarHuidos(Ejercito aliado,Ejercito enemigo, GameTime time)
         {
@@ -2755,7 +2756,7 @@ namespace Modos._4PUnits
                             else if (posiciones[i][j].X < 1380)
                                 check = false;
                         }
-                        if(!check)
+                        if(check)
                         {
                             switch (i)
                             {

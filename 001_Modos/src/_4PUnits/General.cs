@@ -243,7 +243,7 @@ namespace Modos._4PUnits
         }
 
         /// <summary>
-        /// Builds column 1 of each owned perk's row, one per line, wrapped to the given width.
+        /// Builds column 2 of each owned perk's row, one per line, wrapped to the given width.
         /// Perks with no matching row are left out.
         /// </summary>
         public String descripcionPerks(ContentManager content, float ancho, SpriteFont fuente)
@@ -256,7 +256,7 @@ namespace Modos._4PUnits
                 {
                     if (perklist[j][0].Equals(perks[i]))
                     {
-                        sb_desciption.Append(perklist[j][1]);
+                        sb_desciption.Append(perklist[j][2]);
                         sb_desciption.Append("\n");
                         break;
                     }

@@ -670,7 +670,7 @@ namespace Modos._4PUnits
         }
 
         /// <summary>
-        /// Expects specials to be non-null; lists the column 1 text for the first table row that
+        /// Expects specials to be non-null; lists the column 2 text for the first table row that
         /// matches each permanent perk, then wraps it to the given width.
         /// </summary>
         public string descripcionPerks(ContentManager content,float ancho,SpriteFont fuente)
@@ -684,7 +684,7 @@ namespace Modos._4PUnits
                 {
                     if (dataPerks[y][0].Equals(specials[x]))
                     {
-                        cadenaDescr.Append(dataPerks[y][1]);
+                        cadenaDescr.Append(dataPerks[y][2]);
                         cadenaDescr.Append("\n");
                         break;
                     }
