@@ -164,6 +164,8 @@ namespace Tests
 		public void LaRuedaLlevaALaLineaDeLaOpcionActiva()
 		{
 			modoInterrogatorio m = new modoInterrogatorio(PlayerIndex.One, f.juego.Content, "muestra", "esp", "none", data);
+			// Each option's image is named after the option (row 2 of the data), not after a sound.
+			Assert.Equal("graficos/elementosPortopia/Sí#Yes", JuegoFixture.Campo<Microsoft.Xna.Framework.Graphics.Texture2D[]>(m, "opcionesDibujos")[0].Name);
 			JuegoFixture.Poner(m, "puntero", 15);
 			using MandoVirtual mando = new MandoVirtual();
 			Pulsar(m, Keys.M);
@@ -176,6 +178,22 @@ namespace Tests
 			Pulsar(m, Keys.M);
 			Assert.Equal(26, Puntero(m));
 			Assert.Equal("amp/menuprincipal", Pulsar(m, Keys.Enter));
+		}
+
+		[Fact]
+		public void ElFinDeMisionSeDibujaSinElCartelDeInicio()
+		{
+			f.Comando("dialogo/muestra");
+			IModo m = f.secundario;
+			// As a dialogue whose data has only the end banner (graficos/fx/<name>end) leaves it.
+			JuegoFixture.Poner(m, "tablonMisionIni", null);
+			// Line 9 ends the mission.
+			JuegoFixture.Llamar(m, "enviar", 9, f.data);
+			JuegoFixture.Llamar(m, "ejecutaLosEfectos");
+			Assert.True(JuegoFixture.Campo<bool>(m, "acabarQuest"));
+			f.Frames(30);
+			Assert.Same(m, f.secundario);
+			f.Comando("salida/x");
 		}
 
 		[Fact]

@@ -195,7 +195,7 @@ namespace Modos.Interrogatorio
                 for (int i = 0; i < this.opcionesDibujos.Length; i++)
                 {
                     nombreOpciones[i] = datosInt[2][i];
-                    opcionesDibujos[i] = content.Load<Texture2D>("graficos/elementosPortopia/" + datosInt[3][i]);
+                    opcionesDibujos[i] = content.Load<Texture2D>("graficos/elementosPortopia/" + datosInt[2][i]);
                 }
             }
             //prepara el array para que sepa que sonidos se cargan
@@ -329,7 +329,7 @@ namespace Modos.Interrogatorio
                 for (int i = 0; i < this.opcionesDibujos.Length; i++)
                 {
                     nombreOpciones[i] = datosInt[2][i];
-                    opcionesDibujos[i] = content.Load<Texture2D>("graficos/elementosPortopia/" + datosInt[3][i]);
+                    opcionesDibujos[i] = content.Load<Texture2D>("graficos/elementosPortopia/" + datosInt[2][i]);
                 }
             }
             //prepara el array para que sepa que sonidos se cargan
@@ -836,7 +836,7 @@ namespace Modos.Interrogatorio
                 {
                     efflast = 0;
                     resolucion = tablonMisionEnd.Width / 50;
-                    picoinamela = new Rectangle(resolucion * (i - 1), 0, resolucion, tablonMisionIni.Height);
+                    picoinamela = new Rectangle(resolucion * (i - 1), 0, resolucion, tablonMisionEnd.Height);
                     if (this.color < i)
                         efflast = 0f;
                     else
