@@ -153,5 +153,22 @@ namespace Tests
 			Assert.Equal(new List<Vector2> { new Vector2(100, 100), new Vector2(100, 140) }, JuegoFixture.Campo<List<Vector2>>(informe, "_posicionLineas"));
 			Assert.Equal(Color.White, JuegoFixture.Campo<Color>(informe, "colorfuente"));
 		}
+
+		[Fact]
+		public void ElInformeSeCierraConUnaPulsacionNuevaNoConElBotonQueYaSeSostenia()
+		{
+			using MandoVirtual mando = new MandoVirtual();
+			mando.Boton(MandoVirtual.B, true);
+			f.Comando("inf/informe");
+			f.Frames(3);
+			Assert.IsType<Informe>(f.secundario);
+			mando.Boton(MandoVirtual.B, false);
+			f.Frames(1);
+			mando.Boton(MandoVirtual.B, true);
+			f.Frames(1);
+			mando.Boton(MandoVirtual.B, false);
+			Assert.Null(f.secundario);
+			Assert.IsType<MenuPrincipl>(f.principal);
+		}
 	}
 }

@@ -52,6 +52,7 @@ namespace Modos.secundariosBizarros
             font = content.Load<SpriteFont>("fuentes/informes/" + stream[0][1]);
             colorfuente = MetodosEstaticos.obtenerColorTexto(stream[0][3]);
             efectofinal = stream[0][2];
+            previo = GamePad.GetState(mando);
             // Parsing is stateful: after a "lineas" row, rows are read as "linea"/"var" until
             // "fin", so row order in the file matters. Unknown row types are ignored.
             for (int i = 1; i < stream.Length; i++)
@@ -89,6 +90,7 @@ namespace Modos.secundariosBizarros
         public string update(GameTime time, AlneDor.DataBase data, PlayerIndex mando)
         {
             Boolean[] aps = MetodosEstaticos.botons(mando, previo);
+            previo = GamePad.GetState(mando);
             // Scrolling only happens once content reaches past the screen height, so maxcarro is
             // never negative here.
             if (_limite > 720) {
