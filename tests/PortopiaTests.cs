@@ -69,6 +69,11 @@ namespace Tests
 			Assert.False(Emisor("lluvia").Active);
 			f.Comando("clima/particula+lluvia|on");
 			Assert.True(Emisor("lluvia").Active);
+			// Switching off an effect that is not running starts nothing.
+			int emisores = clima.particulas.particleEmitterList.Count;
+			f.Comando("clima/particula+granizo|off");
+			Assert.Equal(emisores, clima.particulas.particleEmitterList.Count);
+			Assert.DoesNotContain("granizo", clima.particulasVivas);
 			// An overlay stops the particles (as "menu" does) and "salida" gives them back and refreshes the scene.
 			clima.parar();
 			f.Comando("salida/x");

@@ -213,6 +213,8 @@ namespace Perlora_noFrost
 
                 }
             }
+            // An order to switch off an effect that is not running has nothing to stop.
+            if (!activar) return;
 
                 // An order of the form "name#x,y" spawns the effect at (x, y), e.g. "nieve#100,0".
                 // Without '#' it spawns at the origin. Coordinates must be integers, or int.Parse
