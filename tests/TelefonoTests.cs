@@ -240,5 +240,24 @@ namespace Tests
 			f.data.datos.asignarInterruptor("llave", false);
 			Responder("salida");
 		}
+
+		[Fact]
+		public void UsarUnObjetoLlevaASuRuta()
+		{
+			AbrirTelefono();
+			f.data.datos.asignarInterruptor("llave", true);
+			Responder("chg/inventario");
+			// X uses the selected key, whose effect opens the sample dialogue.
+			using (MandoVirtual mando = new MandoVirtual())
+			{
+				mando.Boton(2, true);
+				f.Frames(1);
+				mando.Boton(2, false);
+				f.Frames(2);
+			}
+			f.data.datos.asignarInterruptor("llave", false);
+			Assert.IsType<Modos.Interrogatorio.modoInterrogatorio>(f.secundario);
+			f.Comando("salida");
+		}
 	}
 }

@@ -154,7 +154,7 @@ namespace Modos.Menus
                     return(@"none");
                 }
 
-                if (interaccion.StartsWith(@"Portopia") || interaccion.StartsWith(@"Dialogo"))
+                if (interaccion.StartsWith(@"Portopia") || interaccion.StartsWith(@"Dialogo", StringComparison.OrdinalIgnoreCase))
                 {
                     return interaccion;
                 }  

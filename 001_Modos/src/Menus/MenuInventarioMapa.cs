@@ -293,10 +293,11 @@ namespace Modos.Menus
             }
             else {
                 // Pending effects run once and are then cleared. The route that ejecutaTodo
-                // returns is not used here.
+                // returns, if any, is handed to the menu.
                 if (efectosActivar != null) {
-                    ejecutaTodo(efectosActivar);
+                    string ruta = ejecutaTodo(efectosActivar);
                     efectosActivar = null;
+                    if (!ruta.Equals("none")) return ruta;
                 }
             }
             return actualizarMenuItem(botones, dir, Data);
