@@ -49,5 +49,21 @@ namespace Tests
 			JuegoFixture.Teclado.Remove(Keys.Enter);
 			Assert.True(salir);
 		}
+
+		[Fact]
+		public void UnaCapaEncimaDelModoPrincipalNoLeQuitaSusGraficos()
+		{
+			f.NuevaPartida();
+			f.Comando("idioma/esp");
+			IModo intro = f.principal;
+			f.Comando("cred/x");
+			f.Comando("salida/x");
+			Assert.False(JuegoFixture.Campo<Microsoft.Xna.Framework.Graphics.Texture2D>(intro, "pixelblanco").IsDisposed);
+			f.Comando("horda/pelea");
+			IModo pelea = f.principal;
+			f.Comando("cred/x");
+			Assert.False(JuegoFixture.Campo<Microsoft.Xna.Framework.Graphics.Texture2D>(pelea, "pixelblanco").IsDisposed);
+			f.Comando("amp/menuprincipal");
+		}
 	}
 }

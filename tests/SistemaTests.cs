@@ -298,6 +298,12 @@ namespace Tests
 			{
 				Assert.False(Condicion.cumpleTodas("egp/partida", f.data));
 				f.data.datos.asignarInterruptor("logro1", true);
+				f.data.datos.asignarInterruptor("reloj", false);
+				// Only the switches that are on are written, with no separator after the last one.
+				Efecto.realizarEfectos("gsr/partida", f.data);
+				Assert.Contains("|logro1|lgm/x", File.ReadAllText(stat));
+				Efecto.realizarEfectos("gsr/partida&muelle", f.data);
+				Assert.Contains("|logro1|muelle", File.ReadAllText(stat));
 				f.data.datos.asignarInterruptor("reloj", true);
 				Efecto.realizarEfectos("var/visitas = 3;gsr/partida;fsv/hola", f.data);
 				Assert.Contains("visitas=3|logro1;reloj|lgm/x", File.ReadAllText(stat));
@@ -363,6 +369,11 @@ namespace Tests
 				Assert.False(f.data.datos.puedepausarse);
 				Assert.Equal("tema1", JuegoFixture.Campo<string>(w, "Cancion"));
 				Assert.True(PixelesRojos(w) > 0);
+				// Under the last hundred units the display still counts: 00:45 is not drawn as 00:00.
+				f.data.datos.asignarContador("cuentaatras", 9995);
+				int ceros = PixelesRojos(w);
+				f.data.datos.asignarContador("cuentaatras", 9550);
+				Assert.NotEqual(ceros, PixelesRojos(w));
 
 				f.data.datos.asignarContador("cuentaatras", 9990);
 				f.Frames(2);

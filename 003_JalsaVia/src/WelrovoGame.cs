@@ -607,10 +607,7 @@ namespace JalsaVia
 				else
 					sb.Append("0" + min2.ToString());
 				sb.Append(":");
-				if (min > 0)
-				{
-					segu = result - min * 100;
-				}
+				segu = result - min * 100;
 				if (segu == 100)
 					sb.Append("00");
 				else if (segu > 9)
@@ -688,7 +685,7 @@ namespace JalsaVia
 				break;
 			case "idioma":
 				idioma = g[1];
-				principal = new modoInterrogatorio(mandoActivo, segundoModo, "intro", idioma, controlClima(g[1]), data);
+				principal = new modoInterrogatorio(mandoActivo, primerModo, "intro", idioma, controlClima(g[1]), data);
 				break;
 			case "opciones":
 				opciones = g[1].Split(';');
@@ -763,7 +760,7 @@ namespace JalsaVia
 				segundoModo.Unload();
 				secundario = null;
 				primerModo.Unload();
-				principal = new KombateHorda(mandoActivo, idioma, data, segundoModo, g[1]);
+				principal = new KombateHorda(mandoActivo, idioma, data, primerModo, g[1]);
 				break;
 			case "botica":
 				segundoModo.Unload();

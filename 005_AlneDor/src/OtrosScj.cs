@@ -104,6 +104,8 @@ namespace AlneDor
 					}
 					vuelta++;
 				}
+				// A separator written after a switch whose followers are all off is dropped.
+				if(resp[resp.Length-1]==';')resp.Length--;
 				// Writes "none" when no listed switch is on, so the section never stays empty.
 				if(!algo)resp.Append("none");
 			}
@@ -148,6 +150,7 @@ namespace AlneDor
 					}
 					vuelta++;
 				}
+				if(resp[resp.Length-1]==';')resp.Length--;
 			}
 			resp.Append("|");
 			// The origin given by the caller replaces the stored one.
