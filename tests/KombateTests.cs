@@ -65,10 +65,12 @@ namespace Tests
 			}
 		}
 
-		private KombateHorda AbrirPelea()
+		/// <summary>Opens the fight and runs frames until it has loaded; antes acts on it before it starts loading.</summary>
+		private KombateHorda AbrirPelea(Action<KombateHorda> antes = null)
 		{
 			f.Comando("horda/pelea");
 			KombateHorda horda = Assert.IsType<KombateHorda>(f.principal);
+			antes?.Invoke(horda);
 			for (int i = 0; i < 300 && JuegoFixture.Campo<bool>(horda, "cargando"); i++)
 			{
 				Frames(1);
@@ -167,16 +169,8 @@ namespace Tests
 		[Fact]
 		public void UnaPeleaSinOleadasCargaYSigue()
 		{
-			f.Comando("horda/pelea");
-			KombateHorda horda = Assert.IsType<KombateHorda>(f.principal);
 			// As the constructor leaves it when the combat's horde entry is "none".
-			JuegoFixture.Poner(horda, "datahordas", null);
-			for (int i = 0; i < 300 && JuegoFixture.Campo<bool>(horda, "cargando"); i++)
-			{
-				Frames(1);
-				System.Threading.Thread.Sleep(10);
-			}
-			Assert.False(JuegoFixture.Campo<bool>(horda, "cargando"));
+			KombateHorda horda = AbrirPelea(h => JuegoFixture.Poner(h, "datahordas", null));
 			System.Threading.Thread.Sleep(200);
 			Assert.Equal("none", Actualizar(horda));
 			Assert.Equal(2, Combatientes(horda).Count);

@@ -8,7 +8,7 @@ namespace Tests
 	/// <summary>
 	/// A virtual SDL game controller, through the libSDL2 that MonoGame loaded, handed to GamePad as
 	/// pad One: the modes that read only the pad read it. Buttons and axes are SDL's
-	/// (button 1 is B; axis 0 is the left stick's X, axis 1 its Y, positive down).
+	/// (button 1 is B, 2 is X; axis 0 is the left stick's X, axis 1 its Y, positive down).
 	/// </summary>
 	public sealed class MandoVirtual : IDisposable
 	{
@@ -26,7 +26,7 @@ namespace Tests
 		[DllImport(Sdl)] static extern void SDL_JoystickUpdate();
 		[DllImport(Sdl)] static extern int SDL_JoystickInstanceID(IntPtr joystick);
 
-		public const int B = 1, StickX = 0, StickY = 1;
+		public const int B = 1, X = 2, StickX = 0, StickY = 1;
 		readonly int dispositivo;
 		readonly IntPtr joystick;
 

@@ -250,9 +250,9 @@ namespace Tests
 			// X uses the selected key, whose effect opens the sample dialogue.
 			using (MandoVirtual mando = new MandoVirtual())
 			{
-				mando.Boton(2, true);
+				mando.Boton(MandoVirtual.X, true);
 				f.Frames(1);
-				mando.Boton(2, false);
+				mando.Boton(MandoVirtual.X, false);
 				f.Frames(2);
 			}
 			f.data.datos.asignarInterruptor("llave", false);
