@@ -241,14 +241,64 @@ namespace Tests
 		/// round is over; returns the enemy spearmen (the rival attacker at the start), whom the player's side strikes.</summary>
 		private Unidad JugarRonda(turnoResuelto turno)
 		{
+			return JuegoFixture.Campo<Ejercito>(Ronda(turno), "rival").Unidades[0];
+		}
+
+		/// <summary>The same round, set up by preparar (the armies, the soldiers on the field) first; with saltar, pad B
+		/// is down from the round's first frame.</summary>
+		private Batalla Ronda(turnoResuelto turno, Action<Batalla, Ejercito, Ejercito> preparar = null, bool saltar = false)
+		{
 			Batalla batalla = Nueva();
+			preparar?.Invoke(batalla, JuegoFixture.Campo<Ejercito>(batalla, "aliado"), JuegoFixture.Campo<Ejercito>(batalla, "rival"));
 			JuegoFixture.Poner(batalla, "resultado", turno);
 			JuegoFixture.Poner(batalla, "interfaz", false);
 			GameTime paso = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
-			for (int n = 0; n < 3000 && !JuegoFixture.Campo<bool>(batalla, "interfaz"); n++)
-				batalla.update(paso, f.data, PlayerIndex.One);
+			using (MandoVirtual mando = saltar ? new MandoVirtual() : null)
+			{
+				mando?.Boton(MandoVirtual.B, true);
+				for (int n = 0; n < 3000 && !JuegoFixture.Campo<bool>(batalla, "interfaz"); n++)
+					batalla.update(paso, f.data, PlayerIndex.One);
+			}
 			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
-			return JuegoFixture.Campo<Ejercito>(batalla, "rival").Unidades[0];
+			return batalla;
+		}
+
+		[Fact]
+		public void ElBEnUnaRondaConCambioHaceElCambioYLuegoLasOrdenesUnaVez()
+		{
+			Carta[] debil = Mano(new Carta(1, paloCarta.espadas)), fuerte = Mano(new Carta(10, paloCarta.espadas), new Carta(9, paloCarta.espadas));
+			string lanceros = JuegoFixture.Campo<Ejercito>(Nueva(), "aliado").defensor.Nombre;
+			// B resolves the round with the spearmen swapped in as it does with them already in place.
+			Func<bool, int[]> tropas = cambio =>
+			{
+				Batalla b = Ronda(new turnoResuelto(cambio ? "0+" + lanceros : "none", "none", "none", "none", fuerte, debil, fuerte, debil),
+					cambio ? null : (_, aliado, rival) => aliado.atacante = aliado.defensor, saltar: true);
+				return JuegoFixture.Campo<Ejercito>(b, "rival").Unidades.Concat(JuegoFixture.Campo<Ejercito>(b, "aliado").Unidades).Select(u => u.cantidad).ToArray();
+			};
+			int[] colocados = tropas(false);
+			Assert.Equal(colocados, tropas(true));
+			Assert.True(colocados[1] < 2 && colocados[3] < 2);
+		}
+
+		[Fact]
+		public void LasCargasPorLaIzquierdaContraMenosSoldadosYElContraataqueDirectoMatan()
+		{
+			Carta[] debil = Mano(new Carta(1, paloCarta.espadas)), fuerte = Mano(new Carta(10, paloCarta.escudos), new Carta(9, paloCarta.escudos));
+			// Twelve spearmen on the left charge a defender of six.
+			Ronda(new turnoResuelto("0+" + JuegoFixture.Campo<Ejercito>(Nueva(), "aliado").defensor.Nombre, "none", "none", "none", debil, fuerte, debil, fuerte), (b, aliado, rival) =>
+			{
+				aliado.defensor.cantidad = 24;
+				aliado.defensor.numeroFormacion = 12;
+			});
+			// The archers, now melee, attack a defender that counters with a direct strike.
+			Batalla batalla = Ronda(new turnoResuelto("none", "none", "none", "none", debil, fuerte, debil, fuerte), (b, aliado, rival) =>
+			{
+				JuegoFixture.Poner(aliado.atacante, "specials", new string[0]);
+				JuegoFixture.Poner(rival.defensor, "specials", new[] { "contraataque", "directo" });
+			});
+			object lienzo = JuegoFixture.Campo<object>(batalla, "lienzo");
+			Assert.Equal("dcatac|0|2", JuegoFixture.Campo<string[]>(lienzo, "acciones")[0]);
+			Assert.Contains(true, JuegoFixture.Campo<bool[][]>(lienzo, "muerto")[0]);
 		}
 
 		[Fact]

@@ -180,6 +180,33 @@ namespace Tests
 			Assert.Equal("amp/menuprincipal", Pulsar(m, Keys.Enter));
 		}
 
+		/// <summary>Content that hands one asset's data over as its compiled file would, and loads the rest.</summary>
+		private sealed class ContenidoCon : Microsoft.Xna.Framework.Content.ContentManager
+		{
+			private readonly string nombre;
+			private readonly object valor;
+
+			public ContenidoCon(Microsoft.Xna.Framework.Content.ContentManager content, string nombre, object valor) : base(content.ServiceProvider, content.RootDirectory)
+			{
+				this.nombre = nombre;
+				this.valor = valor;
+			}
+
+			public override T Load<T>(string asset)
+			{
+				return asset == nombre ? (T)valor : base.Load<T>(asset);
+			}
+		}
+
+		[Fact]
+		public void UnDialogoSinFigurasSeJuegaHastaSuOrden()
+		{
+			using ContenidoCon content = new ContenidoCon(f.juego.Content, "datos/interrogatorios/introdat", new[] { new[] { "none" } });
+			modoInterrogatorio m = new modoInterrogatorio(PlayerIndex.One, content, "intro", "esp", "none", data);
+			Pulsar(m, Keys.Enter);
+			Assert.Equal("amp/menuprincipal", Pulsar(m, Keys.Enter));
+		}
+
 		[Fact]
 		public void ElFinDeMisionSeDibujaSinElCartelDeInicio()
 		{

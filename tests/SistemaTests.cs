@@ -225,6 +225,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void LasTeclasAbiertasDesdeLaIntroVuelvenAlDialogoDeLaIntro()
+		{
+			f.NuevaPartida();
+			f.Comando("idioma/esp");
+			f.Comando("cfg/intro");
+			Assert.IsType<AsignarTeclas>(f.secundario);
+			using (MandoVirtual mando = new MandoVirtual())
+			{
+				mando.Boton(MandoVirtual.B, true);
+				f.Frames(1);
+				mando.Boton(MandoVirtual.B, false);
+			}
+			Assert.IsType<Modos.Interrogatorio.modoInterrogatorio>(f.secundario);
+		}
+
+		[Fact]
 		public void UnArchivoDeTeclasConUnNombreDesconocidoDejaLasDeSiempre()
 		{
 			Arrancar();

@@ -821,7 +821,7 @@ namespace JalsaVia
 				// opened from the intro.
 				string ajc = "amp/menuprincipal";
 				if (g[1].Equals("intro"))
-					ajc = "dlc/intro";
+					ajc = "dialogo/intro";
 				segundoModo.Unload();
 				secundario = new AsignarTeclas(segundoModo, data, ajc);
 				break;

@@ -106,7 +106,7 @@ namespace Modos.Interrogatorio
         private GamePadState previo;
         private KeyboardState kprevio;
         //control de dibujos por pantalla
-        private List<stickStack> dibujos;
+        private List<stickStack> dibujos = new List<stickStack>();
         //control reproducciones sonido
         private SoundEffect[] audios;
         #endregion

@@ -1061,8 +1061,10 @@ namespace Modos._4PUnits
             }//luego se estan ostiando un rato, activamos el contraAtaque, para no  joder el movimiento a los vivos
             else if (conatdorInterno == 2)
             {
-                // Roles are swapped: the defender fires at the attacker, using the directo phases
-                // 1 and 2, since conatdorInterno is already 2.
+                // Roles are swapped: the defender fires at the attacker. Its losses land at once,
+                // as in directo's phase 1 (later calls find them dealt), and directo then runs its
+                // phase 2, since conatdorInterno is already 2.
+                matar(atacante, bajasdef);
                 return directo(defensor, atacante, time,resolucion);
             }
             else if (conatdorInterno > 2)
@@ -1191,7 +1193,7 @@ namespace Modos._4PUnits
                             Ultra -= 6;
                         if (i > 11)
                             Ultra -= 6;
-                        if (posiciones[atacante][i].X > posiciones[defensor][i].X - situar2)
+                        if (posiciones[atacante][i].X > posiciones[defensor][Ultra].X - situar2)
                         {
                             animacion[atacante][i] = "atacar";
                             defensa = true;
@@ -1357,7 +1359,7 @@ namespace Modos._4PUnits
                             Ultra -= 6;
                         if (i > 11)
                             Ultra -= 6;
-                        if (posiciones[atacante][i].X > posiciones[defensor][i].X - situar2)
+                        if (posiciones[atacante][i].X > posiciones[defensor][Ultra].X - situar2)
                         {
                             animacion[atacante][i] = "atacar";
                             defensa = true;
@@ -2202,18 +2204,16 @@ namespace Modos._4PUnits
 
         /// <summary>
         /// Applies the losses and swaps of every command from the current one to the end of the
-        /// action list, without animation.
+        /// action list, without animation. Swaps left come first; i then runs on through the
+        /// action list, rebuilt from the new units after the last swap, as in the played round.
         /// </summary>
         void megaMatar(ref Ejercito aliado, ref Ejercito enemigo, turnoResuelto resolucion)
         {
-            for (int i = cuentaAcciones; i < acciones.Length; i++)
+            int x = cambios != null ? cambios.Length : 0;
+            for (int i = cuentaAcciones; i < acciones.Length + x; i++)
             {
-                int x = 0;
-                if (cambios != null)
-                {
-                    if (i < cambios.Length)
-                        ejecutarOrden(cambios[i]);//se ejecutan los cambios sin mas
-                }
+                if (i < x)
+                    ejecutarOrden(cambios[i]);//se ejecutan los cambios sin mas
                 else ejecutarOrden(acciones[i - x]);
 
                 switch (comandos[0])
@@ -2246,6 +2246,8 @@ namespace Modos._4PUnits
                 }
                 // Each command counts its deaths from zero.
                 muertes = 0;
+                if (i == x - 1)
+                    asignarAccionesreales(ref aliado, ref enemigo);
             }
         }//el killer si es necesario
 
@@ -2276,6 +2278,8 @@ namespace Modos._4PUnits
                     break;
             }
             int index = cambio;
+            // The slot shows the new unit at once, so a skip that plays on in this frame fights with it.
+            enPantalla[index] = cambiado;
 
             //resetProd
             contadorPrivado[index] = new double[cambiado.numeroFormacion];
