@@ -89,12 +89,7 @@ namespace Tests
 				f.Frames(1);
 			Assert.False(JuegoFixture.Campo<bool>(batalla, "interfaz"));
 			// B is down on the canvas's first frame, before the round has built its commands.
-			using (MandoVirtual mando = new MandoVirtual())
-			{
-				mando.Boton(MandoVirtual.B, true);
-				f.Frames(3);
-				mando.Boton(MandoVirtual.B, false);
-			}
+			f.Mantener(MandoVirtual.B, 3, 0);
 			Assert.True(JuegoFixture.Campo<bool>(batalla, "interfaz"));
 			Assert.Equal(new[] { "dist|0|3", "atac|3|1" }, JuegoFixture.Campo<string[]>(JuegoFixture.Campo<object>(batalla, "lienzo"), "acciones"));
 		}

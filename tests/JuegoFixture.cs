@@ -62,6 +62,17 @@ namespace Tests
 			Mantener(tecla, 1);
 		}
 
+		/// <summary>Holds a button of a new virtual pad (pad One when it is the only one) for n frames, then runs
+		/// despues frames with it released.</summary>
+		public void Mantener(int boton, int n, int despues)
+		{
+			using MandoVirtual mando = new MandoVirtual();
+			mando.Boton(boton, true);
+			Frames(n);
+			mando.Boton(boton, false);
+			Frames(despues);
+		}
+
 		/// <summary>Hands WelrovoGame a command as if a mode had returned it.</summary>
 		public void Comando(string comando)
 		{

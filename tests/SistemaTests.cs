@@ -231,12 +231,7 @@ namespace Tests
 			f.Comando("idioma/esp");
 			f.Comando("cfg/intro");
 			Assert.IsType<AsignarTeclas>(f.secundario);
-			using (MandoVirtual mando = new MandoVirtual())
-			{
-				mando.Boton(MandoVirtual.B, true);
-				f.Frames(1);
-				mando.Boton(MandoVirtual.B, false);
-			}
+			f.Mantener(MandoVirtual.B, 1, 0);
 			Assert.IsType<Modos.Interrogatorio.modoInterrogatorio>(f.secundario);
 		}
 

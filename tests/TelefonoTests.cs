@@ -106,13 +106,7 @@ namespace Tests
 		{
 			AbrirTelefono();
 			Responder("chg/juez2000");
-			using (MandoVirtual mando = new MandoVirtual())
-			{
-				mando.Boton(MandoVirtual.B, true);
-				f.Frames(1);
-				mando.Boton(MandoVirtual.B, false);
-				f.Frames(1);
-			}
+			f.Mantener(MandoVirtual.B, 1, 1);
 			Assert.IsType<DesktopSmartphone>(Activa);
 			Responder("salida");
 		}
@@ -248,13 +242,7 @@ namespace Tests
 			f.data.datos.asignarInterruptor("llave", true);
 			Responder("chg/inventario");
 			// X uses the selected key, whose effect opens the sample dialogue.
-			using (MandoVirtual mando = new MandoVirtual())
-			{
-				mando.Boton(MandoVirtual.X, true);
-				f.Frames(1);
-				mando.Boton(MandoVirtual.X, false);
-				f.Frames(2);
-			}
+			f.Mantener(MandoVirtual.X, 1, 2);
 			f.data.datos.asignarInterruptor("llave", false);
 			Assert.IsType<Modos.Interrogatorio.modoInterrogatorio>(f.secundario);
 			f.Comando("salida");
